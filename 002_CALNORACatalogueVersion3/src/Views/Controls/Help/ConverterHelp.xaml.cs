@@ -1,0 +1,52 @@
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace CALNORA.CatalogueVersion3.Views.Controls.Help
+{
+    public partial class ConverterHelp : UserControl
+    {
+        /// <summary>
+        /// Mirrors HelpEntry's TitleTextSize and TextSize (defaults 14.0 and 12.0) so the converter
+        /// help can size all its entries from one place.
+        /// </summary>
+        public static readonly DependencyProperty TitleTextSizeProperty =
+            DependencyProperty.Register("TitleTextSize", typeof(double), typeof(ConverterHelp)
+                , new PropertyMetadata(14.0));
+
+        public static readonly DependencyProperty TextSizeProperty =
+            DependencyProperty.Register("TextSize", typeof(double), typeof(ConverterHelp)
+                , new PropertyMetadata(12.0));
+
+        #region Public Properties
+
+        /// <summary>
+        /// Only the wrapper for TitleTextSizeProperty; bindings skip it.
+        /// </summary>
+        public double TitleTextSize
+        {
+            get { return (double)GetValue(TitleTextSizeProperty); }
+            set { SetValue(TitleTextSizeProperty, value); }
+        }
+
+        public double TextSize
+        {
+            get { return (double)GetValue(TextSizeProperty); }
+            set { SetValue(TextSizeProperty, value); }
+        }
+
+        #endregion Public Properties
+
+        #region Constructor
+
+        /// <summary>
+        /// InitializeComponent builds the XAML content; without it the panel is empty.
+        /// </summary>
+        public ConverterHelp()
+        {
+            InitializeComponent();
+        }
+
+        #endregion Constructor
+    }
+}

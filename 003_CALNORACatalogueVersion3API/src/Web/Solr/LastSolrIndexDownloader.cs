@@ -1,0 +1,11 @@
+namespace CALNORA.CatalogueVersion3.API.Web.Solr
+{
+    public sealed class LastSolrIndexDownloader : SolrIndexDownloader
+    {
+
+        public LastSolrIndexDownloader()
+            : base("http://downloads.example/solr-previous.zip")
+        {
+        }
+    }
+}

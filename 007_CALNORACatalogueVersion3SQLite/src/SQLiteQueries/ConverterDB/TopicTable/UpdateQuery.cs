@@ -1,0 +1,15 @@
+namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.ConverterDB.TopicTable
+{
+    /// <summary>
+    /// A convinience class that inherits UpdateQuery which specifies update statement for the Topic table
+    /// </summary>
+    public class UpdateQuery : SQLiteQueries.UpdateQuery
+    {
+        /// <summary>
+        /// Instantiates object.
+        /// </summary>
+        public UpdateQuery()
+            : base("Topic")
+        { }
+    }
+}
