@@ -953,14 +953,14 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         }
 
         /// <summary>
-        /// Sorted collections take their language from their assets in the in-memory copy. Exactly
+        /// Publication collections take their language from their assets in the in-memory copy. Exactly
         /// one distinct language, such as {"de"}, gives "de". Two or more, such as {"de","en"}, or
         /// none at all, give "mixed". Every other type gets "none". The result is written to the
         /// collection object as well as to both databases.
         /// </summary>
         private void UpdateCollectionLanguage(Collection collection)
         {
-            if (collection.Type == CollectionType.Sorted)
+            if (collection.Type == CollectionType.PublicationCollection)
             {
                 var assetLanguages = InMemoryAssetDatabase.GetCollectionLanguages(collection.ID);
                 if (assetLanguages.Count == 1)
