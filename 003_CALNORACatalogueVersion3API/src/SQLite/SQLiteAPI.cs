@@ -20,6 +20,11 @@ using CALNORA.CatalogueVersion3.Updates;
 using SQLiteQueries = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries;
 using ColumnEntry = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.ColumnEntry;
 using CollectionDocumentTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.AssetDB.CollectionDocumentTable;
+using GeneralConfigurationTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.UpdaterDB.GeneralConfigurationTable;
+using UpdateContentTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.UpdaterDB.UpdateContentTable;
+using UpdateCollectionsTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.UpdaterDB.UpdateCollectionsTable;
+using UpdateSolrTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.UpdaterDB.UpdateSolrTable;
+using PersistentUsageTable = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.UsageDB.PersistentUsageTable;
 using WhereCondition = CALNORA.CatalogueVersion3.SQLite.SQLiteQueries.WhereCondition;
 using log4net;
 

@@ -1,7 +1,7 @@
 using System.IO;
 
 
-namespace CALNORA.CatalogueVersion3.Updater.Core.Upgrade
+namespace CALNORA.CatalogueVersion3.API.Local
 {
     /// <summary>
     /// Alle alten Datein die gelöscht oder Verschoben werden müssen
@@ -78,6 +78,16 @@ namespace CALNORA.CatalogueVersion3.Updater.Core.Upgrade
         /// </summary>
         private readonly static string _file_OldExe_AbsolutPath = string.Format("{0}{1}{2}", ApplicationDirectoryAbsolutPath, DirectorySeparator, OldFiles.FileNameForOldExe);
 
+        /// <summary>
+        /// Der 'absolute Pfad' der alten Updater-Exe-Datei
+        /// </summary>
+        private readonly static string _file_Old_UpdaterExe_AbsolutPath = string.Format("{0}{1}{2}", ApplicationDirectoryAbsolutPath, DirectorySeparator, OldFiles.FileNameForOldUpdaterExe);
+
+        /// <summary>
+        /// Der 'absolute Pfad' der alten UpdateChecker-Exe-Datei
+        /// </summary>
+        private readonly static string _file_Old_UpdateCheckerExe_AbsolutPath = string.Format("{0}{1}{2}", ApplicationDirectoryAbsolutPath, DirectorySeparator, OldFiles.FileNameForOldUpdateCheckerExe);
+
         #region Dateinamen
         /// <summary>
         /// Backup Readme  Datei von der Version v5.
@@ -94,6 +104,16 @@ namespace CALNORA.CatalogueVersion3.Updater.Core.Upgrade
         /// step.
         /// </summary>
         public const string FileNameForOldExe = "calnora_lubrication_catalogue.exe";
+
+        /// <summary>
+        /// Alter Updater
+        /// </summary>
+        public const string FileNameForOldUpdaterExe = "calnora_lubrication_catalogue_updater.exe";
+
+        /// <summary>
+        /// Alter UpdateChecker
+        /// </summary>
+        public const string FileNameForOldUpdateCheckerExe = "calnora_lubrication_catalogue_updatechecker.exe";
 
         /// <summary>
         /// Has no extension, so the path built from it ends in exactly 'FAQ'.
@@ -280,6 +300,28 @@ namespace CALNORA.CatalogueVersion3.Updater.Core.Upgrade
             get
             {
                 return _file_OldExe_AbsolutPath;
+            }
+        }
+
+        /// <summary>
+        /// Der 'Absolute Pfad' der alten Updater-Exe-Datei
+        /// </summary>
+        public static string File_Old_UpdaterExe_AbsolutPath
+        {
+            get
+            {
+                return _file_Old_UpdaterExe_AbsolutPath;
+            }
+        }
+
+        /// <summary>
+        /// Der 'Absolute Pfad' der alten UpdateChecker-Exe-Datei
+        /// </summary>
+        public static string File_Old_UpdateCheckerExe_AbsolutPath
+        {
+            get
+            {
+                return _file_Old_UpdateCheckerExe_AbsolutPath;
             }
         }
         #endregion
