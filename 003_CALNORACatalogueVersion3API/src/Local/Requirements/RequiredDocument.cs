@@ -96,14 +96,14 @@ namespace CALNORA.CatalogueVersion3.API.Local.Requirements
         }
 
         /// <summary>
-        /// IsRecoveryPossible stays false with this overload. Neither constructor sets
+        /// IsCritical stays false with this overload. Neither constructor sets
         /// FileRecoverySourcePath, so it stays null until assigned.
         /// </summary>
-        public RequiredDocument(string name, string filepath, bool isCritical)
+        public RequiredDocument(string name, string filepath, bool isRecoveryPossible)
         {
             Name = name;
             FilePath = filepath;
-            IsCritical = isCritical;
+            IsRecoveryPossible = isRecoveryPossible;
         }
     }
 }

@@ -87,13 +87,13 @@ namespace CALNORA.CatalogueVersion3.API.Local.Requirements
         }
 
         /// <summary>
-        /// IsRecoveryPossible stays false with this overload.
+        /// IsCritical stays false with this overload.
         /// </summary>
-        public RequiredFolder(string name, string directorypath, bool isCritical)
+        public RequiredFolder(string name, string directorypath, bool isRecoveryPossible)
         {
             Name = name;
             DirectoryPath = directorypath;
-            IsCritical = isCritical;
+            IsRecoveryPossible = isRecoveryPossible;
         }
 
 
