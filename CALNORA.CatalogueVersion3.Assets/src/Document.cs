@@ -76,6 +76,8 @@ namespace CALNORA.CatalogueVersion3.Assets
 
         public Document()
         {
+            FileName = string.Empty;
+            Password = string.Empty;
             Size = new FileSize(0);
         }
 
