@@ -707,6 +707,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             publicationAsset.PublicationTyp = reader["PublicationType"].ToString();
             publicationAsset.PublicationNumber = reader["PublicationNumber"].ToString();
             publicationAsset.PublicationID = reader["PublicationID"].ToString();
+            publicationAsset.IdentificationNumber = reader["IdentificationID"].ToString();
             publicationAsset.Language = reader["Language"].ToString();
 
             long lastPublishingDateValue = 0;
@@ -1674,6 +1675,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
                 (returnAsset as PublicationAsset).PublicationTyp = rowEntry["PublicationTyp"].ToString();
                 (returnAsset as PublicationAsset).PublicationNumber = rowEntry["PublicationNumber"].ToString();
                 (returnAsset as PublicationAsset).PublicationID = rowEntry["PublicationID"].ToString();
+                (returnAsset as PublicationAsset).IdentificationNumber = rowEntry["IdentificationID"].ToString();
                 (returnAsset as PublicationAsset).Language = rowEntry["Language"].ToString();
 
                 returnAsset = returnAsset as PublicationAsset;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 
@@ -55,12 +56,12 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
         /// </summary>
         protected void AddAParameter(string parameterName, string parameterValue)
         {
-            // Pairs with a null name or a null value are skipped silently, so the SQL text can
-            // name a parameter that is never bound.
-            if (parameterName != null && parameterValue != null)
+            // A pair with a null name is skipped. A null value is bound as NULL, because the SQL
+            // text names every parameter.
+            if (parameterName != null)
             {
                 // The value is always bound as a string, whatever the type of the column.
-                SQLiteParameter param = new SQLiteParameter(parameterName, parameterValue);
+                SQLiteParameter param = new SQLiteParameter(parameterName, (object)parameterValue ?? DBNull.Value);
                 Parameters.Add(param);
             }
         }

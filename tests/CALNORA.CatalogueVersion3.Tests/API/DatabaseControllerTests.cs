@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CALNORA.CatalogueVersion3.API.SQLite;
+using CALNORA.CatalogueVersion3.Assets;
+using CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB;
+using CALNORA.CatalogueVersion3.Tests.SQLite;
+using CALNORA.CatalogueVersion3.Updates;
+using Xunit;
+
+namespace CALNORA.CatalogueVersion3.Tests.API
+{
+    public class DatabaseControllerTests
+    {
+        [Fact]
+        public void AnAssetIsInsertedMarkedDownloadedAndListedForUpdate()
+        {
+            string folder = TestEnvironment.NewDatabaseFolder();
+            using (DatabaseController databases = new DatabaseController(folder))
+            {
+                AssetDatabase assets = databases.AssetDatabase;
+                assets.UpdateOrInsert(SQLiteDataBaseTests.NewPublication("11"));
+                assets.UpdateOrInsert(SQLiteDataBaseTests.NewImage("22"));
+
+                assets.MarkAssetAsDownloaded(assets.GetAsset("11"));
+                Assert.Equal(new[] { "11" }, assets.GetAllDownloadedPublications().Select(asset => asset.ID));
+                Assert.Empty(assets.GetAllDownloadedImages());
+
+                assets.MarkAssetAsExistAnDocumentUpdate("11");
+                Assert.Equal(new[] { "11" }, assets.GetPublicationUpdateList().Select(asset => asset.ID));
+
+                assets.MarkAssetAsNotDownloaded("11");
+                Assert.Empty(assets.GetAllDownloadedPublications());
+            }
+
+            // every write reached the file as well as the in-memory copy
+            using (DatabaseController reopened = new DatabaseController(folder))
+            {
+                Assert.Equal("Title 11", reopened.AssetDatabase.GetAsset("11").Title);
+                Assert.False(reopened.AssetDatabase.IsAssetDownloaded(reopened.AssetDatabase.GetAsset("11")));
+            }
+        }
+
+        [Fact]
+        public void ACollectionIsCreatedFilledSearchedAndRemoved()
+        {
+            using (DatabaseController databases = new DatabaseController(TestEnvironment.NewDatabaseFolder()))
+            {
+                AssetDatabase assets = databases.AssetDatabase;
+                assets.UpdateOrInsert(SQLiteDataBaseTests.NewPublication("1", "de"));
+                assets.UpdateOrInsert(SQLiteDataBaseTests.NewPublication("2", "de"));
+                Collection collection = new Collection("Pumps");
+                collection.Add(assets.GetAsset("1").Clone());
+                collection.Add(assets.GetAsset("2").Clone());
+
+                assets.InsertANewCollection(collection);
+
+                Collection stored = assets.GetAllCollections().Single();
+                Assert.Equal("de", stored.Language);
+                Assert.Equal(new[] { "1", "2" }, assets.GetAllCollectionAssets(stored).Select(asset => asset.ID));
+                Assert.Single(assets.SearchForCollections("Pum%", CollectionType.PublicationCollection.ToString(), "de", null));
+                Assert.Empty(assets.SearchForCollections("Valves", CollectionType.PublicationCollection.ToString(), "de", null));
+
+                assets.RemoveACollectionAsset(assets.GetAllCollectionAssets(stored).First());
+                Assert.Equal(new[] { "2" }, assets.GetAllCollectionAssets(stored).Select(asset => asset.ID));
+
+                assets.RemoveACollection(assets.GetAllCollections().Single());
+                Assert.Empty(assets.GetAllCollections());
+            }
+        }
+
+        [Fact]
+        public void PersonalSettingsAreStored()
+        {
+            string folder = TestEnvironment.NewDatabaseFolder();
+            using (DatabaseController databases = new DatabaseController(folder))
+            {
+                ConfigurationDatabaseEntry configuration = databases.PersonalDatabase.GetCatalogueConfiguration();
+                Assert.True(configuration.IsActivateImageFeature);
+                configuration.IsActivateImageFeature = false;
+                configuration.SelectedGUILanguage = "de";
+                databases.PersonalDatabase.UpdateIsImageFeatureActivated(configuration);
+                databases.PersonalDatabase.UpdateSelectedGUILanguage(configuration);
+            }
+
+            using (DatabaseController reopened = new DatabaseController(folder))
+            {
+                ConfigurationDatabaseEntry configuration = reopened.PersonalDatabase.GetCatalogueConfiguration();
+                Assert.False(configuration.IsActivateImageFeature);
+                Assert.True(configuration.IsActivatePublicationFeature);
+                Assert.Equal("de", configuration.SelectedGUILanguage);
+            }
+        }
+
+        [Fact]
+        public void TheUpdaterDatabaseKeepsVersionIntervalAndUpdateState()
+        {
+            using (DatabaseController databases = new DatabaseController(TestEnvironment.NewDatabaseFolder()))
+            {
+                UpdaterDatabase updater = databases.UpdaterDatabase;
+                Assert.Equal("3.0.0", updater.CurrentApplicationVersion.ToString());
+                Assert.True(updater.IsSolrIndexUpdateNessesary);
+                Assert.True(updater.IsContentUpdateNessesary);
+
+                updater.ChangeUpdateInterval(updater.GetUpdateIntervals().Single(interval => interval.IntervalInDays == 7));
+                updater.TryToUpdateSolrIndexIsDone(true);
+                updater.TryToUpdateContentIsDone(false);
+                Assert.False(updater.IsSolrIndexUpdateNessesary);
+                Assert.True(updater.NextSolrIndexUpdateTime > DateTime.UtcNow.AddDays(6));
+                Assert.True(updater.IsContentUpdateNessesary);
+
+                updater.ChangeExistsAnApplicationUpdateState(true);
+                updater.TryToSkippedUpdate();
+                Assert.True(updater.ExistsAnApplicationUpdate);
+                Assert.True(updater.IsLastApplicationUpdateFailed);
+                Assert.Equal(DateTime.UtcNow.Date, updater.LastApplicationUpdateTime.Date);
+
+                updater.TryToUpdateApplicationIsDone(true);
+                updater.ChangeCurrentApplicationVersion(new CatalogueVersion(3, 1, 0));
+                Assert.False(updater.ExistsAnApplicationUpdate);
+                Assert.False(updater.IsLastApplicationUpdateFailed);
+                Assert.Equal("3.1.0", updater.CurrentApplicationVersion.ToString());
+            }
+        }
+    }
+}
