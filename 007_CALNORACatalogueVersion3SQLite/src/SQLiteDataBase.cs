@@ -2340,6 +2340,38 @@ namespace CALNORA.CatalogueVersion3.SQLite
             return entry;
         }
 
+        /// <summary>
+        /// Gets the version entry of the given application version
+        /// </summary>
+        public CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.VersionEntry GetVersionEntry(int majorVersion, int minorVersion, int patchVersion)
+        {
+            CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.VersionEntry entry = null;
+
+            using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
+            {
+                sqlSelect.CommandText = @"SELECT * FROM Version WHERE MajorVersion = @param1 AND MinorVersion = @param2 AND PatchVersion = @param3 LIMIT 1";
+                sqlSelect.Parameters.Add(new SQLiteParameter("@param1", majorVersion));
+                sqlSelect.Parameters.Add(new SQLiteParameter("@param2", minorVersion));
+                sqlSelect.Parameters.Add(new SQLiteParameter("@param3", patchVersion));
+                using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        entry = new CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.VersionEntry();
+                        entry.VersionID = int.Parse(reader["Version_ID"].ToString());
+                        entry.MajorVersion = int.Parse(reader["MajorVersion"].ToString());
+                        entry.MinorVersion = int.Parse(reader["MinorVersion"].ToString());
+                        entry.PatchVersion = int.Parse(reader["PatchVersion"].ToString());
+                        Int64 timestamp = 0;
+                        Int64.TryParse(reader["Introduced"].ToString(), out timestamp);
+                        entry.Introduced = new DateTime(timestamp);
+                    }
+                }
+            }
+
+            return entry;
+        }
+
         public List<CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.MigrationInfoEntry> GetMigrationTableInfoEntries()
         {
             List<CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.MigrationInfoEntry> entries = new List<CALNORA.CatalogueVersion3.SQLite.Models.UsageDB.MigrationInfoEntry>();

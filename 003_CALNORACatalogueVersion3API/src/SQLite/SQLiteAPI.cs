@@ -652,6 +652,41 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
             return InMemoryUsageDatabase.GetPersistentUsageEntry();
         }
 
+        internal ClientEntry GetClientEntry()
+        {
+            return InMemoryUsageDatabase.GetClientEntry();
+        }
+
+        internal VersionEntry GetVersionEntry(int majorVersion, int minorVersion, int patchVersion)
+        {
+            return InMemoryUsageDatabase.GetVersionEntry(majorVersion, minorVersion, patchVersion);
+        }
+
+        internal ClientLanguageEntry GetLastClientLanguageEntry()
+        {
+            return InMemoryUsageDatabase.GetLastClientLanguageEntry();
+        }
+
+        internal DocumentInteractionEntry GetDocumentInteractionEntry(string sessionID, string assetID, int interactionID, string lastPublishingDate, int featureTypeID)
+        {
+            return InMemoryUsageDatabase.GetDocumentInteractionEntry(sessionID, assetID, interactionID, lastPublishingDate, featureTypeID);
+        }
+
+        internal ConverterTopicInteractionEntry GetConverterTopicInteractionEntry(string sessionID, string topicID, int interactionID, int featureTypeID)
+        {
+            return InMemoryUsageDatabase.GetConverterTopicInteractionEntry(sessionID, topicID, interactionID, featureTypeID);
+        }
+
+        internal ConverterUnitInteractionEntry GetConverterUnitInteractionEntry(string sessionID, string topicID, string unitID, int interactionID, int featureTypeID)
+        {
+            return InMemoryUsageDatabase.GetConverterUnitInteractionEntry(sessionID, topicID, unitID, interactionID, featureTypeID);
+        }
+
+        internal ConverterCalculatorInteractionEntry GetConverterCalculatorInteractionEntry(string sessionID, int interactionID, int featureTypeID)
+        {
+            return InMemoryUsageDatabase.GetConverterCalculatorInteractionEntry(sessionID, interactionID, featureTypeID);
+        }
+
         /// <summary>
         /// The asset row goes in before its document row. The document's row ID from the file
         /// database is then written to the asset's LatestFile column, so the two calls cannot be
@@ -772,6 +807,70 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
             var result = LocalUsageDatabase.InsertWithReturnOfLastRowID(usageInsertQuery);
             InMemoryUsageDatabase.Insert(usageInsertQuery);
             return result;
+        }
+
+        /// <summary>
+        /// Returns the new client's row ID from the file database.
+        /// </summary>
+        internal int InsertClientEntry(ClientEntry clientEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.ClientTable.InsertQuery(clientEntry);
+            var result = LocalUsageDatabase.InsertWithReturnOfLastRowID(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+            return result;
+        }
+
+        /// <summary>
+        /// Returns the new version's row ID from the file database.
+        /// </summary>
+        internal int InsertVersionEntry(VersionEntry versionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.VersionTable.InsertQuery(versionEntry);
+            var result = LocalUsageDatabase.InsertWithReturnOfLastRowID(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+            return result;
+        }
+
+        internal void InsertSessionEntry(SessionEntry sessionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.SessionTable.InsertQuery(sessionEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+        }
+
+        internal void InsertClientLanguageEntry(ClientLanguageEntry clientLanguageEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.ClientLanguageTable.InsertQuery(clientLanguageEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+        }
+
+        internal void InsertDocumentInteractionEntry(DocumentInteractionEntry documentInteractionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.DocumentInteractionTable.InsertQuery(documentInteractionEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+        }
+
+        internal void InsertConverterTopicInteractionEntry(ConverterTopicInteractionEntry converterTopicInteractionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.ConverterTopicInteractionTable.InsertQuery(converterTopicInteractionEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+        }
+
+        internal void InsertConverterUnitInteractionEntry(ConverterUnitInteractionEntry converterUnitInteractionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.ConverterUnitInteractionTable.InsertQuery(converterUnitInteractionEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
+        }
+
+        internal void InsertConverterCalculatorInteractionEntry(ConverterCalculatorInteractionEntry converterCalculatorInteractionEntry)
+        {
+            var insertQuery = new SQLiteQueries.UsageDB.ConverterCalculatorInteractionTable.InsertQuery(converterCalculatorInteractionEntry);
+            LocalUsageDatabase.Insert(insertQuery);
+            InMemoryUsageDatabase.Insert(insertQuery);
         }
 
         /// <summary>
@@ -1276,6 +1375,34 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         internal void UpdatePersistentUsageEntry(PersistentUsageEntry persistentUsageEntry)
         {
             var updateQuery = new PersistentUsageTable.UpdateQuery(persistentUsageEntry);
+            InMemoryUsageDatabase.Update(updateQuery);
+            LocalUsageDatabase.Update(updateQuery);
+        }
+
+        internal void UpdateDocumentInteractionEntry(DocumentInteractionEntry documentInteractionEntry)
+        {
+            var updateQuery = new SQLiteQueries.UsageDB.DocumentInteractionTable.UpdateQuery(documentInteractionEntry);
+            InMemoryUsageDatabase.Update(updateQuery);
+            LocalUsageDatabase.Update(updateQuery);
+        }
+
+        internal void UpdateConverterTopicInteractionEntry(ConverterTopicInteractionEntry converterTopicInteractionEntry)
+        {
+            var updateQuery = new SQLiteQueries.UsageDB.ConverterTopicInteractionTable.UpdateQuery(converterTopicInteractionEntry);
+            InMemoryUsageDatabase.Update(updateQuery);
+            LocalUsageDatabase.Update(updateQuery);
+        }
+
+        internal void UpdateConverterUnitInteractionEntry(ConverterUnitInteractionEntry converterUnitInteractionEntry)
+        {
+            var updateQuery = new SQLiteQueries.UsageDB.ConverterUnitInteractionTable.UpdateQuery(converterUnitInteractionEntry);
+            InMemoryUsageDatabase.Update(updateQuery);
+            LocalUsageDatabase.Update(updateQuery);
+        }
+
+        internal void UpdateConverterCalculatorInteractionEntry(ConverterCalculatorInteractionEntry converterCalculatorInteractionEntry)
+        {
+            var updateQuery = new SQLiteQueries.UsageDB.ConverterCalculatorInteractionTable.UpdateQuery(converterCalculatorInteractionEntry);
             InMemoryUsageDatabase.Update(updateQuery);
             LocalUsageDatabase.Update(updateQuery);
         }

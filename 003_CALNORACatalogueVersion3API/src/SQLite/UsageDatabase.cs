@@ -1,4 +1,5 @@
 using CALNORA.CatalogueVersion3.SQLite.Models.UsageDB;
+using CALNORA.CatalogueVersion3.Updates;
 
 namespace CALNORA.CatalogueVersion3.API.SQLite
 {
@@ -59,6 +60,107 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
         public void DeletePersistentUsageEntry(PersistentUsageEntry persistentUsageEntry)
         {
             DatabaseController.DeletePersistentUsageEntry(persistentUsageEntry);
+        }
+
+        //Usage tracking entries
+        public CatalogueVersion GetCurrentApplicationVersion()
+        {
+            return DatabaseController.GetCurrentApplicationVersion();
+        }
+
+        public ClientEntry GetClientEntry()
+        {
+            return DatabaseController.GetClientEntry();
+        }
+
+        public int InsertClientEntry(ClientEntry clientEntry)
+        {
+            return DatabaseController.InsertClientEntry(clientEntry);
+        }
+
+        public VersionEntry GetVersionEntry(int majorVersion, int minorVersion, int patchVersion)
+        {
+            return DatabaseController.GetVersionEntry(majorVersion, minorVersion, patchVersion);
+        }
+
+        public int InsertVersionEntry(VersionEntry versionEntry)
+        {
+            return DatabaseController.InsertVersionEntry(versionEntry);
+        }
+
+        public void InsertSessionEntry(SessionEntry sessionEntry)
+        {
+            DatabaseController.InsertSessionEntry(sessionEntry);
+        }
+
+        public ClientLanguageEntry GetLastClientLanguageEntry()
+        {
+            return DatabaseController.GetLastClientLanguageEntry();
+        }
+
+        public void InsertClientLanguageEntry(ClientLanguageEntry clientLanguageEntry)
+        {
+            DatabaseController.InsertClientLanguageEntry(clientLanguageEntry);
+        }
+
+        public DocumentInteractionEntry GetDocumentInteractionEntry(string sessionID, string assetID, int interactionID, string lastPublishingDate, int featureTypeID)
+        {
+            return DatabaseController.GetDocumentInteractionEntry(sessionID, assetID, interactionID, lastPublishingDate, featureTypeID);
+        }
+
+        public void InsertDocumentInteractionEntry(DocumentInteractionEntry documentInteractionEntry)
+        {
+            DatabaseController.InsertDocumentInteractionEntry(documentInteractionEntry);
+        }
+
+        public void UpdateDocumentInteractionEntry(DocumentInteractionEntry documentInteractionEntry)
+        {
+            DatabaseController.UpdateDocumentInteractionEntry(documentInteractionEntry);
+        }
+
+        public ConverterTopicInteractionEntry GetConverterTopicInteractionEntry(string sessionID, string topicID, int interactionID, int featureTypeID)
+        {
+            return DatabaseController.GetConverterTopicInteractionEntry(sessionID, topicID, interactionID, featureTypeID);
+        }
+
+        public void InsertConverterTopicInteractionEntry(ConverterTopicInteractionEntry converterTopicInteractionEntry)
+        {
+            DatabaseController.InsertConverterTopicInteractionEntry(converterTopicInteractionEntry);
+        }
+
+        public void UpdateConverterTopicInteractionEntry(ConverterTopicInteractionEntry converterTopicInteractionEntry)
+        {
+            DatabaseController.UpdateConverterTopicInteractionEntry(converterTopicInteractionEntry);
+        }
+
+        public ConverterUnitInteractionEntry GetConverterUnitInteractionEntry(string sessionID, string topicID, string unitID, int interactionID, int featureTypeID)
+        {
+            return DatabaseController.GetConverterUnitInteractionEntry(sessionID, topicID, unitID, interactionID, featureTypeID);
+        }
+
+        public void InsertConverterUnitInteractionEntry(ConverterUnitInteractionEntry converterUnitInteractionEntry)
+        {
+            DatabaseController.InsertConverterUnitInteractionEntry(converterUnitInteractionEntry);
+        }
+
+        public void UpdateConverterUnitInteractionEntry(ConverterUnitInteractionEntry converterUnitInteractionEntry)
+        {
+            DatabaseController.UpdateConverterUnitInteractionEntry(converterUnitInteractionEntry);
+        }
+
+        public ConverterCalculatorInteractionEntry GetConverterCalculatorInteractionEntry(string sessionID, int interactionID, int featureTypeID)
+        {
+            return DatabaseController.GetConverterCalculatorInteractionEntry(sessionID, interactionID, featureTypeID);
+        }
+
+        public void InsertConverterCalculatorInteractionEntry(ConverterCalculatorInteractionEntry converterCalculatorInteractionEntry)
+        {
+            DatabaseController.InsertConverterCalculatorInteractionEntry(converterCalculatorInteractionEntry);
+        }
+
+        public void UpdateConverterCalculatorInteractionEntry(ConverterCalculatorInteractionEntry converterCalculatorInteractionEntry)
+        {
+            DatabaseController.UpdateConverterCalculatorInteractionEntry(converterCalculatorInteractionEntry);
         }
     }
 }
