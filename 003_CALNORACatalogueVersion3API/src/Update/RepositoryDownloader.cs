@@ -171,7 +171,7 @@ namespace CALNORA.CatalogueVersion3.API.Update
         private static void CreateUpdateFileForCatalogueUpdateConfiguration()
         {
             var updateFile = new UpdateFile();
-            updateFile.Source = "http://downloads.example/DigitalCatalogueUpdates.calnora";
+            updateFile.Source = WebAPI.DownloadServerAddress + "/DigitalCatalogueUpdates.calnora";
             updateFile.DownloadDestination = string.Format("{0}{1}CatalogueUpdates.calnora", LocalDirectories.Folder_LocalTemp_Download_AbsolutPath, LocalDirectories.DirectorySeparator);
             updateFile.FileName = "Catalogue Update Configuration";
             updateFile.Md5CheckSum = "";

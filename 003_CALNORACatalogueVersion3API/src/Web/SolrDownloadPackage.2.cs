@@ -9,7 +9,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
     public class SolrDownloadPackageCurrent : SolrDownloadPackage
     {
         public SolrDownloadPackageCurrent()
-            : base("currentSolrIndex", "http://downloads.example/solr-current.zip")
+            : base("currentSolrIndex", WebAPI.DownloadServerAddress + "/solr-current.zip")
         {
         }
 
@@ -47,7 +47,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
     public class SolrDownloadPackageBackUp : SolrDownloadPackage
     {
         public SolrDownloadPackageBackUp()
-            : base("backupSolarIndex", "http://downloads.example/solr-previous.zip")
+            : base("backupSolarIndex", WebAPI.DownloadServerAddress + "/solr-previous.zip")
         {
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using log4net;
@@ -13,6 +14,23 @@ namespace CALNORA.CatalogueVersion3.API.Web
         private const string WordForContentLength = "Content-Length";
         private const int RequestTimeout = 3000;    
         private static readonly ILog Log = LogManager.GetLogger("WebAPI");
+
+        /// <summary>
+        /// The key of the download server's address in the appSettings of the program's .config.
+        /// </summary>
+        public const string DownloadServerAddressSetting = "DownloadServerAddress";
+
+        private static string _downloadServerAddress = ConfigurationManager.AppSettings[DownloadServerAddressSetting] ?? "http://downloads.example";
+
+        /// <summary>
+        /// The address of the download server (CDN) without a trailing slash, e.g.
+        /// "http://downloads.example"; the update list and the search index are fetched from it.
+        /// </summary>
+        public static string DownloadServerAddress
+        {
+            get { return _downloadServerAddress; }
+            set { _downloadServerAddress = value; }
+        }
 
         public static HttpWebResponse GetHeaderInformation(string url, int requestTimeOut = RequestTimeout)
         {

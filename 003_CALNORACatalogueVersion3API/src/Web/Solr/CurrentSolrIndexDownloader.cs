@@ -3,7 +3,7 @@ namespace CALNORA.CatalogueVersion3.API.Web.Solr
     public sealed class CurrentSolrIndexDownloader : SolrIndexDownloader
     {
         public CurrentSolrIndexDownloader()
-            : base("http://downloads.example/solr-current.zip")
+            : base(WebAPI.DownloadServerAddress + "/solr-current.zip")
         {            
         }
     }

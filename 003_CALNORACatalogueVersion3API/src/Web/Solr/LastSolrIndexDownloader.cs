@@ -4,7 +4,7 @@ namespace CALNORA.CatalogueVersion3.API.Web.Solr
     {
 
         public LastSolrIndexDownloader()
-            : base("http://downloads.example/solr-previous.zip")
+            : base(WebAPI.DownloadServerAddress + "/solr-previous.zip")
         {
         }
     }
