@@ -162,9 +162,10 @@ namespace CALNORA.CatalogueVersion3.API.Web
                     }
                 }
 
-                // The list is empty while the worker still runs, so it is flagged here so the
-                // branch below fires when the worker ends.
-                if (IsDownloading && (PackageList.Count == 0) && Queue.IsWorking)
+                // The list is empty while the worker still runs (or has already emptied the
+                // queue, when it ended within one poll), so it is flagged here so the branch below
+                // fires when the worker ends.
+                if (IsDownloading && (PackageList.Count == 0) && (Queue.IsWorking || Queue.QueueCount == 0))
                 {
                     IsDownloading = false;
                     WasDownloading = true;
