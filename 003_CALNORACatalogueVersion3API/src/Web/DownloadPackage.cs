@@ -548,6 +548,9 @@ namespace CALNORA.CatalogueVersion3.API.Web
 
                 // Do subsequently work
                 DoWorksAfterSuccessfullyDownload(cancelToken);
+                // A failure raised by the subsequent work ends the process like a failed download.
+                if (!IsDownloadSuccessfully)
+                    return;
             }
             // Checking skip downlaodprocess
             else if (SkipDownloadProcess)
@@ -637,6 +640,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
         /// <param name="exception">The exception.</param>
         protected void RaiseFailedEvent(Exception exception)
         {
+            IsDownloadSuccessfully = false;
             FailedEvent?.Invoke(this, exception, ActionAfterProcessFailed);
         }
 
