@@ -9,6 +9,7 @@ using System.Windows.Interop;
 using CALNORA.CatalogueVersion3.API.Web;
 using CALNORA.CatalogueVersion3.API.SQLite;
 using CALNORA.CatalogueVersion3.API.Local;
+using CALNORA.CatalogueVersion3.SQLite;
 
 using CALNORA.CatalogueVersion3.Updater.Views;
 
@@ -40,6 +41,11 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         /// Log4Net Logger
         /// </summary>
         private static readonly ILog Log = LogManager.GetLogger("CurrentRuntime");
+
+        /// <summary>
+        /// The folder beside the updater holding the databases' schema (&lt;name&gt;.sql).
+        /// </summary>
+        private const string FolderNameForSchema = "schema";
 
         /// <summary>
         /// Is the main application closed
@@ -120,6 +126,8 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
                     // every later read returns the same controller, even if the directory changes.
                     string applicationDirectoryPath = LocalDirectories.ApplicationDirectoryAbsolutPath;
 
+                    // Databases that are missing are made from the schema shipped beside the updater.
+                    SQLiteDatabaseCreator.CreateMissingDatabases(applicationDirectoryPath, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FolderNameForSchema));
                     _dataBases = new DatabaseController(applicationDirectoryPath);
                 }
 
