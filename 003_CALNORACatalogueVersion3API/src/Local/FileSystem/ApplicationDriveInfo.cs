@@ -154,10 +154,7 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
 
         public static Boolean IsEnoughSpaceOnWinDrive(Int64 neededSpace)
         {
-            String windowsDrivePath = Path.GetPathRoot(Environment.SystemDirectory);
-            string driveLetter = windowsDrivePath.Substring(0, 1);
-
-            DriveInfo windowsDrive = new DriveInfo(driveLetter);
+            DriveInfo windowsDrive = GetCurrentWindowsDrive();
 
             Int64 availableSpace = windowsDrive.AvailableFreeSpace;
 
@@ -171,10 +168,14 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
             return GetCurrentWindowsDrive().TotalSize;
         }
 
+        /// <summary>
+        /// The drive Windows runs from. Where there is no Windows system folder (Mono on Linux,
+        /// where SystemDirectory is empty) the root of the temp folder's file system stands for it.
+        /// </summary>
         public static DriveInfo GetCurrentWindowsDrive()
         {
-            String windowsDrivePath = Path.GetPathRoot(Environment.SystemDirectory);
-            string driveLetter = windowsDrivePath.Substring(0, 1);
+            String systemDirectory = Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : Path.GetTempPath();
+            String windowsDrivePath = Path.GetPathRoot(systemDirectory);
 
             DriveInfo windowsDrive = new DriveInfo(windowsDrivePath);
 
