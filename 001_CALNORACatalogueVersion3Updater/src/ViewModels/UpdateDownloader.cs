@@ -177,7 +177,12 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
 
             this.RaiseStartDownload();
             this.RaiseStateProgressChanged(0, 100);
-            this.Download(filesToDownload);
+            bool downloadIsOk = this.Download(filesToDownload);
+
+            if (!downloadIsOk)
+            {
+                return;
+            }
 
             bool checkIsOk = this.Check(filesToDownload);
             if (!checkIsOk)
@@ -340,7 +345,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
             }
         }
 
-        private void Download(List<UpdateFile> filesToDownload)
+        private bool Download(List<UpdateFile> filesToDownload)
         {
             Log.Debug("Does Download with list of to files");
 
@@ -412,7 +417,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
             {
                 this.RaiseUpdateFailed(exception);
                 Thread.Sleep(100);
-                return;
+                return false;
             }
 
             Log.Debug("Add download packages to download controller.");
@@ -447,6 +452,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
 
             if (exception != null) this.RaiseUpdateFailed(exception);
             Thread.Sleep(100);
+            return exception == null;
         }
 
         private bool ExistsAnInternetConnection(string url)
@@ -746,7 +752,40 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
 
         private void Remove(List<RemovePath> removePathes)
         {
-            Log.Debug("Remove list of RemovePath? > Not implement.");
+            Log.Debug("Remove list of RemovePath.");
+
+            // relative to app dir
+            string applicationPath = LocalDirectories.ApplicationDirectoryAbsolutPath;
+            // if the path is in the bin folder -> remove bin folder
+            if (LocalDirectories.ApplicationDirectoryAbsolutPath.EndsWith(LocalDirectories.Folder_Application_Bin_RelativePath))
+            {
+                applicationPath = $"{applicationPath}..{LocalDirectories.DirectorySeparator}..{LocalDirectories.DirectorySeparator}..{LocalDirectories.DirectorySeparator}..{LocalDirectories.DirectorySeparator}";
+            }
+
+            foreach (RemovePath removePath in removePathes)
+            {
+                string path = removePath.Path;
+                if (path.StartsWith("\\")) path = path.Remove(0, 1);
+                string removeFileDirectoryPath = Path.Combine(applicationPath, path);
+
+                try
+                {
+                    if (File.Exists(removeFileDirectoryPath))
+                    {
+                        Log.Info($"Try to delete File {removeFileDirectoryPath}");
+                        File.Delete(removeFileDirectoryPath);
+                    }
+                    else if (Directory.Exists(removeFileDirectoryPath))
+                    {
+                        Log.Info($"Try to delete Folder include Content {removeFileDirectoryPath}");
+                        new DirectoryInfo(removeFileDirectoryPath).DeleteIncludeContent();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.Error($"Can´t remove {removeFileDirectoryPath} - Go to next path.", ex);
+                }
+            }
         }
 
         private bool Unzip(List<UpdateFile> filesToDownload)
