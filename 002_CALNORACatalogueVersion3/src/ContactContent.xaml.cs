@@ -1,5 +1,4 @@
 using CALNORA.CatalogueVersion3.API.Local;
-using CALNORA.CatalogueVersion3.API.Local.Creator;
 using CALNORA.CatalogueVersion3.API.Local.Requirements;
 using CALNORA.CatalogueVersion3.API.Zip;
 using CALNORA.CatalogueVersion3.ViewModels.Views;

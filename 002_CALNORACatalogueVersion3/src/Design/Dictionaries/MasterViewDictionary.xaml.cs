@@ -1,15 +1,8 @@
 using CALNORA.CatalogueVersion3.Assets;
-using CALNORA.CatalogueVersion3.API.Applications.MasterWorkspaceAccess;
-using CALNORA.CatalogueVersion3.API.Framework.Constants.Assets;
-using CALNORA.CatalogueVersion3.API.Framework.Constants.Search;
-using CALNORA.CatalogueVersion3.API.Framework.Constants.Settings;
-using CALNORA.CatalogueVersion3.API.Framework.Constants.WindowsNames;
 using CALNORA.CatalogueVersion3.Models.Sorting;
 using CALNORA.CatalogueVersion3.UserControls;
 using CALNORA.CatalogueVersion3.Views.Controls.Animations;
-using CALNORA.CatalogueVersion3.Views.Controls.Trees.EventArguments;
 using CALNORA.CatalogueVersion3.Views.Controls.Views;
-using CALNORA.CatalogueVersion3.Views.Converter.General;
 using System;
 using System.Collections.Generic;
 using System.Windows;

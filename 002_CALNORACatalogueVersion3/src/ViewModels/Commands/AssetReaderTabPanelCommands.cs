@@ -2,10 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using CALNORA.CatalogueVersion3.Assets.Asset;
 using CALNORA.CatalogueVersion3.Core;
 
-using CALNORA.CatalogueVersion3.Models.Publications;
 
 namespace CALNORA.CatalogueVersion3.ViewModels.Commands
 {

@@ -14,7 +14,6 @@ using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Core.Download;
 using CALNORA.CatalogueVersion3.SQLite.Models.UsageDB;
 using CALNORA.CatalogueVersion3.Updates;
-using CALNORA.CatalogueVersion3.Updates.Exceptions;
 using CALNORA.CatalogueVersion3.Views;
 using CALNORA.CatalogueVersion3.Views.Controls.Views;
 using CALNORA.CatalogueVersion3.Views.Dialogs;

@@ -76,8 +76,8 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
             Subject = string.Format("{0} {1} {2}", CurrentLanguage.EmailTechnicalSupportSubject, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString());
             YammGroupSubject = string.Format("{0} {1} {2}", CurrentLanguage.EmailInvitationRequestsToYammerGroupSubject, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString());
             CALNORARecipient = new Recipient(CurrentLanguage.EmailTechnicalSupportRecipientCALNORA);
-            WGRecipient = new Recipient(CurrentLanguage.EmailTechnicalSupportRecipientWGS);
-            CALNORAYammerRecipient = new Recipient(CurrentLanguage.EmailYammerGroupRecipientWGS);
+            WGRecipient = new Recipient(CurrentLanguage.EmailTechnicalSupportRecipientMELVINEX);
+            CALNORAYammerRecipient = new Recipient(CurrentLanguage.EmailYammerGroupRecipientMELVINEX);
 
             // One recipient list and one mail object are shared by both mail commands; each
             // command fills them before sending and clears them afterwards so recipients don't

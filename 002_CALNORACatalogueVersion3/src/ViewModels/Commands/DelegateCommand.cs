@@ -12,7 +12,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
         private Action<object> executeAction;
        
         private Predicate<object> canExecuteFunc;
-        public DelegateCommand(string name, Action<object> executeAction, Predicate<object> canExecuteFunc, InputGesture inputGesture) : base(name, inputGesture)
+        public DelegateCommand(string name, Action<object> executeAction, Predicate<object> canExecuteFunc, InputGesture inputGesture = null) : base(name, inputGesture)
         {
             this.executeAction = executeAction;
             this.canExecuteFunc = canExecuteFunc;

@@ -7,11 +7,7 @@ using CALNORA.CatalogueVersion3.API.Printing;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Core.Download;
-using CALNORA.CatalogueVersion3.ViewModels.Interfaces;
 using CALNORA.CatalogueVersion3.Views.Dialogs;
-using CALNORA.CatalogueVersion3.Views.SideBarControls.PublicationControl;
-using CALNORA.CatalogueVersion3.Views.SideBarControls.SortBySearchResult;
-using CALNORA.CatalogueVersion3.Views.XamlControls.Publications;
 using CALNORA.Extensions;
 using System;
 using System.Collections.Generic;
@@ -47,7 +43,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
 
         private string body = string.Format("{0}\r\n\r\n{1}", Core.CurrentLanguage.EmailPublicationsSalutation, Core.CurrentLanguage.EmailPublicationsBody);
 
-        public PDFViewerCommands(Views.Controls.Viewer.PDFViewer viewer)
+        public PDFViewerCommands(CALNORA.CatalogueVersion3.Views.Controls.Viewer.PDFViewer viewer)
         {
             // The panel is captured once, so every command acts on this viewer's panel even if the
             // viewer's property changes later.
@@ -224,7 +220,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
             }, isPdfLoaded, new KeyGesture(Key.D1, ModifierKeys.Control));
         }
 
-        private void RegisterInputBindings(Views.Controls.Viewer.PDFViewer viewer)
+        private void RegisterInputBindings(CALNORA.CatalogueVersion3.Views.Controls.Viewer.PDFViewer viewer)
         {
             // Unlike the image commands, every public property is cast to BaseCommand; a property
             // of another type fails the cast, which is caught and logged so binding continues with

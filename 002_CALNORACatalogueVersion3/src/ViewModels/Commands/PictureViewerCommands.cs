@@ -10,12 +10,12 @@ using CALNORA.CatalogueVersion3.API.Local.FileSystem.Models.AvailableSpaceModel;
 using CALNORA.CatalogueVersion3.API.Printing;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.Core;
-using CALNORA.CatalogueVersion3.Core.CoreExtensions;
 using CALNORA.CatalogueVersion3.Core.Download;
 using CALNORA.CatalogueVersion3.SQLite.Models.UsageDB;
 using CALNORA.CatalogueVersion3.Views;
 using CALNORA.CatalogueVersion3.Views.Controls.Viewer;
 using CALNORA.CatalogueVersion3.Views.Dialogs;
+using ImageControl = System.Windows.Controls.Image;
 
 namespace CALNORA.CatalogueVersion3.ViewModels.Commands
 {

@@ -11,13 +11,11 @@ using CALNORA.CatalogueVersion3.API.Local.FileSystem.Models.AvailableSpaceModel;
 using CALNORA.CatalogueVersion3.API.Printing;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.Core;
-using CALNORA.CatalogueVersion3.Core.CoreExtensions;
 using CALNORA.CatalogueVersion3.Core.Download;
 using CALNORA.CatalogueVersion3.Logging;
 using CALNORA.CatalogueVersion3.SQLite.Models.UsageDB;
 using CALNORA.CatalogueVersion3.Views;
 using CALNORA.CatalogueVersion3.Views.Dialogs;
-using CALNORA.CatalogueVersion3.Views.XamlControls.FrameViewer;
 using CALNORA.CatalogueVersion3.Views.XamlControls.Publication;
 
 namespace CALNORA.CatalogueVersion3.ViewModels.Commands

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using log4net;
+using CALNORA.CatalogueVersion3.API;
 using CALNORA.CatalogueVersion3.API.Local;
 using CALNORA.CatalogueVersion3.API.Local.FileSystem.Models.AvailableSpaceModel;
 using CALNORA.CatalogueVersion3.API.Local.Requirements;
@@ -901,7 +902,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Views
                         if (IgnoredDirectoryName.Find(folderName => folderName.Equals(directoryInfo.Name)) == null)
                         {
                             // Search for empty files in the subdirectories
-                            GetFileFromCurrentPath(directoryInfo.FullName, toFilledList, false);
+                            GetFileFromCurrentPath(directoryInfo.FullName, toFilledList, emptyFilesOnly);
                         }
                     }
 				}
@@ -924,7 +925,12 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Views
 
                 foreach (FileInfo file in files)
                 {
+                    if (emptyFilesOnly && file.Length > 0)
+                    {
+                        continue;
+                    }
                     Tuple<String, String> fileNamePathTuple = new Tuple<String, String>(file.Name, file.FullName);
+                    toFilledList.Add(fileNamePathTuple);
                 }
             }
             catch (Exception e)

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Models.Languages;
-using CALNORA.CatalogueVersion3.Models.Publications;
 using CALNORA.CatalogueVersion3.Models.Settings;
 
 namespace CALNORA.CatalogueVersion3.ViewModels.Views

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Microsoft.Practices.EnterpriseLibrary.Logging;
-using CALNORA.CatalogueVersion3.Assets.Resources.Localization;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Exceptions;
 using CALNORA.CatalogueVersion3.Models.Calculator;

@@ -71,7 +71,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Settings
             this.Features = CurrentRuntime.Features;
             
             
-            // The DataGrid's ItemsSource is "{Binding}", so every entry of Features becomes a row.
+            // The DataGrid's ItemsSource is "{Binding FeatureList}", so every feature becomes a row.
             root.DataContext = Features;
             
             CurrentRuntime.ApplicationLanguageChanged += CurrentRuntime_ApplicationLanguageChanged;
@@ -136,7 +136,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Settings
 
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
-            // The CheckBox binds IsActive one way, so ticking it never writes back. The state
+            // The CheckBox binds IsActivate one way, so ticking it never writes back. The state
             // changes only through ChangeActiveState on the row of the current cell, and
             // ActiveStateChange then persists it.
             DataGridCellInfo selectedCell = FeatureList.CurrentCell;

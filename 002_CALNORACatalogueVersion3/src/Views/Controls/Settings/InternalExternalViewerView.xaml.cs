@@ -1,4 +1,3 @@
-using CALNORA.CatalogueVersion3.Assets.Models;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Models.Settings;
 using CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB;

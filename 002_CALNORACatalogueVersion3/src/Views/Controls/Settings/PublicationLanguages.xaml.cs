@@ -1,7 +1,6 @@
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Models.Features;
 using CALNORA.CatalogueVersion3.Models.Languages;
-using CALNORA.CatalogueVersion3.Models.PublicationLanguages;
 using CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB;
 using System;
 using System.Linq;

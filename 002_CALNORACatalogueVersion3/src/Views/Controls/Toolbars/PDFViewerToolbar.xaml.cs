@@ -27,7 +27,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Toolbars
 
             // An update may already be running when the toolbar is built, and UpdateStarted will
             // not fire again, so the animation is started here.
-            if (CurrentRuntime.UpdateController.IsDownloadRunning)
+            if (CurrentRuntime.DownloadController.IsDownloading)
             {
                 CurrentRuntime_UpdateStart();
             }

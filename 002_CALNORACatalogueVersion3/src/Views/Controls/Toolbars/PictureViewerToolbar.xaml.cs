@@ -26,7 +26,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Toolbars
 
             // Picks up an update that was already running when the toolbar was built, because
             // UpdateStarted has already fired.
-            if (CurrentRuntime.UpdateController.IsDownloadRunning)
+            if (CurrentRuntime.DownloadController.IsDownloading)
             {
                 CurrentRuntime_UpdateStart();
             }

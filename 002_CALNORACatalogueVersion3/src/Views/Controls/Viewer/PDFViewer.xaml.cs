@@ -1,5 +1,4 @@
 using log4net;
-using Microsoft.Practices.EnterpriseLibrary.Logging;
 using CALNORA.CatalogueVersion3.API.Local;
 using CALNORA.CatalogueVersion3.API.Local.Requirements;
 using CALNORA.CatalogueVersion3.Assets;

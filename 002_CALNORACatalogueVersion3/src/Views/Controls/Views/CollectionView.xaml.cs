@@ -198,7 +198,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
             // CurrentRuntime.
             CurrentRuntime.CollectionView = this;
             this.HeaderRow.SortByDataContext =
-                Configuration.SortLists.SortListForCollection;
+                Core.Configuration.SortLists.SortListForCollection;
             // Matches the XAML, where only BigView starts visible, and the default ViewName value
             // Big.
             CurrentViewControl = BigView;

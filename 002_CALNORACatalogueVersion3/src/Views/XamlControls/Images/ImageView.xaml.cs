@@ -69,14 +69,14 @@ namespace CALNORA.CatalogueVersion3.Views.XamlControls.Images
             if (this.IsFirstTab)
             {
                 ShowBigView();
-                SortByEntries = Configuration.SortLists.SortListForImages;
+                SortByEntries = Core.Configuration.SortLists.SortListForImages;
                 this.IsFirstTab = false;
             }
             else if (SortByEntries == null && IsNotInitialized)
             {
                 ShowBigView();
                 IsNotInitialized = false;
-                SortByEntries = Configuration.SortLists.SortListForImages;
+                SortByEntries = Core.Configuration.SortLists.SortListForImages;
             }
 
             // Still null here means the configured list was missing, so the next load retries.

@@ -68,14 +68,14 @@ namespace CALNORA.CatalogueVersion3.Views.XamlControls.Publication
                 // The first tab opens in the big layout and takes the publication sort list
                 // straight away.
                 ShowBigView();
-                SortByEntries = Configuration.SortLists.SortListForPublications;
+                SortByEntries = Core.Configuration.SortLists.SortListForPublications;
                 this.IsFirstTab = false;
             }
             else if (SortByEntries == null && IsNotInitialized)
             {
                 ShowBigView();
                 IsNotInitialized = false;
-                SortByEntries = Configuration.SortLists.SortListForPublications;
+                SortByEntries = Core.Configuration.SortLists.SortListForPublications;
             }
 
             // Still null here means the configured list was missing, so the next load retries.

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
 
-using CALNORA.CatalogueVersion3.API.Imaging;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.UserControls;
 
