@@ -1,0 +1,178 @@
+using System.Windows;
+using System.Windows.Controls;
+using log4net;
+using CALNORA.CatalogueVersion3.Core;
+using CALNORA.CatalogueVersion3.Interfaces;
+using CALNORA.CatalogueVersion3.Models.Features;
+
+namespace CALNORA.CatalogueVersion3.Views
+{
+    /// <summary>
+    /// The main window: one area for each feature of the catalogue, the search box, the overview
+    /// of the running downloads, and a layer over everything for user dialogs and the locked
+    /// screen.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region Fields
+
+        private static readonly ILog Log = LogManager.GetLogger("MainWindow");
+
+        /// <summary>
+        /// Is a download running; the overview of the running downloads shows while it is.
+        /// </summary>
+        public static readonly DependencyProperty IsDownloadRunningProperty = DependencyProperty.Register(
+                                  "IsDownloadRunning",
+                                  typeof(bool),
+                                  typeof(MainWindow),
+                                  new PropertyMetadata(false));
+
+        private UserControl _currentDialog;
+
+        #endregion
+
+        #region Properties
+
+        public bool IsDownloadRunning
+        {
+            get { return (bool)GetValue(IsDownloadRunningProperty); }
+            set { SetValue(IsDownloadRunningProperty, value); }
+        }
+
+        public Feature PublicationsFeature
+        {
+            get { return CurrentRuntime.PublicationFeature; }
+        }
+
+        public Feature ImagesFeature
+        {
+            get { return CurrentRuntime.ImageFeature; }
+        }
+
+        public Feature CollectionsFeature
+        {
+            get { return CurrentRuntime.CollectionFeature; }
+        }
+
+        /// <summary>
+        /// The dialog the dialog layer shows, null when none
+        /// </summary>
+        private UserControl CurrentDialog
+        {
+            get { return _currentDialog; }
+            set { _currentDialog = value; }
+        }
+
+        #endregion
+
+        #region Constructor
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            CurrentRuntime.MainWindow = this;
+
+            // A download may already run when the window opens (the start queues the search
+            // index), and the overview only hears of the next start.
+            IsDownloadRunning = CurrentRuntime.DownloadController != null && CurrentRuntime.DownloadController.IsDownloading;
+        }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Shows the dialog over the window until it asks to be hidden (IModualDialog) or
+        /// HideCurrentDialogScreen is called. A dialog shown before is replaced.
+        /// </summary>
+        public void ShowUserDialog(UserControl dialog)
+        {
+            Dispatcher.Invoke(() =>
+            {
+                RemoveCurrentDialog();
+
+                CurrentDialog = dialog;
+                DialogArea.Content = dialog;
+                LockedScreen.Visibility = Visibility.Collapsed;
+                DialogLayer.Visibility = Visibility.Visible;
+
+                IModualDialog modualDialog = dialog as IModualDialog;
+                if (modualDialog != null)
+                {
+                    modualDialog.DialogHideIsRequested += HideCurrentDialogScreen;
+                    modualDialog.ShowDialog();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Locks the window while the catalogue hands work to another program (mail, printer).
+        /// </summary>
+        public void ShowApplicationLockedScreen()
+        {
+            Dispatcher.Invoke(() =>
+            {
+                LockedScreen.Visibility = Visibility.Visible;
+                DialogLayer.Visibility = Visibility.Visible;
+            });
+        }
+
+        /// <summary>
+        /// Hides the dialog layer: the user dialog and the locked screen.
+        /// </summary>
+        public void HideCurrentDialogScreen()
+        {
+            Dispatcher.Invoke(() =>
+            {
+                RemoveCurrentDialog();
+                LockedScreen.Visibility = Visibility.Collapsed;
+                DialogLayer.Visibility = Visibility.Collapsed;
+            });
+        }
+
+        /// <summary>
+        /// Tells the user that the disk has not enough space for what was asked: the settings
+        /// area shows the disk space used and available.
+        /// </summary>
+        public void IsNotEnoughSpaceAvailable()
+        {
+            Log.Warn("Not enough disk space available.");
+            Dispatcher.Invoke(() =>
+            {
+                FeatureAreas.SelectedItem = SettingsTab;
+            });
+        }
+
+        public void OpenCollectionArea()
+        {
+            Dispatcher.Invoke(() =>
+            {
+                FeatureAreas.SelectedItem = CollectionsTab;
+            });
+        }
+
+        #endregion
+
+        #region Private methods
+
+        private void RemoveCurrentDialog()
+        {
+            if (CurrentDialog == null)
+            {
+                return;
+            }
+
+            IModualDialog modualDialog = CurrentDialog as IModualDialog;
+            if (modualDialog != null)
+            {
+                modualDialog.DialogHideIsRequested -= HideCurrentDialogScreen;
+                modualDialog.HideDialog();
+            }
+
+            DialogArea.Content = null;
+            CurrentDialog = null;
+        }
+
+        #endregion
+    }
+}
