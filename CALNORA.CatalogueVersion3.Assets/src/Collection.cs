@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 namespace CALNORA.CatalogueVersion3.Assets
@@ -7,7 +8,7 @@ namespace CALNORA.CatalogueVersion3.Assets
     /// <summary>
     /// A set of publications and images a user put together.
     /// </summary>
-    public class Collection
+    public class Collection : INotifyPropertyChanged
     {
         private string _id;
         private string _name;
@@ -17,6 +18,12 @@ namespace CALNORA.CatalogueVersion3.Assets
         private DateTime _creationDate;
         private CollectionType _type;
         private List<Asset> _assets;
+
+        #region Events
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        #endregion
 
         #region Properties
 
@@ -65,10 +72,13 @@ namespace CALNORA.CatalogueVersion3.Assets
             set { _type = value; }
         }
 
+        /// <summary>
+        /// A list shown by a view is replaced, not changed in place, so the view hears of it.
+        /// </summary>
         public List<Asset> Assets
         {
             get { return _assets; }
-            set { _assets = value; }
+            set { _assets = value; RaisePropertyChanged("Assets"); }
         }
 
         #endregion
@@ -131,9 +141,107 @@ namespace CALNORA.CatalogueVersion3.Assets
             return copy;
         }
 
+        /// <summary>
+        /// The collection's asset with the ID of the given one; null when it has none.
+        /// </summary>
+        public Asset Find(Asset asset)
+        {
+            return Assets.Find(collectionAsset => collectionAsset.ID.Equals(asset.ID));
+        }
+
+        /// <summary>
+        /// Takes the asset with the ID of the given one out of the collection; the ones after it
+        /// move up one place.
+        /// </summary>
+        public void Remove(Asset asset)
+        {
+            Asset collectionAsset = Find(asset);
+            if (collectionAsset == null)
+                return;
+
+            List<Asset> assets = new List<Asset>(Assets);
+            assets.Remove(collectionAsset);
+            for (int orderNumber = 0; orderNumber < assets.Count; orderNumber++)
+            {
+                assets[orderNumber].OrderNumber = orderNumber;
+            }
+            Size = Size - collectionAsset.AssetDocument.Size;
+            Assets = assets;
+            Type = GetTypeOfAssets();
+        }
+
+        public void Remove(List<Asset> assets)
+        {
+            foreach (Asset asset in assets)
+            {
+                Remove(asset);
+            }
+        }
+
+        /// <summary>
+        /// Swaps the order number of the asset with the one of the asset before it.
+        /// </summary>
+        public void MoveUPAssetOrderNumber(Asset asset)
+        {
+            Asset previous = Assets.Find(collectionAsset => collectionAsset.OrderNumber == asset.OrderNumber - 1);
+            if (previous == null)
+                return;
+
+            previous.OrderNumber++;
+            asset.OrderNumber--;
+        }
+
+        /// <summary>
+        /// Swaps the order number of the asset with the one of the asset after it.
+        /// </summary>
+        public void MoveDownAssetOrderNumber(Asset asset)
+        {
+            Asset next = Assets.Find(collectionAsset => collectionAsset.OrderNumber == asset.OrderNumber + 1);
+            if (next == null)
+                return;
+
+            next.OrderNumber--;
+            asset.OrderNumber++;
+        }
+
+        /// <summary>
+        /// Moves the asset one place up in the list the views show.
+        /// </summary>
+        public void AssetGUIListMoveUp(Asset asset)
+        {
+            MoveInAssetList(asset, -1);
+        }
+
+        /// <summary>
+        /// Moves the asset one place down in the list the views show.
+        /// </summary>
+        public void AssetGUIListMoveDown(Asset asset)
+        {
+            MoveInAssetList(asset, 1);
+        }
+
         #endregion
 
         #region Private Methods
+
+        private void MoveInAssetList(Asset asset, int places)
+        {
+            int index = Assets.IndexOf(asset);
+            int newIndex = index + places;
+            if (index < 0 || newIndex < 0 || newIndex >= Assets.Count)
+                return;
+
+            List<Asset> assets = new List<Asset>(Assets);
+            assets.RemoveAt(index);
+            assets.Insert(newIndex, asset);
+            Assets = assets;
+        }
+
+        private void RaisePropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
 
         private Collection CopyPropertiesTo(Collection collection)
         {
