@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using CALNORA.CatalogueVersion3.Design.Dictionaries;
 using CALNORA.CatalogueVersion3.Interfaces;
 using CALNORA.CatalogueVersion3.Models.Sorting;
 
@@ -64,9 +65,10 @@ namespace CALNORA.CatalogueVersion3.UserControls {
 
         #endregion
         public MasterView() {			
+			// The view's own dictionary holds its template; its handlers keep this view's state.
+			Resources.MergedDictionaries.Add(new MasterViewDictionary());
 			// TryFindResource returns null instead of throwing when the key is missing, so the
-			// control keeps its default style. At construction the control is not yet in a tree,
-			// so only application-level resources can be found.
+			// control keeps its default style.
 			Style res = TryFindResource("MasterViewStyle") as Style;
 			if(res != null) { 
 				Style = res;

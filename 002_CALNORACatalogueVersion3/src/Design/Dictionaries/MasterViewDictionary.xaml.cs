@@ -18,6 +18,16 @@ namespace CALNORA.CatalogueVersion3.Design.Dictionaries
     /// </summary>
     public partial class MasterViewDictionary
     {
+        /// <summary>
+        /// Each master view merges a dictionary of its own (MasterView's constructor), because the
+        /// handlers of its template keep the state of one view: its header row, content panel and
+        /// loading animation.
+        /// </summary>
+        public MasterViewDictionary()
+        {
+            InitializeComponent();
+        }
+
         #region Properties
         /// <summary>
         /// Gets the assigned master view.
