@@ -457,6 +457,42 @@ namespace CALNORA.CatalogueVersion3.Core
             }
         }
 
+        /// <summary>
+        /// The disc space view of the settings (Views.Controls.Settings.DiscSpaceLocal); it sets
+        /// itself when it is built
+        /// </summary>
+        private static object _discSpaceLocalView = null;
+        private static DiscSpaceLocalViewCommands _discSpaceLocalViewCommands = null;
+
+        public static Views.Controls.Settings.DiscSpaceLocal DiscSpaceLocalView
+        {
+            get
+            {
+                return _discSpaceLocalView as Views.Controls.Settings.DiscSpaceLocal;
+            }
+
+            set
+            {
+                _discSpaceLocalView = value;
+            }
+        }
+
+        /// <summary>
+        /// The commands of the disc space view, built for it on first use
+        /// </summary>
+        public static DiscSpaceLocalViewCommands DiscSpaceLocalViewCommands
+        {
+            get
+            {
+                if (_discSpaceLocalViewCommands == null)
+                {
+                    _discSpaceLocalViewCommands = new DiscSpaceLocalViewCommands(DiscSpaceLocalView);
+                }
+
+                return _discSpaceLocalViewCommands;
+            }
+        }
+
         #endregion
 
         #region public Methods
