@@ -8,6 +8,7 @@ using CALNORA.CatalogueVersion3.Views.Controls;
 using System.Collections.Generic;
 using log4net;
 using System.IO;
+using System.Reflection;
 
 namespace CALNORA.CatalogueVersion3.ViewModels.Commands
 {
@@ -163,6 +164,36 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
             ZoomIn = new DelegateCommand("Zoom In", delegate(object f) { view.ZoomIn(); }, zoomInPredicate, new KeyGesture(Key.OemPlus, ModifierKeys.Control));
             // Ctrl+Minus zooms out; the display name is the same as that of the zoom-in command.
             ZoomOut = new DelegateCommand("Zoom In", delegate(object f) { view.ZoomOut(); }, zoomOutPredicate, new KeyGesture(Key.OemMinus, ModifierKeys.Control));
+
+            // Must run after all commands are assigned, because the registration reads the
+            // properties by reflection.
+            RegisterInputBindings(view);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Registers the commands' keyboard shortcuts as input bindings of the view
+        /// </summary>
+        private void RegisterInputBindings(ContactContent view)
+        {
+            foreach (PropertyInfo commandMember in typeof(ContactContentCommands).GetProperties())
+            {
+                try
+                {
+                    BaseCommand command = (BaseCommand)commandMember.GetValue(this, null);
+                    if (command.InputBinding != null)
+                    {
+                        view.InputBindings.Add(command.InputBinding);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(string.Format("Unable to register input bindings to view '{0}' due to: {1}", view.ToString(), ex.Message), ex);
+                }
+            }
         }
 
         #endregion
