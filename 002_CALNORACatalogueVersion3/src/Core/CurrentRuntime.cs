@@ -30,7 +30,7 @@ namespace CALNORA.CatalogueVersion3.Core
     /// class unloadable where WPF is missing, and the parts beneath the windows (databases,
     /// languages, inventory) are tested there.
     /// </remarks>
-    public static class CurrentRuntime
+    public static partial class CurrentRuntime
     {
         #region Events
 
@@ -428,10 +428,19 @@ namespace CALNORA.CatalogueVersion3.Core
             }
         }
 
+        /// <summary>
+        /// The timer that tells a press on an asset from the start of a drag; DragAndDropControl
+        /// stops it before it makes a new one.
+        /// </summary>
         public static DispatcherTimer DragAndDropTimer
         {
             get
             {
+                if (_dragAndDropTimer == null)
+                {
+                    _dragAndDropTimer = new DispatcherTimer();
+                }
+
                 return _dragAndDropTimer;
             }
 

@@ -75,7 +75,16 @@ namespace CALNORA.CatalogueVersion3.Views
             // A download may already run when the window opens (the start queues the search
             // index), and the overview only hears of the next start.
             IsDownloadRunning = CurrentRuntime.DownloadController != null && CurrentRuntime.DownloadController.IsDownloading;
+
+            JoinPublicationsAndImages();
         }
+
+        /// <summary>
+        /// Hosts the publication and image areas and starts the automatic content update
+        /// (MainWindow.PublicationsAndImages.cs; while that file is out of the build, the call is
+        /// left out).
+        /// </summary>
+        partial void JoinPublicationsAndImages();
 
         #endregion
 
