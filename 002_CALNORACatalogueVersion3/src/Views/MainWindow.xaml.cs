@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using log4net;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Interfaces;
@@ -75,6 +76,8 @@ namespace CALNORA.CatalogueVersion3.Views
             // A download may already run when the window opens (the start queues the search
             // index), and the overview only hears of the next start.
             IsDownloadRunning = CurrentRuntime.DownloadController != null && CurrentRuntime.DownloadController.IsDownloading;
+
+            InitializeConverterAndCalculatorAreas();
         }
 
         #endregion
@@ -149,6 +152,34 @@ namespace CALNORA.CatalogueVersion3.Views
             {
                 FeatureAreas.SelectedItem = CollectionsTab;
             });
+        }
+
+        #endregion
+
+        #region Converter and calculator
+
+        /// <summary>
+        /// The calculator in the tools area
+        /// </summary>
+        private Controls.Calculator.Calculator Calculator
+        {
+            get { return CalculatorArea.Content as Controls.Calculator.Calculator; }
+        }
+
+        /// <summary>
+        /// Places the calculator in its area; the keys the window receives go to the calculator
+        /// (Ctrl+V pastes into it while the mouse is over it).
+        /// </summary>
+        private void InitializeConverterAndCalculatorAreas()
+        {
+            CalculatorArea.Content = new Controls.Calculator.Calculator();
+
+            PreviewKeyDown += ConverterAndCalculator_PreviewKeyDown;
+        }
+
+        private void ConverterAndCalculator_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            Calculator.CalculatorApplicationKeyHandler(e);
         }
 
         #endregion

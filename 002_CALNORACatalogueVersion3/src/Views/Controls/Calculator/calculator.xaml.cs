@@ -258,23 +258,34 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
             }
             InvalidEnteredSignsWithLastSignCombination(sender);
 
-            if (sender is ActionButton)
+            try
             {
-                PushedActionButton(sender as ActionButton);
+                if (sender is ActionButton)
+                {
+                    PushedActionButton(sender as ActionButton);
+                }
+                else if (sender is OperatorButton)
+                {
+                    PushedOperatorButton(sender as OperatorButton);
+                }
+                else if (sender is ValueButton)
+                {
+                    PushedValueButton(sender as ValueButton);
+                }
+                else if (sender is EnterButton)
+                {
+                    PushedEnterButton(sender as EnterButton);
+                }
             }
-            else if (sender is OperatorButton)
+            catch (Exception exception)
             {
-                PushedOperatorButton(sender as OperatorButton);
-            }
-            else if (sender is ValueButton)
-            {
-                PushedValueButton(sender as ValueButton);
-            }
-            else if (sender is EnterButton)
-            {
-                PushedEnterButton(sender as EnterButton);
-            }
+                // An operator or enter that divides by zero or leaves the decimal range shows the
+                // error, as an action does.
+                Log.Error(string.Format("Unable to execute event for pushing button '{0}' due to: {1}",
+                    sender.ToString(), exception.Message), exception);
 
+                OutputCalculate = DisplayError();
+            }
         }
 
         public void EnterReset(object sender, RoutedEventArgs e)
