@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using CALNORA.CatalogueVersion3.API.Local;
@@ -1325,8 +1326,8 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
             var unitUpdateQuery = new SQLiteQueries.ConverterDB.UnitTable.UpdateQuery();
             unitUpdateQuery.AddUpdateEntry(new ColumnEntry("Name", unit.Name));
             unitUpdateQuery.AddUpdateEntry(new ColumnEntry("Gauge", unit.Gauge));
-            unitUpdateQuery.AddUpdateEntry(new ColumnEntry("ConversionValue", unit.ConversionValue.ToString()));
-            unitUpdateQuery.AddUpdateEntry(new ColumnEntry("ValueObject", unit.Value.ToString()));
+            unitUpdateQuery.AddUpdateEntry(new ColumnEntry("ConversionValue", unit.ConversionValue.ToString(CultureInfo.InvariantCulture)));
+            unitUpdateQuery.AddUpdateEntry(new ColumnEntry("ValueObject", unit.Value.ToString(CultureInfo.InvariantCulture)));
             unitUpdateQuery.AddUpdateEntry(new ColumnEntry("IsMaster", ConvertBoolToDatabaseValue(unit.IsMaster)));
             unitUpdateQuery.AddUpdateEntry(new ColumnEntry("IsModified", ConvertBoolToDatabaseValue(unit.IsModified)));
             unitUpdateQuery.AddUpdateEntry(new ColumnEntry("IsVisible", ConvertBoolToDatabaseValue(unit.IsVisible)));
