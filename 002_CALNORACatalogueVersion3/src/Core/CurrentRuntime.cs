@@ -99,6 +99,11 @@ namespace CALNORA.CatalogueVersion3.Core
         /// The contact view (ContactContent)
         /// </summary>
         private static object _contactContent = null;
+        /// <summary>
+        /// The converter's view (ConverterMasterView) and its commands
+        /// </summary>
+        private static object _converterView = null;
+        private static ConverterViewCommands _converterViewCommands = null;
 
         #endregion
 
@@ -388,6 +393,38 @@ namespace CALNORA.CatalogueVersion3.Core
             set
             {
                 _currentAssetView = value;
+            }
+        }
+
+        /// <summary>
+        /// The converter's view of topics; it sets itself when it is built
+        /// </summary>
+        public static Views.Controls.Views.ConverterMasterView ConverterView
+        {
+            get
+            {
+                return _converterView as Views.Controls.Views.ConverterMasterView;
+            }
+
+            set
+            {
+                _converterView = value;
+            }
+        }
+
+        /// <summary>
+        /// The commands of the converter's view, built for it on first use
+        /// </summary>
+        public static ConverterViewCommands ConverterViewCommands
+        {
+            get
+            {
+                if (_converterViewCommands == null)
+                {
+                    _converterViewCommands = new ConverterViewCommands(ConverterView);
+                }
+
+                return _converterViewCommands;
             }
         }
 

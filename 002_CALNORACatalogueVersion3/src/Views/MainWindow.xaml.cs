@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using log4net;
 using CALNORA.CatalogueVersion3.Core;
 using CALNORA.CatalogueVersion3.Interfaces;
@@ -159,6 +158,14 @@ namespace CALNORA.CatalogueVersion3.Views
         #region Converter and calculator
 
         /// <summary>
+        /// The filter of the converter area: topic group and decimal places
+        /// </summary>
+        public Controls.Filter.ConverterFilter FilterForConverterArea
+        {
+            get { return ConverterFilterArea.Content as Controls.Filter.ConverterFilter; }
+        }
+
+        /// <summary>
         /// The calculator in the tools area
         /// </summary>
         private Controls.Calculator.Calculator Calculator
@@ -167,17 +174,81 @@ namespace CALNORA.CatalogueVersion3.Views
         }
 
         /// <summary>
-        /// Places the calculator in its area; the keys the window receives go to the calculator
-        /// (Ctrl+V pastes into it while the mouse is over it).
+        /// Reads the converter's topics from the converter database into its view: all of them,
+        /// or the topic of the filter's topic entry (its value is the topic ID; the first entry,
+        /// "all groups", has none), and with a search text those whose name holds it. The decimal
+        /// places chosen in the filter apply to them.
+        /// </summary>
+        public void StartConverterSearch(string searchText, Models.Filtering.FilterEntry topicEntry)
+        {
+            System.Collections.Generic.List<Converter.Topic> topics = CurrentRuntime.Databases.ConverterDatabase.GetConverterTopics();
+
+            string topicID = topicEntry?.Value as string;
+            if (topicID != null)
+            {
+                topics = topics.FindAll(topic => topic.ID.Equals(topicID));
+            }
+            if (!string.IsNullOrEmpty(searchText))
+            {
+                topics = topics.FindAll(topic => topic.Name.IndexOf(searchText, System.StringComparison.CurrentCultureIgnoreCase) >= 0);
+            }
+
+            CurrentRuntime.ConverterView.ReadingResult(topics);
+
+            Models.Filtering.FilterEntry decimalPlacesEntry = FilterForConverterArea?.DecimalPlaces.SelectedItem as Models.Filtering.FilterEntry;
+            if (decimalPlacesEntry != null)
+            {
+                ChangeConverterDecimalPlaces(decimalPlacesEntry);
+            }
+        }
+
+        /// <summary>
+        /// Shows the converter's topics with the decimal places of the entry (its value); the
+        /// first entry, which has none, sets the topics' default back.
+        /// </summary>
+        public void ChangeConverterDecimalPlaces(Models.Filtering.FilterEntry decimalPlacesEntry)
+        {
+            System.Collections.Generic.List<Converter.Topic> topics = CurrentRuntime.ConverterView?.Result;
+            if (topics == null)
+            {
+                return;
+            }
+
+            foreach (Converter.Topic topic in topics)
+            {
+                if (decimalPlacesEntry.Value is int)
+                {
+                    topic.ChangeDecimalPlaces((int)decimalPlacesEntry.Value);
+                }
+                else
+                {
+                    topic.ResetDecimalPlaces();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places the converter's view, toolbar and filter (whose start reads the topics) and the
+        /// calculator in their areas; the keys the window receives go to the calculator (Ctrl+V
+        /// pastes into it while the mouse is over it).
         /// </summary>
         private void InitializeConverterAndCalculatorAreas()
         {
+            // The view registers itself in CurrentRuntime; the toolbar's commands and the
+            // filter's search work on it. It is the only tab of its area, so it opens in its big
+            // view when it is first shown.
+            Controls.Views.ConverterMasterView converterView = new Controls.Views.ConverterMasterView();
+            converterView.IsFirstTab = true;
+            ConverterViewArea.Content = converterView;
+            ConverterToolbarArea.Content = new Controls.Toolbars.ConverterToolbar();
+            ConverterFilterArea.Content = new Controls.Filter.ConverterFilter();
+
             CalculatorArea.Content = new Controls.Calculator.Calculator();
 
             PreviewKeyDown += ConverterAndCalculator_PreviewKeyDown;
         }
 
-        private void ConverterAndCalculator_PreviewKeyDown(object sender, KeyEventArgs e)
+        private void ConverterAndCalculator_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             Calculator.CalculatorApplicationKeyHandler(e);
         }

@@ -8,6 +8,15 @@ namespace CALNORA.CatalogueVersion3.Design.Dictionaries
     public partial class ConverterViewStyleDictionary
     {
         /// <summary>
+        /// Each topic of the converter's view merges a dictionary of its own (ConverterBigDetails),
+        /// so the fields below keep the state of that topic.
+        /// </summary>
+        public ConverterViewStyleDictionary()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
         /// AssignedTopicID, Open and Close each hold a single value, overwritten by every Loaded
         /// event of the matching element.
         /// </summary>
