@@ -30,7 +30,7 @@ namespace CALNORA.CatalogueVersion3.Core
     /// class unloadable where WPF is missing, and the parts beneath the windows (databases,
     /// languages, inventory) are tested there.
     /// </remarks>
-    public static class CurrentRuntime
+    public static partial class CurrentRuntime
     {
         #region Events
 
@@ -99,6 +99,11 @@ namespace CALNORA.CatalogueVersion3.Core
         /// The contact view (ContactContent)
         /// </summary>
         private static object _contactContent = null;
+        /// <summary>
+        /// The converter's view (ConverterMasterView) and its commands
+        /// </summary>
+        private static object _converterView = null;
+        private static ConverterViewCommands _converterViewCommands = null;
 
         #endregion
 
@@ -392,6 +397,38 @@ namespace CALNORA.CatalogueVersion3.Core
         }
 
         /// <summary>
+        /// The converter's view of topics; it sets itself when it is built
+        /// </summary>
+        public static Views.Controls.Views.ConverterMasterView ConverterView
+        {
+            get
+            {
+                return _converterView as Views.Controls.Views.ConverterMasterView;
+            }
+
+            set
+            {
+                _converterView = value;
+            }
+        }
+
+        /// <summary>
+        /// The commands of the converter's view, built for it on first use
+        /// </summary>
+        public static ConverterViewCommands ConverterViewCommands
+        {
+            get
+            {
+                if (_converterViewCommands == null)
+                {
+                    _converterViewCommands = new ConverterViewCommands(ConverterView);
+                }
+
+                return _converterViewCommands;
+            }
+        }
+
+        /// <summary>
         /// Records the usage of the catalogue in the usage database
         /// </summary>
         public static UsageApi UsageAPI
@@ -428,10 +465,19 @@ namespace CALNORA.CatalogueVersion3.Core
             }
         }
 
+        /// <summary>
+        /// The timer that tells a press on an asset from the start of a drag; DragAndDropControl
+        /// stops it before it makes a new one.
+        /// </summary>
         public static DispatcherTimer DragAndDropTimer
         {
             get
             {
+                if (_dragAndDropTimer == null)
+                {
+                    _dragAndDropTimer = new DispatcherTimer();
+                }
+
                 return _dragAndDropTimer;
             }
 
@@ -454,6 +500,42 @@ namespace CALNORA.CatalogueVersion3.Core
                 }
 
                 return _settingsUSBProgressbarTimer;
+            }
+        }
+
+        /// <summary>
+        /// The disc space view of the settings (Views.Controls.Settings.DiscSpaceLocal); it sets
+        /// itself when it is built
+        /// </summary>
+        private static object _discSpaceLocalView = null;
+        private static DiscSpaceLocalViewCommands _discSpaceLocalViewCommands = null;
+
+        public static Views.Controls.Settings.DiscSpaceLocal DiscSpaceLocalView
+        {
+            get
+            {
+                return _discSpaceLocalView as Views.Controls.Settings.DiscSpaceLocal;
+            }
+
+            set
+            {
+                _discSpaceLocalView = value;
+            }
+        }
+
+        /// <summary>
+        /// The commands of the disc space view, built for it on first use
+        /// </summary>
+        public static DiscSpaceLocalViewCommands DiscSpaceLocalViewCommands
+        {
+            get
+            {
+                if (_discSpaceLocalViewCommands == null)
+                {
+                    _discSpaceLocalViewCommands = new DiscSpaceLocalViewCommands(DiscSpaceLocalView);
+                }
+
+                return _discSpaceLocalViewCommands;
             }
         }
 
