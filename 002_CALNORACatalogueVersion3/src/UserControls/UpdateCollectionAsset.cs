@@ -22,7 +22,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
 
         private Asset _assignedMasterAsset = null;
         private Asset _internalAsset = null;
-        private PackageTag _assetTag = null;
+        private PackageTag _assetTag;
         private AssetDownloadPackage _downloadPackage = null;
 
         #endregion PrivateVariables
@@ -188,7 +188,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
             {
                 AssetDatabase database = CurrentRuntime.Databases.AssetDatabase;
 
-                System.Guid collectionId = InternalAsset.CollectionID;
+                string collectionId = InternalAsset.CollectionID;
                 // A clone of the master is stored with the collection's ID, so the master asset
                 // object itself is not given the collection ID.
                 var cloned = this.AssignedMasterAsset.Clone();

@@ -78,6 +78,7 @@ namespace CALNORA.CatalogueVersion3.Views
 
             JoinPublicationsAndImages();
             InitializeConverterAndCalculatorAreas();
+            JoinCollections();
         }
 
         /// <summary>
@@ -86,6 +87,11 @@ namespace CALNORA.CatalogueVersion3.Views
         /// left out).
         /// </summary>
         partial void JoinPublicationsAndImages();
+
+        /// <summary>
+        /// Hosts the collections area (MainWindow.Collections.cs).
+        /// </summary>
+        partial void JoinCollections();
 
         #endregion
 

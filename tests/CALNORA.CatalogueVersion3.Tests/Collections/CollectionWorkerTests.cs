@@ -5,6 +5,7 @@ using CALNORA.CatalogueVersion3.API.Local;
 using CALNORA.CatalogueVersion3.API.SQLite;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.Assets.Collections.Working;
+using CALNORA.CatalogueVersion3.Models.Filtering;
 using CALNORA.CatalogueVersion3.Tests.SQLite;
 using Xunit;
 
@@ -86,6 +87,31 @@ namespace CALNORA.CatalogueVersion3.Tests.Collections
                 Assert.False(File.Exists(removedDocument));
                 Assert.True(File.Exists(added.GetLocalDocumentFilePath()));
                 Assert.Equal(built.ID, added.CollectionID);
+            }
+        }
+
+        [Fact]
+        public void TheCollectionsFilterFindsTheCollectionsOfTheSelectedTypeAndThoseHoldingAnAsset()
+        {
+            using (DatabaseController databases = new DatabaseController(TestEnvironment.NewDatabaseFolder()))
+            {
+                AssetDatabase assets = databases.AssetDatabase;
+                BuildCollection(assets, "filter-1", "filter-2");
+                ImageAsset image = SQLiteDataBaseTests.NewImage("filter-3");
+                assets.UpdateOrInsert(image);
+                Collection images = new Collection("Pictures");
+                images.Add(assets.GetAsset("filter-3").Clone());
+                new CollectionBuilder(images, assets, string.Empty).Work();
+                CollectionSearchBuilder filter = new CollectionSearchBuilder();
+
+                Assert.Equal(new[] { "Pictures", "Pumps" }, filter.Search(assets, null).Select(collection => collection.Name));
+                filter.TypeFilter = new FilterEntry("Image collection", CollectionType.ImageCollection.ToString());
+                Assert.Equal("Pictures", filter.Search(assets, null).Single().Name);
+                filter.TypeFilter = new FilterEntry("All types");
+                filter.LanguageFilter = new FilterEntry("German", "de");
+                Assert.Equal("Pumps", filter.Search(assets, null).Single().Name);
+                filter.LanguageFilter = null;
+                Assert.Equal("Pumps", filter.Search(assets, new List<string> { "filter-2" }).Single().Name);
             }
         }
 

@@ -227,7 +227,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                 // The locked screen covers the window while the mail is prepared and is hidden
                 // once SendEmail returns.
                 CurrentRuntime.MainWindow.ShowApplicationLockedScreen();
-                CurrentRuntime.UsageAPI.PrintDocument(view.SelectedAssets, FeatureType.Collection);
+                CurrentRuntime.UsageAPI.MailDocument(view.SelectedAssets, FeatureType.Collection);
                 EMailAPI.SendEmail(CurrentLanguage.EmailCollectionsSubject,
                     GetBodyText(view.SelectedAssets),
                     assets);

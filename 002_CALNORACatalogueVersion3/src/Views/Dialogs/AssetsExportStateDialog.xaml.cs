@@ -154,6 +154,8 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
             // Set...Conditions methods take effect without reassigning them.
             OKCondition = x => IsOkConditions;
             AbortCondition = x => IsAbortConditions;
+            OkClickedEvent += OKClick;
+            base.AbortClickedEvent += AbortClickedEvent;
 
         }
 
@@ -252,7 +254,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
         /// </summary>
         public void CloseStateDialog()
         {
-            Dispatcher.Invoke(action: () => CloseDialog());
+            Dispatcher.Invoke(() => CloseDialog());
             
         }
         /// <summary>

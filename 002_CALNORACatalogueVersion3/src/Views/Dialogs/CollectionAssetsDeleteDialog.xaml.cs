@@ -64,6 +64,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
         private void Initialize(List<Asset> assignedAssets)
         {
             InitializeComponent();
+            OkClickedEvent += Enter_Click;
             AssignedAssets = assignedAssets;
 
             // With an empty list both collections stay null, so saving is never allowed.

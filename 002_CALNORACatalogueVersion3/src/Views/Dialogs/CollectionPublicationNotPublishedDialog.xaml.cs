@@ -65,6 +65,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
         private void Initialize(Asset assignedAsset)
         {
             InitializeComponent();
+            OkClickedEvent += Enter_Click;
             AssignedAsset = assignedAsset;
 
             InternalAssignedCollection = CurrentRuntime.CollectionView.Result.Find(x => x.ID.Equals(AssignedAsset.CollectionID));
