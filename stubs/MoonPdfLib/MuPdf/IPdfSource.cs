@@ -1,0 +1,10 @@
+// Stand-in for MoonPdfLib (not served by any registry): only the members 002 calls.
+namespace MoonPdfLib.MuPdf
+{
+    /// <summary>
+    /// A PDF document the panel opens.
+    /// </summary>
+    public interface IPdfSource
+    {
+    }
+}
