@@ -392,6 +392,25 @@ namespace CALNORA.CatalogueVersion3.Core
         }
 
         /// <summary>
+        /// The asset reader (Views.AssetReader); null until one is opened and again when it is
+        /// closed
+        /// </summary>
+        private static object _assetReader = null;
+
+        public static AssetReader AssetReader
+        {
+            get
+            {
+                return _assetReader as AssetReader;
+            }
+
+            set
+            {
+                _assetReader = value;
+            }
+        }
+
+        /// <summary>
         /// Records the usage of the catalogue in the usage database
         /// </summary>
         public static UsageApi UsageAPI

@@ -3,8 +3,6 @@ using CALNORA.CatalogueVersion3.API.Local;
 using CALNORA.CatalogueVersion3.API.Local.Requirements;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.Core;
-using CALNORA.CatalogueVersion3.ImportExport;
-using CALNORA.CatalogueVersion3.ImportExport.Export;
 using CALNORA.CatalogueVersion3.Interfaces;
 using CALNORA.CatalogueVersion3.Logging;
 using CALNORA.Extensions;
