@@ -30,7 +30,7 @@ namespace CALNORA.CatalogueVersion3.Core
     /// class unloadable where WPF is missing, and the parts beneath the windows (databases,
     /// languages, inventory) are tested there.
     /// </remarks>
-    public static class CurrentRuntime
+    public static partial class CurrentRuntime
     {
         #region Events
 
@@ -99,6 +99,11 @@ namespace CALNORA.CatalogueVersion3.Core
         /// The contact view (ContactContent)
         /// </summary>
         private static object _contactContent = null;
+        /// <summary>
+        /// The converter's view (ConverterMasterView) and its commands
+        /// </summary>
+        private static object _converterView = null;
+        private static ConverterViewCommands _converterViewCommands = null;
 
         #endregion
 
@@ -392,21 +397,34 @@ namespace CALNORA.CatalogueVersion3.Core
         }
 
         /// <summary>
-        /// The asset reader (Views.AssetReader); null until one is opened and again when it is
-        /// closed
+        /// The converter's view of topics; it sets itself when it is built
         /// </summary>
-        private static object _assetReader = null;
-
-        public static AssetReader AssetReader
+        public static Views.Controls.Views.ConverterMasterView ConverterView
         {
             get
             {
-                return _assetReader as AssetReader;
+                return _converterView as Views.Controls.Views.ConverterMasterView;
             }
 
             set
             {
-                _assetReader = value;
+                _converterView = value;
+            }
+        }
+
+        /// <summary>
+        /// The commands of the converter's view, built for it on first use
+        /// </summary>
+        public static ConverterViewCommands ConverterViewCommands
+        {
+            get
+            {
+                if (_converterViewCommands == null)
+                {
+                    _converterViewCommands = new ConverterViewCommands(ConverterView);
+                }
+
+                return _converterViewCommands;
             }
         }
 
@@ -447,10 +465,19 @@ namespace CALNORA.CatalogueVersion3.Core
             }
         }
 
+        /// <summary>
+        /// The timer that tells a press on an asset from the start of a drag; DragAndDropControl
+        /// stops it before it makes a new one.
+        /// </summary>
         public static DispatcherTimer DragAndDropTimer
         {
             get
             {
+                if (_dragAndDropTimer == null)
+                {
+                    _dragAndDropTimer = new DispatcherTimer();
+                }
+
                 return _dragAndDropTimer;
             }
 
