@@ -15,7 +15,9 @@ namespace CALNORA.CatalogueVersion3.Views
     /// The internal reader: one tab for each asset, a publication in a PDF viewer, an image in a
     /// picture viewer; above the tabs the toolbar and below them the information of the shown
     /// asset view, and a layer over everything for user dialogs and the locked screen. Only one
-    /// reader is open at a time (CurrentRuntime.AssetReader, null again when it is closed).
+    /// reader is open at a time (CurrentRuntime.AssetReader, null again when it is closed). While
+    /// it shows, the main window is hidden, so the dialogs started in the reader (collections) go
+    /// to the reader; the main window shows again when the reader is closed.
     /// </summary>
     public partial class AssetReader : Window
     {
@@ -60,6 +62,7 @@ namespace CALNORA.CatalogueVersion3.Views
             ViewModel = new AssetReaderViewModel();
             DataContext = ViewModel;
             CurrentRuntime.AssetReader = this;
+            Loaded += AssetReader_Loaded;
             Closed += AssetReader_Closed;
 
             foreach (Asset asset in assets)
@@ -213,6 +216,11 @@ namespace CALNORA.CatalogueVersion3.Views
             PictureInfoBar.Visibility = isShowAImage ? Visibility.Visible : Visibility.Collapsed;
         }
 
+        private void AssetReader_Loaded(object sender, RoutedEventArgs e)
+        {
+            CurrentRuntime.MainWindow.Hide();
+        }
+
         private void AssetReader_Closed(object sender, EventArgs e)
         {
             foreach (object item in AssetTabs.Items)
@@ -227,6 +235,7 @@ namespace CALNORA.CatalogueVersion3.Views
             CurrentRuntime.AssetReader = null;
             CurrentRuntime.CurrentAssetView = null;
             CurrentRuntime.RaiseAssetViewChanged();
+            CurrentRuntime.MainWindow.Show();
         }
 
         private void RemoveCurrentDialog()
