@@ -212,6 +212,8 @@ namespace CALNORA.CatalogueVersion3.Views
             bool isShowAPDF = assetView != null && assetView.IsShowAPDF;
             bool isShowAImage = assetView != null && assetView.IsShowAImage;
 
+            PDFToolbar.Visibility = isShowAPDF ? Visibility.Visible : Visibility.Collapsed;
+            PictureToolbar.Visibility = isShowAImage ? Visibility.Visible : Visibility.Collapsed;
             PDFInfoBar.Visibility = isShowAPDF ? Visibility.Visible : Visibility.Collapsed;
             PictureInfoBar.Visibility = isShowAImage ? Visibility.Visible : Visibility.Collapsed;
         }
