@@ -159,7 +159,9 @@ namespace CALNORA.CatalogueVersion3.Core
 
         /// <summary>
         /// The local search server. It is started on first use, so it starts after a search index
-        /// update at start has been installed.
+        /// update at start has been installed: at the end of the start, when the filter entries
+        /// are read from it (FilterInitializer.ReadSolrFilter), or when the installed update waits
+        /// for it.
         /// </summary>
         public static SolrSearchApplication SolrSearchServer
         {

@@ -79,6 +79,7 @@ namespace CALNORA.CatalogueVersion3.Views
             JoinPublicationsAndImages();
             InitializeConverterAndCalculatorAreas();
             JoinCollections();
+            JoinSearch();
         }
 
         /// <summary>
@@ -92,6 +93,12 @@ namespace CALNORA.CatalogueVersion3.Views
         /// Hosts the collections area (MainWindow.Collections.cs).
         /// </summary>
         partial void JoinCollections();
+
+        /// <summary>
+        /// Hosts the search box and the publication and image filters, which start the first
+        /// search of their areas (MainWindow.Search.cs).
+        /// </summary>
+        partial void JoinSearch();
 
         #endregion
 

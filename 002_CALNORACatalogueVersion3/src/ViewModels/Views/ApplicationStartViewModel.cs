@@ -666,10 +666,11 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Views
 		{
             Log.Info("Finished loading of application.");
             CheckStartupState();
-			FilterInitializer.ReadSolrFilter();
 
 			CurrentRuntime.SetPersonalDBGUILanguage();
 			CurrentRuntime.SetPublicationLanguageFromPersonalDB();
+			// After the interface language is set: the filter entries take their names from it.
+			FilterInitializer.ReadSolrFilter();
 		}
 
 
