@@ -26,7 +26,6 @@ namespace CALNORA.CatalogueVersion3.Views
         private static readonly ILog Log = LogManager.GetLogger("AssetReader");
 
         private AssetReaderViewModel _viewModel;
-        private UserControl _currentDialog;
 
         #endregion
 
@@ -36,15 +35,6 @@ namespace CALNORA.CatalogueVersion3.Views
         {
             get { return _viewModel; }
             private set { _viewModel = value; }
-        }
-
-        /// <summary>
-        /// The dialog the dialog layer shows, null when none
-        /// </summary>
-        private UserControl CurrentDialog
-        {
-            get { return _currentDialog; }
-            set { _currentDialog = value; }
         }
 
         #endregion
@@ -86,22 +76,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void ShowUserDialog(UserControl dialog)
         {
-            Dispatcher.Invoke(() =>
-            {
-                RemoveCurrentDialog();
-
-                CurrentDialog = dialog;
-                DialogArea.Content = dialog;
-                LockedScreen.Visibility = Visibility.Collapsed;
-                DialogLayer.Visibility = Visibility.Visible;
-
-                IModualDialog modualDialog = dialog as IModualDialog;
-                if (modualDialog != null)
-                {
-                    modualDialog.DialogHideIsRequested += HideCurrentDialogScreen;
-                    modualDialog.ShowDialog();
-                }
-            });
+            DialogLayer.ShowUserDialog(dialog);
         }
 
         /// <summary>
@@ -109,11 +84,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void ShowApplicationLockedScreen()
         {
-            Dispatcher.Invoke(() =>
-            {
-                LockedScreen.Visibility = Visibility.Visible;
-                DialogLayer.Visibility = Visibility.Visible;
-            });
+            DialogLayer.ShowApplicationLockedScreen();
         }
 
         /// <summary>
@@ -121,12 +92,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void HideCurrentDialogScreen()
         {
-            Dispatcher.Invoke(() =>
-            {
-                RemoveCurrentDialog();
-                LockedScreen.Visibility = Visibility.Collapsed;
-                DialogLayer.Visibility = Visibility.Collapsed;
-            });
+            DialogLayer.HideCurrentDialogScreen();
         }
 
         /// <summary>
@@ -238,24 +204,6 @@ namespace CALNORA.CatalogueVersion3.Views
             CurrentRuntime.CurrentAssetView = null;
             CurrentRuntime.RaiseAssetViewChanged();
             CurrentRuntime.MainWindow.Show();
-        }
-
-        private void RemoveCurrentDialog()
-        {
-            if (CurrentDialog == null)
-            {
-                return;
-            }
-
-            IModualDialog modualDialog = CurrentDialog as IModualDialog;
-            if (modualDialog != null)
-            {
-                modualDialog.DialogHideIsRequested -= HideCurrentDialogScreen;
-                modualDialog.HideDialog();
-            }
-
-            DialogArea.Content = null;
-            CurrentDialog = null;
         }
 
         #endregion

@@ -27,8 +27,6 @@ namespace CALNORA.CatalogueVersion3.Views
                                   typeof(MainWindow),
                                   new PropertyMetadata(false));
 
-        private UserControl _currentDialog;
-
         #endregion
 
         #region Properties
@@ -52,15 +50,6 @@ namespace CALNORA.CatalogueVersion3.Views
         public Feature CollectionsFeature
         {
             get { return CurrentRuntime.CollectionFeature; }
-        }
-
-        /// <summary>
-        /// The dialog the dialog layer shows, null when none
-        /// </summary>
-        private UserControl CurrentDialog
-        {
-            get { return _currentDialog; }
-            set { _currentDialog = value; }
         }
 
         #endregion
@@ -110,22 +99,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void ShowUserDialog(UserControl dialog)
         {
-            Dispatcher.Invoke(() =>
-            {
-                RemoveCurrentDialog();
-
-                CurrentDialog = dialog;
-                DialogArea.Content = dialog;
-                LockedScreen.Visibility = Visibility.Collapsed;
-                DialogLayer.Visibility = Visibility.Visible;
-
-                IModualDialog modualDialog = dialog as IModualDialog;
-                if (modualDialog != null)
-                {
-                    modualDialog.DialogHideIsRequested += HideCurrentDialogScreen;
-                    modualDialog.ShowDialog();
-                }
-            });
+            DialogLayer.ShowUserDialog(dialog);
         }
 
         /// <summary>
@@ -133,11 +107,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void ShowApplicationLockedScreen()
         {
-            Dispatcher.Invoke(() =>
-            {
-                LockedScreen.Visibility = Visibility.Visible;
-                DialogLayer.Visibility = Visibility.Visible;
-            });
+            DialogLayer.ShowApplicationLockedScreen();
         }
 
         /// <summary>
@@ -145,12 +115,7 @@ namespace CALNORA.CatalogueVersion3.Views
         /// </summary>
         public void HideCurrentDialogScreen()
         {
-            Dispatcher.Invoke(() =>
-            {
-                RemoveCurrentDialog();
-                LockedScreen.Visibility = Visibility.Collapsed;
-                DialogLayer.Visibility = Visibility.Collapsed;
-            });
+            DialogLayer.HideCurrentDialogScreen();
         }
 
         /// <summary>
@@ -272,28 +237,6 @@ namespace CALNORA.CatalogueVersion3.Views
         private void ConverterAndCalculator_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             Calculator.CalculatorApplicationKeyHandler(e);
-        }
-
-        #endregion
-
-        #region Private methods
-
-        private void RemoveCurrentDialog()
-        {
-            if (CurrentDialog == null)
-            {
-                return;
-            }
-
-            IModualDialog modualDialog = CurrentDialog as IModualDialog;
-            if (modualDialog != null)
-            {
-                modualDialog.DialogHideIsRequested -= HideCurrentDialogScreen;
-                modualDialog.HideDialog();
-            }
-
-            DialogArea.Content = null;
-            CurrentDialog = null;
         }
 
         #endregion
