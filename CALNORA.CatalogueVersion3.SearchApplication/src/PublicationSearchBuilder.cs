@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CALNORA.CatalogueVersion3.SearchApplication.Filter;
 
 namespace CALNORA.CatalogueVersion3.SearchApplication
@@ -11,9 +12,6 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
     {
         private PublicationLanguageFacetEntry _publicationLanguage;
         private PublicationTypeFacetEntry _publicationType;
-        private LubricationSystemFacetEntry _lubricationSystem;
-        private SystemComponentFacetEntry _systemComponent;
-        private IndustryFacetEntry _industry;
 
         public PublicationLanguageFacetEntry PublicationLanguage
         {
@@ -27,24 +25,6 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
             set { _publicationType = value; }
         }
 
-        public LubricationSystemFacetEntry LubricationSystem
-        {
-            get { return _lubricationSystem; }
-            set { _lubricationSystem = value; }
-        }
-
-        public SystemComponentFacetEntry SystemComponent
-        {
-            get { return _systemComponent; }
-            set { _systemComponent = value; }
-        }
-
-        public IndustryFacetEntry Industry
-        {
-            get { return _industry; }
-            set { _industry = value; }
-        }
-
         protected override string AssetType
         {
             get { return IndexFields.AssetTypePublication; }
@@ -54,7 +34,7 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
         {
             get
             {
-                return new FacetEntry[] { PublicationLanguage, PublicationType, LubricationSystem, SystemComponent, Industry };
+                return new FacetEntry[] { PublicationLanguage, PublicationType }.Concat(base.SelectedFacets);
             }
         }
     }

@@ -18,6 +18,9 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
         private const string QuerySyntaxCharacters = "\\+-&|!(){}[]^\"~*?:/";
 
         private string _searchWords;
+        private LubricationSystemFacetEntry _lubricationSystem;
+        private SystemComponentFacetEntry _systemComponent;
+        private IndustryFacetEntry _industry;
 
         /// <summary>
         /// The words searched for; empty for all assets.
@@ -28,6 +31,24 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
             set { _searchWords = value; }
         }
 
+        public LubricationSystemFacetEntry LubricationSystem
+        {
+            get { return _lubricationSystem; }
+            set { _lubricationSystem = value; }
+        }
+
+        public SystemComponentFacetEntry SystemComponent
+        {
+            get { return _systemComponent; }
+            set { _systemComponent = value; }
+        }
+
+        public IndustryFacetEntry Industry
+        {
+            get { return _industry; }
+            set { _industry = value; }
+        }
+
         /// <summary>
         /// The kind of asset searched (IndexFields.AssetType).
         /// </summary>
@@ -36,7 +57,13 @@ namespace CALNORA.CatalogueVersion3.SearchApplication
         /// <summary>
         /// The selected facet entries; null or an entry without a query filters nothing.
         /// </summary>
-        protected abstract IEnumerable<FacetEntry> SelectedFacets { get; }
+        protected virtual IEnumerable<FacetEntry> SelectedFacets
+        {
+            get
+            {
+                return new FacetEntry[] { LubricationSystem, SystemComponent, Industry };
+            }
+        }
 
         /// <summary>
         /// The parameters of the select request: every search word must be in a text field, and
