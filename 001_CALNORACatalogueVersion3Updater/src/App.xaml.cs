@@ -38,6 +38,8 @@ namespace CALNORA.CatalogueVersion3.Updater
             if (updateList == null)
             {
                 Log.Info("No update list available --> Close Updater");
+                // a failed try of today, so the catalogue does not start the updater again at once
+                CurrentRuntime.DataBases.UpdaterDatabase.TryToUpdateApplicationIsDone(false);
                 CurrentRuntime.TryToStartCatalogueApplication();
                 Shutdown();
                 return;

@@ -54,7 +54,8 @@ namespace CALNORA.CatalogueVersion3.Updates
         }
 
         /// <summary>
-        /// The highest version of all packages, full updates included; 0.0.0 when there are none.
+        /// The highest version of all packages but the full updates, which the updater leaves out
+        /// too; 0.0.0 when there are none.
         /// </summary>
         public CatalogueVersion GetNewestVersion()
         {
@@ -62,7 +63,7 @@ namespace CALNORA.CatalogueVersion3.Updates
 
             foreach (UpdatePackage updatePackage in Updates)
             {
-                if (updatePackage.Version > newestVersion)
+                if (!updatePackage.IsFullUpdate && updatePackage.Version > newestVersion)
                     newestVersion = updatePackage.Version;
             }
 

@@ -215,9 +215,9 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
                 {
                     CurrentProgressState = transfered;
                     CurrentProgressMaximum = maximum;
-                    // Every progress or step report sets skipping back on, including reports that
-                    // arrive after Install has turned it off.
-                    IsSkippable = true;
+                    // Every progress or step report sets skipping back on until Install (step 4)
+                    // turns it off for good.
+                    IsSkippable = CurrentStep < 4;
 
                     // The 0-of-100 state is held for 250 ms so the empty bar stays visible; every
                     // other report waits only 10 ms.
@@ -233,7 +233,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
                 Log.Debug($"StateStepChanged > {currentStep}");
                 CurrentStepProgressState = currentStep;
                 CurrentStepMaximumProgressState = totalSteps;
-                IsSkippable = true;
+                IsSkippable = CurrentStep < 4;
                 Thread.Sleep(10);
             };
             #endregion

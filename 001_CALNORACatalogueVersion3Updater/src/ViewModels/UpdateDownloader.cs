@@ -679,7 +679,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
 
                 if (isDirectory)
                 {
-                    if (fileDirectoryRestorePath.Equals(LocalDirectories.ApplicationDirectoryAbsolutPath))
+                    if (Path.GetFullPath(fileDirectoryRestorePath).TrimEnd(Path.DirectorySeparatorChar).Equals(Path.GetFullPath(LocalDirectories.ApplicationDirectoryAbsolutPath).TrimEnd(Path.DirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
                     {
                         var directory = new DirectoryInfo(fileDirectoryRestorePath);
                         foreach (var file in directory.GetFiles())
@@ -710,7 +710,6 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
                     else
                     {
                         var directory = new DirectoryInfo(fileDirectoryRestorePath);
-                        directory.DeleteIncludeContent();
                         try
                         {
                             Log.Info($"Try to delete Folder include Content {fileDirectoryRestorePath}");
@@ -737,7 +736,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
                 }
                 Log.Info($"Start Unzipping of File:{backupFilePath} Destination:{fileDirectoryRestorePath} GUID:{backupConfiguration.GUID}");
 
-                isOk = this.Unzip(backupFilePath, fileDirectoryRestorePath, false);
+                isOk = this.Unzip(backupFilePath, fileDirectoryRestorePath, isFile);
 
                 if (!isOk)
                 {
@@ -980,7 +979,7 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
                     if (isDirectory)
                         zip.AddDirectory(source);
                     else if (isFile)
-                        zip.AddFile(source);
+                        zip.AddFile(source, "");
 
                     zip.Save(destination);
                 }

@@ -134,14 +134,21 @@ namespace CALNORA.CatalogueVersion3.Tests.Updater
         }
 
         [Fact]
-        public void AnUpdateFileThatCannotBeUnzippedRestoresTheBackup()
+        public void AnUpdateFileThatCannotBeUnzippedRestoresTheBackedUpFileAndFolder()
         {
-            byte[] newer = Zip("old.txt", "new");
+            // a file at the install root that the newer package (unzipped first) replaces before the older fails
+            string fileName = _installFolderName + ".txt";
+            File.WriteAllText(Path.Combine(TestEnvironment.Root, fileName), "old");
+            byte[] newer = Zip(fileName, "new");
             byte[] broken = Encoding.ASCII.GetBytes("not a zip file");
+            UpdatePackage newest = Package("3.2.0", newer, MD5Of(newer));
+            newest.UpdateFiles[0].UnzipDestination = "";
+            newest.UpdateFiles[0].BackupConfiguration.BackupSource = fileName;
 
-            string result = Update(new CatalogueVersion(3, 0, 0), Package("3.1.0", broken, MD5Of(broken)), Package("3.2.0", newer, MD5Of(newer)));
+            string result = Update(new CatalogueVersion(3, 0, 0), Package("3.1.0", broken, MD5Of(broken)), newest);
 
             Assert.Equal("failed: Restore successfull", result);
+            Assert.Equal("old", File.ReadAllText(Path.Combine(TestEnvironment.Root, fileName)));
             Assert.Equal(new[] { "old.txt" }, Array.ConvertAll(Directory.GetFiles(_installFolder), Path.GetFileName));
             Assert.Equal("old", File.ReadAllText(Path.Combine(_installFolder, "old.txt")));
         }
