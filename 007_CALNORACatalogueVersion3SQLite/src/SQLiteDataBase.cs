@@ -510,6 +510,12 @@ namespace CALNORA.CatalogueVersion3.SQLite
             imageAsset.AssetDocument = new Document();
             imageAsset.AssetDocument.ID = reader["LatestFile"].ToString();
             imageAsset.AssetDocument.Backlink = reader["Url"].ToString();
+            imageAsset.AssetDocument.IsExistNewerVersion = reader["IsExistADocumentUpdate"].ToString().Equals("1");
+
+            if (imageAsset.AssetDocument.Backlink.Length > 0)
+            {
+                imageAsset.AssetDocument.FileName = Path.GetFileName(imageAsset.AssetDocument.Backlink);
+            }
 
             long documentSizeValue = 0;
             if (Int64.TryParse(reader["CurrentFileSize"].ToString(), out documentSizeValue))
@@ -720,6 +726,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             publicationAsset.AssetDocument = new Document();
             publicationAsset.AssetDocument.ID = reader["LatestFile"].ToString();
             publicationAsset.AssetDocument.Backlink = reader["Url"].ToString();
+            publicationAsset.AssetDocument.IsExistNewerVersion = reader["IsExistADocumentUpdate"].ToString().Equals("1");
 
             // The file name is the last segment of the link. "a/b/25_12_350_de.pdf" gives
             // "25_12_350_de.pdf". A NULL Url reads as an empty string and leaves FileName unset.

@@ -189,11 +189,12 @@ namespace CALNORA.CatalogueVersion3.UserControls
                 AssetDatabase database = CurrentRuntime.Databases.AssetDatabase;
 
                 string collectionId = InternalAsset.CollectionID;
-                // A clone of the master is stored with the collection's ID, so the master asset
-                // object itself is not given the collection ID.
+                // A clone of the master is stored with the collection's ID and the asset's place in
+                // the collection, so the master asset object itself is not given either.
                 var cloned = this.AssignedMasterAsset.Clone();
 
                 cloned.CollectionID = collectionId;
+                cloned.OrderNumber = InternalAsset.OrderNumber;
                 database.AddOrUpdateAnAssetToAssignedCollection(cloned);
                 
                 writeSuccess = true;                

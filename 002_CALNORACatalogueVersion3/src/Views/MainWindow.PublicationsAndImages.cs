@@ -10,7 +10,7 @@ namespace CALNORA.CatalogueVersion3.Views
 {
     /// <summary>
     /// The publication and image areas of the main window: their views and toolbars, the refresh
-    /// after an empty download, and the automatic content update.
+    /// after an empty download, the automatic content update, and the end of an update.
     /// </summary>
     public partial class MainWindow
     {
@@ -49,6 +49,22 @@ namespace CALNORA.CatalogueVersion3.Views
             ImagesToolbarArea.Content = new ImagesToolbar();
 
             Loaded += StartAutoContentUpdate;
+            CurrentRuntime.UpdateFinished += ResetRunningUpdates;
+        }
+
+        /// <summary>
+        /// The download queue is empty: no update runs any more, so Update can start the next one
+        /// for what is still to update.
+        /// </summary>
+        private void ResetRunningUpdates()
+        {
+            Dispatcher.Invoke(() =>
+            {
+                DownloadManager.IsPublicationUpdateRunning = false;
+                DownloadManager.IsImageUpdateRunning = false;
+                DownloadManager.IsCollectionUpdateRunning = false;
+                DownloadManager.CheckIfUpdatesExists();
+            });
         }
 
         /// <summary>

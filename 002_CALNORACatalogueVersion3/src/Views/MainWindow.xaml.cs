@@ -52,6 +52,11 @@ namespace CALNORA.CatalogueVersion3.Views
             get { return CurrentRuntime.CollectionFeature; }
         }
 
+        public Feature ConverterFeature
+        {
+            get { return CurrentRuntime.ConverterFeature; }
+        }
+
         #endregion
 
         #region Constructor

@@ -892,6 +892,7 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
                     : null;
 
                 assetUpdateQuery.AddUpdateEntry(new ColumnEntry("IsDownloaded", "1"));
+                assetUpdateQuery.AddUpdateEntry(new ColumnEntry("IsExistADocumentUpdate", "0"));
                 // Stored as local-time DateTime ticks in text form; one second is 10,000,000
                 // ticks.
                 assetUpdateQuery.AddUpdateEntry(new ColumnEntry("LastDownloadDate", DateTime.Now.Ticks.ToString()));

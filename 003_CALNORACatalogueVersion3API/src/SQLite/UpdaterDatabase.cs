@@ -71,7 +71,8 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
         }
 
         /// <summary>
-        /// One update interval after the last successful search index update.
+        /// One update interval after the last successful search index update; never with the
+        /// Manually interval (0 days), which updates only on request.
         /// </summary>
         public DateTime NextSolrIndexUpdateTime
         {
@@ -221,6 +222,8 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
         private DateTime GetNextUpdateTime(UpdateEntry entry)
         {
             int intervalInDays = GetGeneralApplicationUpdateConfiguration().CurrentInterval.IntervalInDays;
+            if (intervalInDays == 0)
+                return DateTime.MaxValue;
             return entry.LastSuccessfullyTry.AddDays(intervalInDays);
         }
 

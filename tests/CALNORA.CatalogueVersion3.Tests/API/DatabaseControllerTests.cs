@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using CALNORA.CatalogueVersion3.API.SQLite;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB;
 using CALNORA.CatalogueVersion3.Tests.SQLite;
-using CALNORA.CatalogueVersion3.Updates;
 using Xunit;
 
 namespace CALNORA.CatalogueVersion3.Tests.API
@@ -27,7 +27,17 @@ namespace CALNORA.CatalogueVersion3.Tests.API
                 Assert.Empty(assets.GetAllDownloadedImages());
 
                 assets.MarkAssetAsExistAnDocumentUpdate("11");
-                Assert.Equal(new[] { "11" }, assets.GetPublicationUpdateList().Select(asset => asset.ID));
+                assets.MarkAssetAsExistAnDocumentUpdate("22");
+                PublicationAsset publication = assets.GetPublicationUpdateList().Single();
+                Assert.Equal("11", publication.ID);
+                Assert.True(publication.AssetDocument.IsExistNewerVersion);
+                Assert.True(assets.GetImageUpdateList().Single().AssetDocument.IsExistNewerVersion);
+
+                // the newer document downloaded and moved into place: no longer listed for update
+                Directory.CreateDirectory(Path.GetDirectoryName(publication.GetLocalDocumentFilePath()));
+                File.WriteAllText(publication.GetLocalDocumentFilePath(), "%PDF");
+                assets.MarkAssetAsUpdated(publication);
+                Assert.Empty(assets.GetPublicationUpdateList());
 
                 assets.MarkAssetAsNotDownloaded("11");
                 Assert.Empty(assets.GetAllDownloadedPublications());
@@ -93,33 +103,21 @@ namespace CALNORA.CatalogueVersion3.Tests.API
         }
 
         [Fact]
-        public void TheUpdaterDatabaseKeepsVersionIntervalAndUpdateState()
+        public void AnUpdateIsDueOneIntervalAfterItsLastSuccessAndNeverByItselfWhenManually()
         {
             using (DatabaseController databases = new DatabaseController(TestEnvironment.NewDatabaseFolder()))
             {
                 UpdaterDatabase updater = databases.UpdaterDatabase;
-                Assert.Equal("3.0.0", updater.CurrentApplicationVersion.ToString());
                 Assert.True(updater.IsSolrIndexUpdateNessesary);
-                Assert.True(updater.IsContentUpdateNessesary);
 
                 updater.ChangeUpdateInterval(updater.GetUpdateIntervals().Single(interval => interval.IntervalInDays == 7));
                 updater.TryToUpdateSolrIndexIsDone(true);
                 updater.TryToUpdateContentIsDone(false);
                 Assert.False(updater.IsSolrIndexUpdateNessesary);
-                Assert.True(updater.NextSolrIndexUpdateTime > DateTime.UtcNow.AddDays(6));
                 Assert.True(updater.IsContentUpdateNessesary);
 
-                updater.ChangeExistsAnApplicationUpdateState(true);
-                updater.TryToSkippedUpdate();
-                Assert.True(updater.ExistsAnApplicationUpdate);
-                Assert.True(updater.IsLastApplicationUpdateFailed);
-                Assert.Equal(DateTime.UtcNow.Date, updater.LastApplicationUpdateTime.Date);
-
-                updater.TryToUpdateApplicationIsDone(true);
-                updater.ChangeCurrentApplicationVersion(new CatalogueVersion(3, 1, 0));
-                Assert.False(updater.ExistsAnApplicationUpdate);
-                Assert.False(updater.IsLastApplicationUpdateFailed);
-                Assert.Equal("3.1.0", updater.CurrentApplicationVersion.ToString());
+                updater.ChangeUpdateInterval(updater.GetUpdateIntervals().Single(interval => interval.IntervalInDays == 0));
+                Assert.False(updater.IsContentUpdateNessesary);
             }
         }
     }

@@ -63,6 +63,7 @@ namespace CALNORA.CatalogueVersion3.Tests.SQLite
                 Assert.Equal("101.pdf", readPublication.AssetDocument.FileName);
                 Assert.Equal(1234, readPublication.AssetDocument.Size.SizeInByte);
                 Assert.Equal("202", memory.SelectAllImages().Single().ID);
+                Assert.Equal("202.png", memory.SelectAllImages().Single().AssetDocument.FileName);
 
                 Collection readCollection = memory.GetAllCollections().Single();
                 Assert.Equal(collection.ID, readCollection.ID);

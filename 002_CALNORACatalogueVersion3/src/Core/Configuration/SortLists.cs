@@ -42,8 +42,8 @@ namespace CALNORA.CatalogueVersion3.Core.Configuration
 
         private static SortByList GetSortListForPublications()
         {
-            // The second SortByEntry argument marks the entry NoSort (the search's own order); only
-            // Relevance is true here. The strings are language keys, not field names.
+            // The second SortByEntry argument marks the entry as default or selected; only
+            // Relevance is true here. The strings appear to be language keys, not field names.
             return new SortByList()
             {
                 Entries =

@@ -58,10 +58,15 @@ namespace CALNORA.CatalogueVersion3.Models.Sorting
             }
         }
 
+        /// <summary>
+        /// The default entry (relevance) keeps the search's order; every other entry sorts as soon
+        /// as it is chosen, descending, as ResetSorting leaves all entries but the first.
+        /// </summary>
         public SortByEntry(string languageKey, bool noSort)
         {
             LanguageKey = languageKey;
             NoSort = noSort;
+            IsDescending = !noSort;
         }
 
         public override string ToString()
