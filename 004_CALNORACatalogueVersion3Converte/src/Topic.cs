@@ -349,6 +349,7 @@ namespace CALNORA.CatalogueVersion3.Converter {
                 ChangeUnitValues(masterUnit, masterUnit.InternalResult, masterUnit.ID);                
             }
             else {
+                ChangedUnit = changedMasterUnit;
                 ChangeUnitValues(changedMasterUnit, newValue, changedUnitEntryID);
             }
         }

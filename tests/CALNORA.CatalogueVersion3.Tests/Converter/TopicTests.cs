@@ -42,6 +42,25 @@ namespace CALNORA.CatalogueVersion3.Tests.Converter
         }
 
         [Fact]
+        public void ADecimalTypedIntoTheMasterUnitKeyByKeyStaysAsTyped()
+        {
+            Topic topic = LengthTopic();
+            topic.ChangeDecimalPlaces(2);
+            Unit metre = topic.Units.Single(u => u.ID == "m");
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+
+            metre.Result = "";
+            // each key is added to what the value box shows then, as its binding does
+            foreach (string key in new[] { "2", separator, "5" })
+            {
+                metre.Result = metre.Result + key;
+            }
+
+            Assert.Equal("2.5", ResultOf(topic, "m"));
+            Assert.Equal("250", ResultOf(topic, "cm"));
+        }
+
+        [Fact]
         public void MoreDecimalPlacesReRoundTheKeptResult()
         {
             Topic topic = LengthTopic();

@@ -18,6 +18,14 @@ namespace CALNORA.CatalogueVersion3.Models.Calculator
         #region Properties
 
         /// <summary>
+        /// True for the decimal sign, which reads as 0 and the separator when it begins a number.
+        /// </summary>
+        public bool IsDecimalSign
+        {
+            get { return DecimalSign.Equals(base.Value); }
+        }
+
+        /// <summary>
         /// The digits of the value; the decimal sign as the current culture writes it.
         /// </summary>
         public new string Value

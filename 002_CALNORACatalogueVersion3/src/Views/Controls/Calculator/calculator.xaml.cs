@@ -395,6 +395,13 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
         /// <param name="pushedValueButton"></param>
         private void PushedValueButton(ValueButton pushedValueButton)
         {
+            // A number begun with the decimal sign is entered as 0 and the separator, so that it
+            // parses.
+            if (pushedValueButton.IsDecimalSign && !(LastEnteredSign is ValueButton))
+            {
+                PushedValueButton(CreateNewValueButton("0"));
+            }
+
             // The button is added before parsing because both converters read the list.
             AddNewEnteredButtonToList(pushedValueButton);
             CreateOutputEnteredSigns(pushedValueButton);
