@@ -6,9 +6,9 @@
 // the index folder:
 //   /solr/                  answers while the server runs
 //   /solr/select            q (words looked for in the qf fields, each word must match, "*:*" for
-//                           all), fq (field:value, field:"value", field:("a" OR "b")), fl, start,
-//                           rows, facet=true with facet.field, facet.mincount, facet.sort
-//                           (count|index), facet.limit; found documents in the order of relevance
+//                           all), fq (field:value, field:"value", field:("a" OR "b")), fl, rows,
+//                           facet=true with facet.field and facet.mincount (values in their order);
+//                           found documents in the order of relevance
 //   /solr/suggest           suggest.dictionary (a language), suggest.q, suggest.count: the words of
 //                           the title and description fields that start with the last typed word,
 //                           from the documents of that language and those without a language

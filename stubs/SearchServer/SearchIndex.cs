@@ -1,3 +1,5 @@
+// Part of the stand-in for the catalogue's local search server (see Program.cs): the documents of
+// the index files and the select and suggest queries the catalogue sends over them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,7 +40,8 @@ namespace SolrStandIn
 
         /// <summary>
         /// Solr's select: the documents that pass every fq and contain every word of q in the qf
-        /// fields, best first; with facet=true the counts of the facet.field values among them.
+        /// fields, best first, with their fl fields; with facet=true the counts of the
+        /// facet.field values among them.
         /// </summary>
         public IEnumerable<XElement> Select(Dictionary<string, List<string>> parameters)
         {
@@ -63,19 +66,13 @@ namespace SolrStandIn
                     .ToList();
             }
 
-            int start = int.Parse(Value(parameters, "start") ?? "0");
             int rows = int.Parse(Value(parameters, "rows") ?? "10");
-            string fieldList = Value(parameters, "fl");
-            HashSet<string> returnedFields = fieldList == null || fieldList.Trim() == "*"
-                ? null
-                : new HashSet<string>(fieldList.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            HashSet<string> returnedFields = new HashSet<string>((Value(parameters, "fl") ?? string.Empty).Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries));
 
-            yield return new XElement("result", new XAttribute("name", "response"), new XAttribute("numFound", found.Count), new XAttribute("start", start),
-                found.Skip(start).Take(rows).Select(document => new XElement("doc",
-                    document.Where(field => returnedFields == null || returnedFields.Contains(field.Key))
-                        .Select(field => field.Value.Count == 1
-                            ? SearchServer.Field("str", field.Key, field.Value[0])
-                            : new XElement("arr", new XAttribute("name", field.Key), field.Value.Select(value => new XElement("str", value)))))));
+            yield return new XElement("result", new XAttribute("name", "response"), new XAttribute("numFound", found.Count), new XAttribute("start", 0),
+                found.Take(rows).Select(document => new XElement("doc",
+                    document.Where(field => returnedFields.Contains(field.Key))
+                        .Select(field => SearchServer.Field("str", field.Key, field.Value[0])))));
 
             if (Value(parameters, "facet") == "true")
             {
@@ -94,7 +91,7 @@ namespace SolrStandIn
         public XElement Suggest(Dictionary<string, List<string>> parameters)
         {
             string dictionary = Value(parameters, "suggest.dictionary") ?? string.Empty;
-            string typed = Value(parameters, "suggest.q") ?? Value(parameters, "q") ?? string.Empty;
+            string typed = Value(parameters, "suggest.q") ?? string.Empty;
             int count = int.Parse(Value(parameters, "suggest.count") ?? "1");
 
             string lowerTyped = typed.ToLower(CultureInfo.InvariantCulture);
@@ -127,14 +124,13 @@ namespace SolrStandIn
         }
 
         /// <summary>
-        /// The values of the field in the index with how many of the found documents have them.
+        /// The values of the field in the index with how many of the found documents have them, in
+        /// the order of the values (facet.sort=index, facet.limit=-1).
         /// </summary>
         private static XElement CountValues(List<Dictionary<string, List<string>>> documents, List<Dictionary<string, List<string>>> found,
             string field, Dictionary<string, List<string>> parameters)
         {
             int minimumCount = int.Parse(Value(parameters, "facet.mincount") ?? "0");
-            int limit = int.Parse(Value(parameters, "facet.limit") ?? "100");
-            bool byIndex = Value(parameters, "facet.sort") == "index";
 
             Dictionary<string, int> counts = documents.Where(document => document.ContainsKey(field))
                 .SelectMany(document => document[field])
@@ -148,21 +144,15 @@ namespace SolrStandIn
                 }
             }
 
-            IEnumerable<KeyValuePair<string, int>> values = counts.Where(count => count.Value >= minimumCount);
-            values = byIndex
-                ? values.OrderBy(count => count.Key, StringComparer.Ordinal)
-                : values.OrderByDescending(count => count.Value).ThenBy(count => count.Key, StringComparer.Ordinal);
-            if (limit >= 0)
-            {
-                values = values.Take(limit);
-            }
+            IEnumerable<KeyValuePair<string, int>> values = counts.Where(count => count.Value >= minimumCount)
+                .OrderBy(count => count.Key, StringComparer.Ordinal);
 
             return new XElement("lst", new XAttribute("name", field), values.Select(count => SearchServer.Field("int", count.Key, count.Value)));
         }
 
         /// <summary>
-        /// Each word's occurrences in the fields, weighted by the field's boost; 0 when a word is
-        /// in none of them. Without qf every field is searched.
+        /// Each word's occurrences in the qf fields, weighted by the field's boost; 0 when a word
+        /// is in none of them.
         /// </summary>
         private static double Score(Dictionary<string, List<string>> document, List<string> words, Dictionary<string, double> boosts)
         {
@@ -172,8 +162,8 @@ namespace SolrStandIn
                 double wordScore = 0;
                 foreach (KeyValuePair<string, List<string>> field in document)
                 {
-                    double boost = 1;
-                    if (boosts.Count > 0 && !boosts.TryGetValue(field.Key, out boost))
+                    double boost;
+                    if (!boosts.TryGetValue(field.Key, out boost))
                     {
                         continue;
                     }
@@ -243,7 +233,7 @@ namespace SolrStandIn
         }
 
         /// <summary>
-        /// A filter query: field:value, field:"value" or field:("a" OR "b"); *:* passes all.
+        /// A filter query: field:value, field:"value" or field:("a" OR "b").
         /// </summary>
         private sealed class Filter
         {
@@ -270,10 +260,6 @@ namespace SolrStandIn
 
             public bool Passes(Dictionary<string, List<string>> document)
             {
-                if (_field == "*")
-                {
-                    return true;
-                }
                 return document.ContainsKey(_field) && document[_field].Any(_values.Contains);
             }
 

@@ -1,3 +1,5 @@
+// Part of the stand-in for the catalogue's local search server (see Program.cs): the HTTP server
+// that answers the catalogue's requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -116,16 +118,15 @@ namespace SolrStandIn
             Dictionary<string, List<string>> parameters = ReadParameters(queryStart < 0 ? string.Empty : target.Substring(queryStart + 1));
 
             status = 200;
-            string handler = path.Trim('/').Split('/').Last();
             if (path.Trim('/') == "solr")
             {
                 return Response(0);
             }
-            if (path.StartsWith("/solr/") && handler == "select")
+            if (path == "/solr/select")
             {
                 return Response(0, _index.Select(parameters).ToArray());
             }
-            if (path.StartsWith("/solr/") && handler == "suggest")
+            if (path == "/solr/suggest")
             {
                 return Response(0, _index.Suggest(parameters));
             }

@@ -78,8 +78,7 @@ namespace CALNORA.CatalogueVersion3.Views
 
         /// <summary>
         /// Hosts the publication and image areas and starts the automatic content update
-        /// (MainWindow.PublicationsAndImages.cs; while that file is out of the build, the call is
-        /// left out).
+        /// (MainWindow.PublicationsAndImages.cs).
         /// </summary>
         partial void JoinPublicationsAndImages();
 

@@ -476,15 +476,13 @@ namespace CALNORA.CatalogueVersion3.API.Local
 
         // File search.jar - New Version - Absolut Path -------------------------
 
-        private static readonly string _file_SearchJarNewversion_AbsolutPath = Folder_Application_AbsolutPath
-            + DirectorySeparator + FolderNameForSearch
-            + DirectorySeparator + FolderNameForLib
-            + DirectorySeparator
+        private static readonly string _file_SearchJarNewversion_AbsolutPath = ApplicationDirectoryAbsolutPath
++ DirectorySeparator
             + SearchJarNewVersionName;
 
         /// <summary>
-        /// This path has no relative counterpart. It lies beside search.jar in the search lib
-        /// folder, built from the parts declared above this field.
+        /// This path has no relative counterpart. It is built directly from the base directory, so
+        /// it gives "C:\App\search.jar.new" for base "C:\App".
         /// </summary>
         public static string File_SearchJarNewversion_AbsolutPath
         {
@@ -1060,13 +1058,14 @@ namespace CALNORA.CatalogueVersion3.API.Local
         }
 
         // File Solr-Qcdicts backup - Readonly absolut path
-        private static readonly string _file_Solr_QcDicts_Backup_AbsolutPath = Folder_Backup_Solr_AbsolutPath
+        private static readonly string _file_Solr_QcDicts_Backup_AbsolutPath = Folder_Backup_AbsolutPath
             + DirectorySeparator
             + FileNameForSolrQcDictsBackup;
 
         /// <summary>
-        /// Like its relative twin above, this is built from the backup solr folder, giving
-        /// "C:\App\data\backup\solr\qc-dicts.bac".
+        /// This absolute path is built from the backup folder, giving
+        /// "C:\App\data\backup\qc-dicts.bac". Its relative twin above is built from the backup solr
+        /// folder, giving "data\backup\solr\qc-dicts.bac".
         /// </summary>
         public static string File_Solr_QcDicts_Backup_AbsolutPath
         {

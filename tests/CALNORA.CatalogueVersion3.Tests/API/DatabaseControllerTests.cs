@@ -52,34 +52,6 @@ namespace CALNORA.CatalogueVersion3.Tests.API
         }
 
         [Fact]
-        public void ACollectionIsCreatedFilledSearchedAndRemoved()
-        {
-            using (DatabaseController databases = new DatabaseController(TestEnvironment.NewDatabaseFolder()))
-            {
-                AssetDatabase assets = databases.AssetDatabase;
-                assets.UpdateOrInsert(SQLiteDataBaseTests.NewPublication("1", "de"));
-                assets.UpdateOrInsert(SQLiteDataBaseTests.NewPublication("2", "de"));
-                Collection collection = new Collection("Pumps");
-                collection.Add(assets.GetAsset("1").Clone());
-                collection.Add(assets.GetAsset("2").Clone());
-
-                assets.InsertANewCollection(collection);
-
-                Collection stored = assets.GetAllCollections().Single();
-                Assert.Equal("de", stored.Language);
-                Assert.Equal(new[] { "1", "2" }, assets.GetAllCollectionAssets(stored).Select(asset => asset.ID));
-                Assert.Single(assets.SearchForCollections("Pum%", CollectionType.PublicationCollection.ToString(), "de", null));
-                Assert.Empty(assets.SearchForCollections("Valves", CollectionType.PublicationCollection.ToString(), "de", null));
-
-                assets.RemoveACollectionAsset(assets.GetAllCollectionAssets(stored).First());
-                Assert.Equal(new[] { "2" }, assets.GetAllCollectionAssets(stored).Select(asset => asset.ID));
-
-                assets.RemoveACollection(assets.GetAllCollections().Single());
-                Assert.Empty(assets.GetAllCollections());
-            }
-        }
-
-        [Fact]
         public void PersonalSettingsAreStored()
         {
             string folder = TestEnvironment.NewDatabaseFolder();

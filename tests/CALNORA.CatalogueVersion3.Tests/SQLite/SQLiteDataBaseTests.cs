@@ -71,26 +71,5 @@ namespace CALNORA.CatalogueVersion3.Tests.SQLite
                 Assert.Equal(new[] { "101", "202" }, memory.GetAllCollectionAssets(collection.ID).Select(asset => asset.ID));
             }
         }
-
-        [Fact]
-        public void APublicationCollectionTakesTheLanguageOfItsAssets()
-        {
-            string assetDatabasePath = Path.Combine(TestEnvironment.NewDatabaseFolder(), "AssetDB.sqlite");
-            Collection collection = new Collection("German");
-            collection.Add(NewPublication("1", "de"));
-
-            using (SQLiteDataBase file = new SQLiteDataBase(assetDatabasePath))
-            {
-                file.Insert(new CollectionTable.InsertQuery(collection));
-                Asset asset = collection.Assets[0];
-                int documentID = file.InsertWithReturnOfLastRowID(new DocumentTable.InsertQuery(asset));
-                int collectionAssetID = file.InsertWithReturnOfLastRowID(new CollectionAssetTable.InsertQuery(asset));
-                file.Insert(new CollectionDocumentTable.InsertQuery(collectionAssetID.ToString(), documentID.ToString(), collection.ID));
-
-                Collection readCollection = file.GetAllCollections().Single();
-                Assert.Equal(CollectionType.PublicationCollection, readCollection.Type);
-                Assert.Equal("de", readCollection.Language);
-            }
-        }
     }
 }

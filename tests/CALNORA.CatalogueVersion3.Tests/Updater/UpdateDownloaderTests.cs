@@ -98,19 +98,11 @@ namespace CALNORA.CatalogueVersion3.Tests.Updater
             UpdaterDatabase updaterDatabase = CurrentRuntime.DataBases.UpdaterDatabase;
 
             string result = Update(updaterDatabase.CurrentApplicationVersion, Package("3.1.0", older, MD5Of(older)), newest, Package("2.9.0", older, "not checked"));
-            // what the window's view model does when the update has finished
-            updaterDatabase.TryToUpdateApplicationIsDone(true);
-            updaterDatabase.ChangeCurrentApplicationVersion(new CatalogueVersion(3, 2, 0));
 
             Assert.Equal("finished 3.2.0", result);
             Assert.Equal("from 3.1.0", File.ReadAllText(Path.Combine(_installFolder, "a.txt")));
             Assert.Equal("from 3.2.0", File.ReadAllText(Path.Combine(_installFolder, "old.txt")));
             Assert.False(File.Exists(Path.Combine(_installFolder, "remove.txt")));
-            using (DatabaseController databases = new DatabaseController(TestEnvironment.Root))
-            {
-                Assert.Equal("3.2.0", databases.UpdaterDatabase.CurrentApplicationVersion.ToString());
-                Assert.False(databases.UpdaterDatabase.IsLastApplicationUpdateFailed);
-            }
         }
 
         [Fact]

@@ -7,7 +7,7 @@ using CALNORA.CatalogueVersion3.SearchApplication.Filter;
 namespace CALNORA.CatalogueVersion3.Core.Initialize
 {
     /// <summary>
-    /// Prepares the filters of the search areas at start: InitializeFilter sets up the filters,
+    /// Prepares the filters of the search areas at start: InitializeFilter only logs the step,
     /// ReadSolrFilter fills their entries from the search server once it runs.
     /// </summary>
     public static class FilterInitializer

@@ -111,8 +111,8 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Filter
             {
                 // Search in current runtime
                 var mainWindow = CurrentRuntime.MainWindow;
-                // No search is started while there is no main window; the main window registers
-                // itself before it builds the filters, so the reset in the constructor searches.
+                // No search is started when the main window is not yet available, as during
+                // construction.
                 mainWindow?.StartImageSearch();
             }
         }

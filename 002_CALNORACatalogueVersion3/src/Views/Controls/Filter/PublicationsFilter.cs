@@ -252,8 +252,8 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Filter
             // True when a search should be started
             if (this.IsDisableAutoSearch == false)
             {
-                // No search is started while there is no main window; the main window registers
-                // itself before it builds the filters, so the reset in the constructor searches.
+                // No search is started when the main window is not yet available, as during
+                // construction.
                 var mainwindow = CurrentRuntime.MainWindow;
                 mainwindow?.StartPublicationSearch();
             }
