@@ -328,7 +328,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
 
         #region Private methods
 
-        private static ScrollViewer FindScrollViewer(DependencyObject element)
+        internal static ScrollViewer FindScrollViewer(DependencyObject element)
         {
             if (element == null)
             {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using System.Windows.Media;
 using CALNORA.CatalogueVersion3.Assets;
 using CALNORA.CatalogueVersion3.ViewModels.Views;
 using CALNORA.CatalogueVersion3.Views.Controls.Views.Collections;
@@ -147,12 +146,12 @@ namespace CALNORA.CatalogueVersion3.UserControls
         {
             get
             {
-                ScrollViewer scrollViewer = FindScrollViewer(this);
+                ScrollViewer scrollViewer = AssetDetailView.FindScrollViewer(this);
                 return scrollViewer == null ? 0 : scrollViewer.VerticalOffset;
             }
             set
             {
-                ScrollViewer scrollViewer = FindScrollViewer(this);
+                ScrollViewer scrollViewer = AssetDetailView.FindScrollViewer(this);
                 if (scrollViewer != null)
                 {
                     scrollViewer.ScrollToVerticalOffset(value);
@@ -295,19 +294,6 @@ namespace CALNORA.CatalogueVersion3.UserControls
             {
                 command.Execute(null);
             }
-        }
-
-        private static ScrollViewer FindScrollViewer(DependencyObject element)
-        {
-            for (int index = 0; index < VisualTreeHelper.GetChildrenCount(element); index++)
-            {
-                DependencyObject child = VisualTreeHelper.GetChild(element, index);
-                ScrollViewer scrollViewer = child as ScrollViewer ?? FindScrollViewer(child);
-                if (scrollViewer != null)
-                    return scrollViewer;
-            }
-
-            return null;
         }
 
         #endregion
