@@ -91,7 +91,9 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
                 {
                     _isDebugMode = false;
 
+#if DEBUG
                     _isDebugMode = true;
+#endif
                 }
 
                 bool isDebug = _isDebugMode ?? false;
