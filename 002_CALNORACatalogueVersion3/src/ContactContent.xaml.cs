@@ -142,8 +142,12 @@ namespace CALNORA.CatalogueVersion3
             string sourteFolderLogFiles = LocalDirectories.Folder_LocalTemp_LogFiles_AbsolutPath;
             string zipFilePath = string.Format("{0}\\CALNORALogfiles.zip", LocalDirectories.Folder_LocalTemp_AbsolutPath);
 
-            // The copy folder is not emptied here; a file left from an interrupted run makes
-            // File.Copy throw, since it does not overwrite.
+            // A copy folder left from an interrupted run is removed first, since File.Copy does
+            // not overwrite.
+            if (Directory.Exists(LocalDirectories.Folder_LocalTemp_LogfilesCopy_AbsolutPath))
+            {
+                Directory.Delete(LocalDirectories.Folder_LocalTemp_LogfilesCopy_AbsolutPath, true);
+            }
             Directory.CreateDirectory(LocalDirectories.Folder_LocalTemp_LogfilesCopy_AbsolutPath);
 
             // erstelle eckopie der Datenbank Filen zum zippen
@@ -159,15 +163,15 @@ namespace CALNORA.CatalogueVersion3
             }
 
             // erstelle eine Kopie der Loging Dateien zum zippen
-            foreach (string file in logFiles)
+            foreach (string file in logFiles.Distinct())
             {
                 string oldFile = string.Format("{0}{1}{2}", sourteFolderLogFiles, LocalDirectories.DirectorySeparator, file);
                 string newFile = string.Format("{0}{1}{2}", LocalDirectories.Folder_LocalTemp_LogfilesCopy_AbsolutPath, LocalDirectories.DirectorySeparator, file);
 
                 if (File.Exists(oldFile))
                 {
-                    // Two logs with the same name in different subfolders give the same target,
-                    // and the second copy throws.
+                    // Each name is copied once, even if logs with that name exist in several
+                    // subfolders.
                     File.Copy(oldFile, newFile);
                 }
             }
