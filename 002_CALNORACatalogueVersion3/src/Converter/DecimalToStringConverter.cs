@@ -81,9 +81,8 @@ namespace CALNORA.CatalogueVersion3.Converter
             {
                 return new ValidationResult(false, null);
             }
-            // On success the original string is returned, not the parsed decimal, so the parsed
-            // value is never used.
-            return value;
+            // On success the parsed decimal is returned.
+            return parsedDecimalValue;
         }
 
         #endregion Intefaces
