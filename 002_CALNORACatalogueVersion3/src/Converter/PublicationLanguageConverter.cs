@@ -52,7 +52,7 @@ namespace CALNORA.CatalogueVersion3.Converter
                     }
 
                 }
-                return languageSplitFirstCharacter;
+                return languageSplitFirstCharacter.ToString();
             }
             return "";
         }
