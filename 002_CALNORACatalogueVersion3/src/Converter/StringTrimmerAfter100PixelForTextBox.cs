@@ -18,7 +18,7 @@ namespace CALNORA.CatalogueVersion3.Converter
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            string text = (string)value;
+            string text = (string)value ?? string.Empty;
             if (text.Length > MaximalTextLength)
             {
                 text = text.Substring(0, 30) + "...";
