@@ -118,11 +118,13 @@ namespace CALNORA.CatalogueVersion3.Core.Configuration
         private void CreateListofAvailableLanguages()
         {
             // Pack files are expected to be named like name.code.ext; the code is the text after
-            // the first dot. A file name with no dot throws IndexOutOfRange outside the try block
-            // and ends the whole constructor.
+            // the first dot. A file name with no dot is skipped.
             foreach (var file in ListLanguageXML)
             {
-                var isoLangaugeCode = file.Split('.')[1];
+                var nameParts = Path.GetFileName(file).Split('.');
+                if (nameParts.Length < 2)
+                    continue;
+                var isoLangaugeCode = nameParts[1];
                 try
                 {
                     // Returns null for an unknown code; createLanguage then throws a
