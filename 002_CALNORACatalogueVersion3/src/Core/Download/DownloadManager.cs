@@ -211,7 +211,10 @@ namespace CALNORA.CatalogueVersion3.Core.Download
                         return; // stop method if not enough disk space available
                     }
 
-                    CurrentRuntime.DownloadController.Add(allPackages, PackageTag.Publication);
+                    if (allPackages.Count > 0)
+                    {
+                        AddPublicationPackagesToQueue(allPackages, languageShortCut);
+                    }
                 } 
             }
         }
