@@ -17,9 +17,9 @@ namespace CALNORA.CatalogueVersion3.UserControls
 
         protected override List<AutomationPeer> GetChildrenCore()
         {
-            var list = base.GetChildrenCore();
-            // Visual-tree peers are appended after the base children; the base list is assumed to
-            // be non-null here.
+            var list = base.GetChildrenCore() ?? new List<AutomationPeer>();
+            // Visual-tree peers are appended after the base children; an empty list stands in when
+            // the base returns null.
             list.AddRange(GetChildPeers(Owner));
             return list;
         }
