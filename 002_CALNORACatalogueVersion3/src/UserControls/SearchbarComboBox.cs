@@ -427,8 +427,13 @@ namespace CALNORA.CatalogueVersion3.UserControls
         else if (e.Key == Key.Return)
         {
             // Return is handled here and not passed to the base class, so the combobox's own
-            // Return handling does not run.
-            StartSearching();
+            // Return handling and the text box's Return binding do not run; the search runs once,
+            // through the search command as from the search button.
+            if (SearchCommand.CanExecute(null))
+            {
+                SearchCommand.Execute(null);
+            }
+            e.Handled = true;
         }
         else
         {
