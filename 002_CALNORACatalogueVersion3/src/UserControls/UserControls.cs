@@ -280,7 +280,10 @@ namespace CALNORA.CatalogueVersion3.UserControls
         /// </summary>
         protected void ChangeTopicEntries(ListBox listView, List<Topic> topics)
         {
-            listView.Items.Clear();
+            if (listView.ItemsSource == null)
+            {
+                listView.Items.Clear();
+            }
             listView.ItemsSource = topics;
         }
 
