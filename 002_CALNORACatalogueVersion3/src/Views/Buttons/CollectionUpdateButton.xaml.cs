@@ -26,14 +26,14 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         private Asset _internalAsset;
 
         /// <summary>
-        /// Shadows the base class InternalAsset. The change callback writes this copy, while the
-        /// queue handlers and Button_Click use base.InternalAsset, so the two can hold different
-        /// assets.
+        /// Shadows the base class InternalAsset. The change callback writes this copy and the base
+        /// one, while Button_Click writes only base.InternalAsset, which the queue handlers use, so
+        /// the two can hold different assets.
         /// </summary>
         private Asset InternalAsset
         {
             get { return _internalAsset; }
-            set { _internalAsset = value; }
+            set { _internalAsset = value; base.InternalAsset = value; }
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
 
         /// <summary>
         /// Each new asset gets both queue handlers attached. Handlers on the previous asset are
-        /// never detached, so a button rebound to another asset still reacts to the old one's queue
+        /// detached, so a button rebound to another asset no longer reacts to the old one's queue
         /// events.
         /// </summary>
         private static void AsiggendAssetChangedCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -99,6 +99,13 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
             }
 
             Asset newAsset = e.NewValue as Asset;
+            Asset oldAsset = e.OldValue as Asset;
+
+            if (oldAsset != null)
+            {
+                oldAsset.AppendToDownloadQueue -= button.AppendAssignedAssetToDownloadQueue;
+                oldAsset.RemoveFromDownloadQueue -= button.RemoveAssignedAssetFromDownloadQueue;
+            }
 
             if (newAsset != null)
             {
@@ -371,7 +378,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         private void MarkAssignedAssetAsUpdateFinished()
         {
             base.InternalAsset.AssetDocument.IsExistNewerVersion = false;
-            this.AssignedAsset.RaiseRemoveFromDownloadQueue();
+            base.InternalAsset.RaiseRemoveFromDownloadQueue();
         }
     }
 }
