@@ -26,6 +26,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         private Asset _internalAsset;
         private PackageTag _assetTag;
         private AssetDownloadPackage _downloadPackage;
+        private Asset _downloadAsset;
 
         /// <summary>
         /// Gets or sets the internal asset that is hosted by the user control
@@ -97,8 +98,8 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         }
 
         /// <summary>
-        /// Both queue handlers are attached to every newly bound asset. Older assets keep their
-        /// handlers, so they can still toggle this button.
+        /// Both queue handlers are attached to every newly bound asset. They are detached from the
+        /// previously bound asset, so it no longer toggles this button.
         /// </summary>
         private static void AsiggendAssetChangedCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -107,6 +108,14 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
             if (button == null)
             {
                 return;
+            }
+
+            Asset oldAsset = e.OldValue as Asset;
+
+            if (oldAsset != null)
+            {
+                oldAsset.AppendToDownloadQueue -= button.AppendAssignedAssetToDownloadQueue;
+                oldAsset.RemoveFromDownloadQueue -= button.RemoveAssignedAssetFromDownloadQueue;
             }
 
             Asset newAsset = e.NewValue as Asset;
@@ -218,6 +227,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
 
         private void InitializeDownloadPackage()
         {
+            this._downloadAsset = this.InternalAsset;
             this.DownloadPackage = new AssetDownloadPackage(this.InternalAsset);
             // Empty-file results are sent to the main window so it can refresh its view.
             this.DownloadPackage.EmptyFileEvent += CurrentRuntime.MainWindow.RefreshViewResult;
@@ -396,8 +406,8 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         {
             // The flag is cleared before the event, so the re-enabled button no longer shows a
             // pending update.
-            this.InternalAsset.AssetDocument.IsExistNewerVersion = false;
-            this.AssignedAsset.RaiseRemoveFromDownloadQueue();
+            this._downloadAsset.AssetDocument.IsExistNewerVersion = false;
+            this._downloadAsset.RaiseRemoveFromDownloadQueue();
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)
