@@ -469,6 +469,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
             {
                 SubTotal = NewOperator.calculateValues(SubTotal.Value, NextEnteredValue.Value);
             }
+            NextEnteredValue = decimal.Zero;
 
             // The expression collapses to one value button holding SubTotal. ResetAfterEnterButton
             // later relies on this as EnteredButtonList[0].
@@ -603,6 +604,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
 
             // On a parse failure "NaN" is shown, which blocks further input, and the method
             // returns 0 because TryParse sets result to zero.
+            valueString = valueString.Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             if (!Decimal.TryParse(valueString, out result))
             {
                 OutputCalculate = DisplayError();
@@ -629,6 +631,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
                 }
             }
 
+            valueString = valueString.Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             if (!Decimal.TryParse(valueString, out result))
             {
                 OutputCalculate = DisplayError();
