@@ -169,9 +169,12 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Settings
                 }
             }
 
-            // Assumes the feature exists. PublicationFeature is null when CurrentRuntime had no
+            // Skipped when no feature exists. PublicationFeature is null when CurrentRuntime had no
             // feature at construction time.
-            PublicationFeature.IsActivate = modelState;
+            if (PublicationFeature != null)
+            {
+                PublicationFeature.IsActivate = modelState;
+            }
 
             // The database is touched only on a real change. Setting a language to the state it
             // already had writes nothing.
