@@ -102,9 +102,8 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
         }
 
         /// <summary>
-        /// Only non-null assets are subscribed, and the previous asset's handlers are never
-        /// detached, so a reused control keeps reacting to events from every asset it was ever
-        /// given.
+        /// Only non-null assets are subscribed, and the previous asset's handlers are detached
+        /// first, so a reused control reacts only to events from its current asset.
         /// </summary>
         private static void AsiggendAssetChangedCallBack(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -112,6 +111,13 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
             if (updateButton == null)
             {
                 return;
+            }
+
+            Asset oldValue = e.OldValue as Asset;
+            if (oldValue != null)
+            {
+                oldValue.AppendToDownloadQueue -= updateButton.AssignedAsset_AppendToDownloadQueue;
+                oldValue.RemoveFromDownloadQueue -= updateButton.Value_RemoveFromDownloadQueue;
             }
 
             Asset newValue = e.NewValue as Asset;
@@ -168,6 +174,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
             // its callbacks.
             if (!this.InternalAsset.IsInDownloadQueue && !this.InternalAsset.IsWaitingForDownload)
             {
+                Asset queuedAsset = this.InternalAsset;
                 AssetDownloadPackage packageDescription = new AssetDownloadPackage(this.InternalAsset);
                 packageDescription.EmptyFileEvent += CurrentRuntime.MainWindow.RefreshViewResult;
                 // The controller may call back off the UI thread, so every callback marshals
@@ -234,9 +241,9 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
                             }                            
                             #endregion
 
-                            // Goes through AssignedAsset, not InternalAsset; both point to the
-                            // same asset as long as the property was last set to a non-null value.
-                            this.AssignedAsset.RaiseRemoveFromDownloadQueue();
+                            // Goes through the asset captured when the package was queued, so
+                            // it reaches that asset even if the bound asset has changed.
+                            queuedAsset.RaiseRemoveFromDownloadQueue();
                         });
                     };
 
