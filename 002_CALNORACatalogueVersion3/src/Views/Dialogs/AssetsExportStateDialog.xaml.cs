@@ -188,7 +188,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
             // The path is opened through the shell with its default handler, such as a folder
             // window for a directory.
             _exportAssetData.ExportEnding += () => { Process.Start(_exportAssetData.ExportToPath); };
-            _exportAssetData.ExportEnding += ExportEnding;
+            _exportAssetData.ExportEnding += () => { if (ExportEnding != null) ExportEnding(); };
 
             // These handlers only set bound properties. The button handlers above go through the
             // Dispatcher because ExportEnding may be raised on the export thread.
