@@ -215,7 +215,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
                 // Saving and closing touch the dialog, so they are marshalled back to the UI
                 // thread.
                 Dispatcher.Invoke(new Action(() => { SaveAndClose(); }));
-            });
+            }).ContinueWith(OnWorkFailed, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
                 Worker.Work();
                 UpdateGUIAssets();
                 Dispatcher.Invoke(new Action(() => { SaveAndClose(); }));
-            });
+            }).ContinueWith(OnWorkFailed, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private void DeleteCollection()
@@ -253,12 +253,21 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
             {
                 Worker.Work();
                 UpdateGUIAssets();
-                // If Work throws, the exception stays inside the task, the count is not lowered
-                // and the dialog does not close.
+                // If Work throws, the count is not lowered; the error is shown and the dialog
+                // closes.
                 --CurrentRuntime.CollectionCount;
 
                 Dispatcher.Invoke(new Action(() => { SaveAndClose(); }));
-            });
+            }).ContinueWith(OnWorkFailed, TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        private void OnWorkFailed(Task task)
+        {
+            Dispatcher.Invoke(new Action(() =>
+            {
+                MessageBox.Show(task.Exception.GetBaseException().Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
+                CloseDialog();
+            }));
         }
 
         /// <summary>
