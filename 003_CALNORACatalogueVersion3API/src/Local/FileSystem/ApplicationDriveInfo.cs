@@ -351,22 +351,44 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
 
         public static Boolean IsFileOnPath(String currentPath, String fileName)
         {
-            var SubDirectories = GetDirectoryInfo(currentPath).EnumerateDirectories("*", SearchOption.AllDirectories);
+            var SubDirectories = GetDirectoryInfo(currentPath).EnumerateDirectories("*", SearchOption.TopDirectoryOnly);
 
-            // An access-denied folder met while enumerating stops the whole search and returns
-            // false, unless a match was found before it.
+            // An access-denied folder met while enumerating is skipped, and the search goes on
+            // with the remaining folders.
             try
             {
                 if (SearchFileOnDirectory(currentPath, fileName)) return true;
 
                 foreach (var SubDirectory in SubDirectories)
                 {
-                    if (SearchFileOnDirectory(SubDirectory.FullName, fileName)) return true;
+                    if (SearchFileInDirectoryTree(SubDirectory, fileName)) return true;
                 }
             }
             catch (UnauthorizedAccessException)
             {
                 // Folder required Admin access, skip it
+            }
+
+            return false;
+        }
+
+        private static Boolean SearchFileInDirectoryTree(DirectoryInfo directory, String fileName)
+        {
+            if (SearchFileOnDirectory(directory.FullName, fileName)) return true;
+
+            DirectoryInfo[] subDirectories;
+            try
+            {
+                subDirectories = directory.GetDirectories();
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
+
+            foreach (var subDirectory in subDirectories)
+            {
+                if (SearchFileInDirectoryTree(subDirectory, fileName)) return true;
             }
 
             return false;
