@@ -373,6 +373,7 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         public void UnloadCatalogueV2Database()
         {
             TryToDisposeInMemoryCatalogueV2Database();
+            InMemoryCatalogueV2DB = null;
         }
 
         /// <summary>
