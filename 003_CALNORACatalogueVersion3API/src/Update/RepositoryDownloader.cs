@@ -160,6 +160,7 @@ namespace CALNORA.CatalogueVersion3.API.Update
             }
 
             DownloadController.StopDownloading -= DownloadFinished;
+            IsDownloading = false;
 
         }
 

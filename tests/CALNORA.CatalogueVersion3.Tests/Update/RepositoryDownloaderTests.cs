@@ -60,6 +60,21 @@ namespace CALNORA.CatalogueVersion3.Tests.Update
         }
 
         [Fact]
+        public void AListThatTookTooLongIsFetchedAgainByTheNextCheck()
+        {
+            using (LoopbackServer server = new LoopbackServer())
+            {
+                server.WriteFile("DigitalCatalogueUpdates.calnora", EncryptedList(new CatalogueUpdateList()));
+                WebAPI.DownloadServerAddress = server.Address;
+                server.DelayInMilliseconds = 11000;
+                Assert.Null(RepositoryDownloader.DownloadAndDecryptCatalogueUpdateConfiguration());
+
+                server.DelayInMilliseconds = 0;
+                Assert.NotNull(RepositoryDownloader.DownloadAndDecryptCatalogueUpdateConfiguration());
+            }
+        }
+
+        [Fact]
         public void AListThatDoesNotDecryptGivesNull()
         {
             Assert.Null(Download(Encoding.ASCII.GetBytes("this was never encrypted")));
