@@ -119,17 +119,17 @@ namespace CALNORA.CatalogueVersion3.API.Usage
         public bool InsertPersistentUsageEntry(PersistentUsageEntry persistentUsageEntry)
         {
             UsageDatabase.InsertPersistentUsageEntry(persistentUsageEntry);
-            return false;
+            return true;
         }
         public bool UpdatePersistentUsageEntry(PersistentUsageEntry persistentUsageEntry)
         {
             UsageDatabase.UpdatePersistentUsageEntry(persistentUsageEntry);
-            return false;
+            return true;
         }
         public bool DeletePersistentUsageEntry(PersistentUsageEntry persistentUsageEntry)
         {
             UsageDatabase.DeletePersistentUsageEntry(persistentUsageEntry);
-            return false;
+            return true;
         }
     }
 }
