@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 
 using CALNORA.CatalogueVersion3.API.Web;
 using CALNORA.CatalogueVersion3.Assets;
+using log4net;
 
 namespace CALNORA.CatalogueVersion3.API.Web
 {
@@ -21,6 +22,8 @@ namespace CALNORA.CatalogueVersion3.API.Web
         #endregion Private Constant
 
         #region Fields
+
+        private static readonly ILog Log = LogManager.GetLogger("DownloadController");
 
         private DownloadQueue _queue;
         private DownloadPackageList _packageList;
@@ -114,7 +117,11 @@ namespace CALNORA.CatalogueVersion3.API.Web
         /// </summary>
         public void StartAsync()
         {
-            Task.Run(() => Start());
+            Task.Run(() => Start()).ContinueWith(t =>
+            {
+                IsRunning = false;
+                Log.Error(string.Format("Download controller stopped due to: {0}", t.Exception.GetBaseException().Message), t.Exception);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
