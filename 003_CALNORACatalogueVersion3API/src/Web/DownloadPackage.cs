@@ -411,6 +411,8 @@ namespace CALNORA.CatalogueVersion3.API.Web
             // the finished log.
             if (ActionBeforeDownloading != null)
                 doDownloadAttempt = ActionBeforeDownloading();
+            if (!doDownloadAttempt)
+                IsDownloading = false;
 
             // Being offline is only logged; the download is still attempted.
             if (!IsOnline)
@@ -472,6 +474,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
                 {
                     Log.Error(string.Format("Download of package {0} failed due to: {1}", PackageName, ex.Message), ex);
                     IsDownloadSuccessfully = false;
+                    IsDownloading = false;
                 }
 
                 // Checking If Cancelation is requested
