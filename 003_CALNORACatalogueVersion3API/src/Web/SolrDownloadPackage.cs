@@ -134,7 +134,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
                     Directory.CreateDirectory(LocalDirectories.Folder_Search_Solr_AbsolutPath);
 
                 // Check If Backup is Valid - If invalid raise error
-                if (!CatalogueZipAPI.CheckZipFile(LocalDirectories.File_Solr_Index_Backup_AbsolutPath)) RaiseFailedEvent(ex);
+                if (!CatalogueZipAPI.CheckZipFile(LocalDirectories.File_Solr_Index_Backup_AbsolutPath)) { RaiseFailedEvent(ex); return; }
 
                 // Restore Backup
                 CatalogueZipAPI.UnzipFile(LocalDirectories.File_Solr_Index_Backup_AbsolutPath, LocalDirectories.Folder_Search_Solr_AbsolutPath);
