@@ -302,7 +302,7 @@ namespace CALNORA.CatalogueVersion3.Converter {
 
             foreach (Unit t in Units)
             {
-                topic.Units.Add(t.CreateCopy());
+                topic.AddUnit(t.CreateCopy());
             }
 
             return topic;
