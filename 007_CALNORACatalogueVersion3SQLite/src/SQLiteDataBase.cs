@@ -204,7 +204,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
         /// <returns>How many rows have been edited</returns>
         private int ExecuteNonQuery(Query query)
         {
-            // This stays 0 when the command throws, because the exception is caught below.
+            // This is returned only when the command completes, because failures are rethrown below.
             int numberOfEditedRows = 0;
             try
             {
@@ -224,11 +224,10 @@ namespace CALNORA.CatalogueVersion3.SQLite
             }
             catch(Exception exception)
             {
-                // Failures are logged and not rethrown, so every synchronous Insert, Update,
-                // Delete and VACUUM returns normally even if the statement failed. A failure
-                // returns 0, the same value as a statement that ran and matched no rows, so
-                // callers cannot tell the two apart from the result.
+                // Failures are logged and then rethrown, so every synchronous Insert, Update,
+                // Delete and VACUUM reports a failed statement to its caller.
                 Log.Error(String.Format("Unable to execute query due to: {0}", exception.Message), exception);
+                throw;
             }
             return numberOfEditedRows;
         }
@@ -315,9 +314,8 @@ namespace CALNORA.CatalogueVersion3.SQLite
         /// <returns>Last inserted row ID</returns>
         public int InsertWithReturnOfLastRowID(InsertQuery insertQuery)
         {
-            // The insert's failure is swallowed by ExecuteNonQuery, so the rowid is read anyway.
-            // If the insert failed, last_insert_rowid() still reports the last successful insert
-            // on this connection, or 0 if there has been none.
+            // A failed insert throws from ExecuteNonQuery, so the rowid is read only after the
+            // insert succeeded.
             ExecuteNonQuery(insertQuery);
             return GetLastRowID();
         }
@@ -2829,7 +2827,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
         /// </summary>
         public void VACUUM()
         {
-            // This goes through ExecuteNonQuery, so a failing VACUUM is only logged. SQLite
+            // This goes through ExecuteNonQuery, so a failing VACUUM is logged and rethrown. SQLite
             // refuses VACUUM while a transaction is open on the connection. For an in-memory
             // instance, this compacts the memory copy, not the file.
             this.ExecuteNonQuery(new VacuumQuery());

@@ -71,5 +71,16 @@ namespace CALNORA.CatalogueVersion3.Tests.SQLite
                 Assert.Equal(new[] { "101", "202" }, memory.GetAllCollectionAssets(collection.ID).Select(asset => asset.ID));
             }
         }
+
+        [Fact]
+        public void AnInsertThatFailsIsReportedToItsCaller()
+        {
+            using (SQLiteDataBase file = new SQLiteDataBase(Path.Combine(TestEnvironment.NewDatabaseFolder(), "AssetDB.sqlite")))
+            {
+                file.Insert(new AssetTable.InsertQuery(NewPublication("101")));
+
+                Assert.ThrowsAny<Exception>(() => file.Insert(new AssetTable.InsertQuery(NewPublication("101"))));
+            }
+        }
     }
 }
