@@ -14,6 +14,7 @@ namespace System.IO
             }
             foreach (var dir in directory.GetDirectories()) {
                 DeleteIncludeContent(dir);
+                dir.Refresh();
                 if (dir.Exists) dir.Delete();
             }
             directory.Delete();
