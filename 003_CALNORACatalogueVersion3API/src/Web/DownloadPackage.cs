@@ -329,9 +329,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
             ActionAfterProcessFailed = null;
             ActionAfterProcessSuccessfully = null;
 
-            // Equals the 150 second constant; DownloadPackage.MaximalDownloadTimeInSeconds itself
-            // is not read here, so changing one does not change the other.
-            MaximalDownloadTimeInMilliSeconds = 150 * 1000;
+            MaximalDownloadTimeInMilliSeconds = MaximalDownloadTimeInSeconds * 1000;
 
             // A size of zero or below counts as unknown, so the server is asked. An explicit size
             // is copied and IsOnline stays false, since only CheckOnlineStatusAndSetPackageSize
