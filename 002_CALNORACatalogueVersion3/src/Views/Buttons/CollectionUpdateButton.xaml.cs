@@ -56,21 +56,21 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         }
 
         /// <summary>
-        /// Despite the name, true only when the master asset is neither queued nor waiting, which
+        /// True only when the master asset is neither queued nor waiting, which
         /// is the state in which a new package may be built and added.
         /// </summary>
-        private bool IsMasterAssetInDownloadQueue
+        private bool IsMasterAssetNotInDownloadQueue
         {
             get
             {
-                bool isWaitngForDownload = false;
+                bool isNotInDownloadQueue = false;
 
                 if (AssignedMasterAsset != null)
                 {
-                    isWaitngForDownload = AssignedMasterAsset.IsInDownloadQueue == false && AssignedMasterAsset.IsWaitingForDownload == false;
+                    isNotInDownloadQueue = AssignedMasterAsset.IsInDownloadQueue == false && AssignedMasterAsset.IsWaitingForDownload == false;
                 }
 
-                return isWaitngForDownload;
+                return isNotInDownloadQueue;
             }
         }
 
@@ -189,7 +189,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
 
             // Order matters: the package must exist and carry its callbacks before it is handed to
             // the controller, or the completion actions would be missed.
-            if (this.IsMasterAssetInDownloadQueue)
+            if (this.IsMasterAssetNotInDownloadQueue)
             {
                 this.InitializeDownloadPackage();
                 this.AddActionsToDownloadPackage();

@@ -69,21 +69,21 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
         }
 
         /// <summary>
-        /// Despite the name, true only when the asset is neither queued nor waiting, the one state
+        /// True only when the asset is neither queued nor waiting, the one state
         /// in which a new package may be created.
         /// </summary>
-        private bool IsInternalAssetInDownloadQueue
+        private bool IsInternalAssetNotInDownloadQueue
         {
             get
             {
-                bool isWaitngForDownload = false;
+                bool isNotInDownloadQueue = false;
 
                 if (InternalAsset != null)
                 {
-                    isWaitngForDownload = InternalAsset.IsInDownloadQueue == false && InternalAsset.IsWaitingForDownload == false;
+                    isNotInDownloadQueue = InternalAsset.IsInDownloadQueue == false && InternalAsset.IsWaitingForDownload == false;
                 }
 
-                return isWaitngForDownload;
+                return isNotInDownloadQueue;
             }
         }
 
@@ -198,7 +198,7 @@ namespace CALNORA.CatalogueVersion3.Views.Buttons
 
             // New package path: build it, attach every callback, then hand it over. Adding it
             // before the callbacks are set would lose notifications.
-            if (this.IsInternalAssetInDownloadQueue)
+            if (this.IsInternalAssetNotInDownloadQueue)
             {
                 this.InitializeDownloadPackage();
                 this.AddActionsToDownloadPackage();
