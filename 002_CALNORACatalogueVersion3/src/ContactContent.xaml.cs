@@ -48,8 +48,7 @@ namespace CALNORA.CatalogueVersion3
             // This instance is stored globally, so a later-built ContactContent replaces it there.
             Core.CurrentRuntime.ContactContent = this;
 
-            ContactContentViewModel contactContentViewModel = new ContactContentViewModel(this);
-            this.DataContext = contactContentViewModel;
+            this.DataContext = new ContactContentViewModel(this);
         }
 
         public bool IsZoomOutVisible

@@ -11,7 +11,8 @@ namespace CALNORA.CatalogueVersion3.UserControls
         /// </summary>
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
-            // Windows 1.0.8 fix #25880: Opening a combobox with "space"-key gives an exception.
+            // Opening a combobox with the "space"-key gave an exception, so Space only toggles the
+            // drop-down here.
             if (e.Key == Key.Space) this.IsDropDownOpen = !this.IsDropDownOpen;
         }
     }

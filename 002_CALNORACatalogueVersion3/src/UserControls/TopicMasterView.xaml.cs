@@ -43,11 +43,9 @@ namespace CALNORA.CatalogueVersion3.UserControls
 			{
 				return;
 			}
-			System.Collections.Generic.List<Topic> list = new System.Collections.Generic.List<Topic>();
 			// Topics with equal names keep their original relative order, because LINQ ordering is
 			// stable.
-			list = ((!isAscending) ? base.Result.OrderByDescending((Topic topic) => topic.Name).ToList() : base.Result.OrderBy((Topic topic) => topic.Name).ToList());
-			ReadingSortResult(list);
+			ReadingSortResult((!isAscending) ? base.Result.OrderByDescending((Topic topic) => topic.Name).ToList() : base.Result.OrderBy((Topic topic) => topic.Name).ToList());
 		}
 
 		public override void OpenAllAreas()

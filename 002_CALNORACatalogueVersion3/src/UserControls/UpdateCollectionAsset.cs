@@ -152,8 +152,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
             var previewAPI = new PreviewAPI();
 
             // after an asset document has been copied successfully, start creating its previews
-            copySuccess = previewAPI.CreateAndSaveAssetPreviews(InternalAsset);
-            return copySuccess;
+            return previewAPI.CreateAndSaveAssetPreviews(InternalAsset);
         }
 
         /// <summary>
@@ -295,8 +294,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
         {
             // Looked up by the collection asset's ID, so the master and the collection asset are
             // expected to share an ID.
-            var masterAsset = CurrentRuntime.Databases.AssetDatabase.GetAsset(this.InternalAsset.ID);
-            this.AssignedMasterAsset = masterAsset;
+            this.AssignedMasterAsset = CurrentRuntime.Databases.AssetDatabase.GetAsset(this.InternalAsset.ID);
         }
     }
     #endregion Functions

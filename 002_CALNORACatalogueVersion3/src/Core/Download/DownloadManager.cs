@@ -497,8 +497,7 @@ namespace CALNORA.CatalogueVersion3.Core.Download
         private static FileSize GetPackageSize(IDownloadPackage package)
         {
             List<IDownloadPackage> packages = new List<IDownloadPackage>() { package };
-            FileSize packageSize = GetPackageSize(packages);
-            return packageSize;
+            return GetPackageSize(packages);
         }
 
         /// <summary>

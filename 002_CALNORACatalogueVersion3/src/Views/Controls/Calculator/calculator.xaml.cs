@@ -610,7 +610,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
                 OutputCalculate = DisplayError();
             }
 
-            return Convert.ToDecimal(result);
+            return result;
         }
 
         private decimal ConvertDecimalNextEnteredValue(List<CalculatorButton> listofEnteredButtons)
@@ -637,14 +637,13 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
                 OutputCalculate = DisplayError();
             }
 
-            return Convert.ToDecimal(result);
+            return result;
 
         }
 
         private ValueButton CreateNewValueButton(string ButtonValue)
         {
-            ValueButton newValueButton = new ValueButton() { Value = ButtonValue };
-            return newValueButton;
+            return new ValueButton() { Value = ButtonValue };
         }
         private void AddNewEnteredButtonToList(CalculatorButton newEnteredButton)
         {

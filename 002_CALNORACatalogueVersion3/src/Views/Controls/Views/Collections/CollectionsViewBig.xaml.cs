@@ -36,7 +36,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views.Collections
         /// </summary>
         public static readonly DependencyProperty AssetEntryWidthProperty = DependencyProperty.Register(
             "AssetEntryWidth", typeof(double), typeof(CollectionsViewBig),
-            new UIPropertyMetadata((double)250d, AssetEntryWidthChangedCallBack));
+            new UIPropertyMetadata(250d, AssetEntryWidthChangedCallBack));
 
         public double AssetEntryWidth
         {
