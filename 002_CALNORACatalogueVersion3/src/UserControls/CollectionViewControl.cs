@@ -33,7 +33,7 @@ namespace CALNORA.CatalogueVersion3.UserControls
         /// <summary>
         /// Raised with the index of the collection selected in the header row.
         /// </summary>
-        public event Action<int> SelectedCollectionIDChanged;
+        public event Action<int> SelectedCollectionIndexChanged;
 
         /// <summary>
         /// Raised when the selection of assets changes.
@@ -274,8 +274,8 @@ namespace CALNORA.CatalogueVersion3.UserControls
         {
             if (SelectionChangeEvent != null)
                 SelectionChangeEvent(newCollectionIndex);
-            if (SelectedCollectionIDChanged != null)
-                SelectedCollectionIDChanged(newCollectionIndex);
+            if (SelectedCollectionIndexChanged != null)
+                SelectedCollectionIndexChanged(newCollectionIndex);
         }
 
         private void AssetList_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -343,10 +343,10 @@ namespace CALNORA.CatalogueVersion3.UserControls
         base.OnApplyTemplate();
         // PART_EditableTextBox is the inner editable text box of the combobox template; without it
         // the search word always reads as empty and the commands stay disabled.
-        var inputBox = this.GetTemplateChild("PART_EditableTextBox");
-        if (inputBox != null)
+        var templateChild = this.GetTemplateChild("PART_EditableTextBox");
+        if (templateChild != null)
         {
-            var box = inputBox as TextBox;
+            var box = templateChild as TextBox;
             if (box != null)
             {
                 SearchInputBox = box;
@@ -358,10 +358,10 @@ namespace CALNORA.CatalogueVersion3.UserControls
             }
         }
 
-        inputBox = this.GetTemplateChild("SearchButton");
-        if (inputBox != null)
+        templateChild = this.GetTemplateChild("SearchButton");
+        if (templateChild != null)
         {
-            var box = inputBox as Button;
+            var box = templateChild as Button;
             if (box != null)
             {
                 SearchButton = box;
@@ -369,10 +369,10 @@ namespace CALNORA.CatalogueVersion3.UserControls
             }
         }
 
-        inputBox = this.GetTemplateChild("ResetButton");
-        if (inputBox != null)
+        templateChild = this.GetTemplateChild("ResetButton");
+        if (templateChild != null)
         {
-            var box = inputBox as Button;
+            var box = templateChild as Button;
             if (box != null)
             {
                 ResetButton = box;

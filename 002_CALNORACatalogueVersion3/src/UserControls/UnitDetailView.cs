@@ -123,10 +123,10 @@ namespace CALNORA.CatalogueVersion3.UserControls
 				if (InternalListBox != null)
 					foreach (object item in InternalListBox.SelectedItems)
 					{
-						Unit asset = item as Unit;
+						Unit unit = item as Unit;
 
-						if (asset != null)
-							selectedItems.Add(asset);
+						if (unit != null)
+							selectedItems.Add(unit);
 					}
 
 				return selectedItems;

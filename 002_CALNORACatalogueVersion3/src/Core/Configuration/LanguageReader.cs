@@ -73,26 +73,26 @@ namespace CALNORA.CatalogueVersion3.Core.Configuration
         /// </summary>
         private void GetAvailblePublicationLanguageFromSolr()
         {
-            List<string> subDirs = new List<string>();
+            List<string> publishedLanguages = new List<string>();
             // An empty result is treated as a failed read, not as having no publications: it
             // retries once after 500 ms and then reloads the in-memory database before a third and
             // final query.
-            subDirs = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
-            if (subDirs.Count == 0)
+            publishedLanguages = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
+            if (publishedLanguages.Count == 0)
             {
                 Log.Warn("Unable to read publication language from asset db. Retry in 500ms");
                 System.Threading.Thread.Sleep(500);
-                subDirs = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
-                if (subDirs.Count == 0)
+                publishedLanguages = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
+                if (publishedLanguages.Count == 0)
                 {
                     Log.Warn("Unable to read publication language from asset db after retry.");
                     Log.Warn("Reload asset db into memory");
                     CurrentRuntime.Databases.AssetDatabase.ReloadInMemoryAssetDatabase();
                     // The third result is used as is, even if it is still empty.
-                    subDirs = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
+                    publishedLanguages = CurrentRuntime.Databases.AssetDatabase.GetPublishedPublicationLanguages();
                 }
             }
-            ListPublishedPublicationLanguage = subDirs;
+            ListPublishedPublicationLanguage = publishedLanguages;
         }
 
         private void GetAvailableLanguagePacksFromDirectory()

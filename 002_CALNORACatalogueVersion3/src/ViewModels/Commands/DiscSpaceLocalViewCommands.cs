@@ -134,14 +134,14 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
             InstallToUSBCommand = new DelegateCommand("Install Application to USB",
                 delegate (object f)
                 {
-                    InstallApplicationToUSBDialog installApplicationTOWindows = new InstallApplicationToUSBDialog();
-                    CurrentRuntime.MainWindow.ShowUserDialog(installApplicationTOWindows);
+                    InstallApplicationToUSBDialog installApplicationToUSBDialog = new InstallApplicationToUSBDialog();
+                    CurrentRuntime.MainWindow.ShowUserDialog(installApplicationToUSBDialog);
                 }, installToUSBPredicate, null);
 
             PurgeCommand = new DelegateCommand("Purge Application data", delegate (object f)
                 {
-                    PurgeApplication raplacePathDialog = new PurgeApplication();
-                    CurrentRuntime.MainWindow.ShowUserDialog(raplacePathDialog);
+                    PurgeApplication purgeDialog = new PurgeApplication();
+                    CurrentRuntime.MainWindow.ShowUserDialog(purgeDialog);
                 },
                 PurgePredicate, null);
 

@@ -21,7 +21,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
         private bool _isAbortConditions;
         private string _stateDialogTitle;
         private ExportAssetData _exportAssetData;
-        private double _remainingSeconds;
+        private double _remainingMinutes;
         private string _remainingTime;
 
         public bool Exported
@@ -111,15 +111,15 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
         }
         public double RemainingSeconds
         {
-            get { return _remainingSeconds; }
+            get { return _remainingMinutes; }
             set
             {
                 // The value arrives in seconds but is stored in minutes, so the getter returns
                 // minutes. For example, 7500 s gives 125 min, shown as " 2 h"; 1800 s gives 30
                 // min, shown as " 30 min".
-                _remainingSeconds = value / 60d;
+                _remainingMinutes = value / 60d;
                 // Above 60 minutes only whole hours are shown. 119 minutes truncates to " 1 h".
-                if (_remainingSeconds > 60d)
+                if (_remainingMinutes > 60d)
                 {
                     RemainingTime = String.Format(" {0} h", Math.Truncate(RemainingSeconds / 60d));
                 }
@@ -155,7 +155,7 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
             OKCondition = x => IsOkConditions;
             AbortCondition = x => IsAbortConditions;
             OkClickedEvent += OKClick;
-            base.AbortClickedEvent += AbortClickedEvent;
+            base.AbortClickedEvent += AbortExport;
 
         }
 
@@ -326,11 +326,11 @@ namespace CALNORA.CatalogueVersion3.Views.Dialogs
             }
             else
             {
-                AbortClickedEvent();
+                AbortExport();
             }
         }
 
-        private void AbortClickedEvent()
+        private void AbortExport()
         {
             // The export data is disposed before the dialog closes.
             _exportAssetData.Dispose();

@@ -139,7 +139,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
             // this.
             this.DataContext = this;
 
-            this.SizeChanged += MainWindow_SizeChanged;
+            this.SizeChanged += Calculator_SizeChanged;
 
             CurrentRuntime.ApplicationLanguageChanged += CurrentRuntime_ApplicationLanguageChanged;
         }
@@ -826,7 +826,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Calculator
         /// Sets the top margin for the calculator buttons from the width of the calculator,
         /// unless the height of the calculator lies between 300 and 313.
         /// </summary>
-        void MainWindow_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
+        void Calculator_SizeChanged(object sender, System.Windows.SizeChangedEventArgs e)
         {
             // Example: width 410 gives (410 - 210) / 4 = 50. Widths below 210 give a negative
             // margin.

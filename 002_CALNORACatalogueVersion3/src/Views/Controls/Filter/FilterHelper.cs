@@ -13,9 +13,9 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Filter
         /// <typeparam name="T">type of the facet entry</typeparam>
         /// <param name="selectedItem">selecteditem</param>
         /// <param name="facetEntry">facetEntry</param>
-        /// <param name="IsAFilterSelected">isAfilterSelected</param>
+        /// <param name="onEntrySelected">onEntrySelected</param>
         /// <returns>the selected facet entry, or null when the selected item is not of type T</returns>
-        public static T SelectionChanged<T>(object selectedItem, T facetEntry, System.Action IsAFilterSelected) where T : class
+        public static T SelectionChanged<T>(object selectedItem, T facetEntry, System.Action onEntrySelected) where T : class
         {
             // The action is invoked only for a T selection, so a null or other-typed item neither
             // enables the clear-all button nor yields an entry; the facetEntry argument is never
@@ -23,11 +23,11 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Filter
             if ((selectedItem is T))
             {
                 // Get the selected facet entry
-                var facetEntry2 = (T)selectedItem;
+                var selectedEntry = (T)selectedItem;
                 // Notify that the clear ALL button is selecable
-                IsAFilterSelected.Invoke();
+                onEntrySelected.Invoke();
                 // Return the selected facet entry
-                return facetEntry2;
+                return selectedEntry;
             }
 
             // Returning null tells the caller to keep its current facet entry and skip the search.

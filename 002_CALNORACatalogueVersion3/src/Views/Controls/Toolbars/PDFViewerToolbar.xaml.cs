@@ -57,11 +57,11 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Toolbars
             // view model stays bound.
             if (CurrentRuntime.CurrentAssetView != null && CurrentRuntime.CurrentAssetView.IsShowAPDF)
             {
-                PDFViewer imageViewer = CurrentRuntime.CurrentAssetView as PDFViewer;
+                PDFViewer pdfViewer = CurrentRuntime.CurrentAssetView as PDFViewer;
 
                 // If the view is not a PDFViewer, the cast gives null and the view model receives
                 // null.
-                _viewModel = new PDFViewerToolbarViewModel(imageViewer);
+                _viewModel = new PDFViewerToolbarViewModel(pdfViewer);
 
                 DataContext = _viewModel;
             }

@@ -202,9 +202,9 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
             // Matches the XAML, where only BigView starts visible, and the default ViewName value
             // Big.
             CurrentViewControl = BigView;
-            BigView.SelectedCollectionIDChanged += this.SelectedCollectionIDChanged;
-            NormalView.SelectedCollectionIDChanged += this.SelectedCollectionIDChanged;
-            ListView.SelectedCollectionIDChanged += this.SelectedCollectionIDChanged;
+            BigView.SelectedCollectionIndexChanged += this.SelectedCollectionIndexChanged;
+            NormalView.SelectedCollectionIndexChanged += this.SelectedCollectionIndexChanged;
+            ListView.SelectedCollectionIndexChanged += this.SelectedCollectionIndexChanged;
 
             BigView.SelectionChanged += this.AssetSelectionChanged;
             NormalView.SelectionChanged += this.AssetSelectionChanged;
@@ -221,7 +221,7 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
         /// if setting it raises this event again, the repeated call changes nothing and the
         /// recursion stops.
         /// </summary>
-        private void SelectedCollectionIDChanged(int newCollectionIndex)
+        private void SelectedCollectionIndexChanged(int newCollectionIndex)
         {
             if (this.BigView.InternalCollectionList.SelectedIndex != newCollectionIndex)
                 this.BigView.InternalCollectionList.SelectedIndex = newCollectionIndex;
