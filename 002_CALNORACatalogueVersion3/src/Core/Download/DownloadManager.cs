@@ -537,9 +537,9 @@ namespace CALNORA.CatalogueVersion3.Core.Download
         private static List<IDownloadPackage> GetAllCollectionPackages()
         {
             List<IDownloadPackage> packages = new List<IDownloadPackage>();
-            List<Collection> temp = CurrentRuntime.Databases.AssetDatabase.GetCollectionUpdateList();
+            List<Collection> collectionUpdateList = CurrentRuntime.Databases.AssetDatabase.GetCollectionUpdateList();
 
-            foreach (Collection collection in temp)
+            foreach (Collection collection in collectionUpdateList)
             {
                 // Only assets inside a collection whose document reports a newer version are
                 // downloaded, not the whole collection.

@@ -141,7 +141,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                 // Assets that are neither ImageAsset nor PublicationAsset go into neither list and
                 // are skipped on double click.
                 List<Asset> internalAssets = new List<Asset>();
-                List<Asset> injectAssets = new List<Asset>();
+                List<Asset> externalAssets = new List<Asset>();
                 foreach (Asset asset in view.SelectedAssets)
                 {
                     if (asset is ImageAsset)
@@ -152,7 +152,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                         }
                         else
                         {
-                            injectAssets.Add(asset);
+                            externalAssets.Add(asset);
                         }
                     }
                     else if (asset is PublicationAsset)
@@ -163,7 +163,7 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                         }
                         else
                         {
-                            injectAssets.Add(asset);
+                            externalAssets.Add(asset);
                         }
                     }
                 }
@@ -182,20 +182,20 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                 }
                 // The internal part has already run. Returning here leaves those assets shown and
                 // skips only the external ones.
-                if (injectAssets.Count > 0)
+                if (externalAssets.Count > 0)
                 {
                     if (!view.IsExternalViewPossible)
                         return;
 
-                    ExternalViewAPI api = new ExternalViewAPI(injectAssets, true);
+                    ExternalViewAPI api = new ExternalViewAPI(externalAssets, true);
 
-                    if (!AvailableSpaceModel.IsEnoughSpaceAvailable(injectAssets))
+                    if (!AvailableSpaceModel.IsEnoughSpaceAvailable(externalAssets))
                     {
                         CurrentRuntime.MainWindow.IsNotEnoughSpaceAvailable();
                         return;
                     }
 
-                    CurrentRuntime.UsageAPI.InternalViewDocument(injectAssets, FeatureType.Collection);
+                    CurrentRuntime.UsageAPI.InternalViewDocument(externalAssets, FeatureType.Collection);
                     api.Open();
                 }
             }, internalViewPossible);

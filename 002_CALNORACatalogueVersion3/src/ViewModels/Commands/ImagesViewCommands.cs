@@ -176,9 +176,9 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
 
             this.PrintCommand = new DelegateCommand("Print", f =>
                 {
-                    PrinterApi extManage = new PrinterApi(view.SelectedAssets);
+                    PrinterApi printerApi = new PrinterApi(view.SelectedAssets);
                     CurrentRuntime.UsageAPI.PrintDocument(view.SelectedAssets, FeatureType.Image);
-                    extManage.Print();
+                    printerApi.Print();
                 }, predicatePrintCommand, new KeyGesture(Key.P, ModifierKeys.Control));
 
 

@@ -119,8 +119,8 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Commands
                 // The reader window is locked while printing and unlocked afterwards; an exception
                 // from Print leaves it locked.
                 CurrentRuntime.AssetReader.ShowApplicationLockedScreen();
-                PrinterApi extManage = new PrinterApi(CurrentRuntime.CurrentAssetView.LoadedAsset);
-                extManage.Print();
+                PrinterApi printerApi = new PrinterApi(CurrentRuntime.CurrentAssetView.LoadedAsset);
+                printerApi.Print();
                 CurrentRuntime.AssetReader.HideCurrentDialogScreen();
             }, isPdfLoaded, new KeyGesture(Key.P, ModifierKeys.Control));
 

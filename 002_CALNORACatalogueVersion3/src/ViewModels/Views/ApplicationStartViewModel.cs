@@ -784,10 +784,10 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Views
 	                // Strips the extension to get the asset ID: "12345.pdf" with ".pdf" gives
 	                // "12345". A name shorter than the extension throws, and only that asset is
 	                // skipped.
-	                String fileName = assetTuple.Item1.Substring(0, assetTuple.Item1.Length - fileExtension.Length);
+	                String assetID = assetTuple.Item1.Substring(0, assetTuple.Item1.Length - fileExtension.Length);
                     // Reset before deletion, so the asset is marked not downloaded even if the
                     // delete fails.
-                    CurrentRuntime.Databases.AssetDatabase.ResetAssetAsNotDownloaded(fileName);
+                    CurrentRuntime.Databases.AssetDatabase.ResetAssetAsNotDownloaded(assetID);
 	                
 	                if (file != null)
 	                {

@@ -121,16 +121,16 @@ namespace CALNORA.CatalogueVersion3.ViewModels.Views
                     // Culture needs at least two characters. For example, "de-DE" gives "de", and
                     // the search string "=de" then matches an entry whose query contains
                     // "lang=de", ignoring case.
-                    string lan = language.Culture.Substring(0, 2).ToLower();
-                    string searchString = string.Format("={0}", lan);
+                    string languageCode = language.Culture.Substring(0, 2).ToLower();
+                    string searchString = string.Format("={0}", languageCode);
 
-                    var q = AllPublicationLanguages.Where(entry => entry.Query.ToLower().Contains(searchString));
+                    var matchingEntries = AllPublicationLanguages.Where(entry => entry.Query.ToLower().Contains(searchString));
 
                     // A language is taken only when exactly one entry matches. With no match, or
                     // with several, it is skipped.
-                    if (q != null && q.Count() == 1)
+                    if (matchingEntries != null && matchingEntries.Count() == 1)
                     {
-                        foundedLanguages.Add(q.FirstOrDefault());
+                        foundedLanguages.Add(matchingEntries.FirstOrDefault());
                     }
                 }
             }

@@ -537,96 +537,96 @@ namespace CALNORA.CatalogueVersion3.Views.Controls.Views
                 return;
             
             StartSearchingAnimation();
-            var tmp = new List<Collection>();
+            var sortedCollections = new List<Collection>();
             foreach (var collection in Result)
             {          
-                var tmpAssets = new List<Asset>();
+                var sortedAssets = new List<Asset>();
 
                 if (isAscending)
                 {
-                    tmpAssets =
+                    sortedAssets =
                         collection.Assets.OrderBy(
                             asset => asset.AssetDocument.Size.SizeInByte).ToList();
                 }
                 else
                 {
-                    tmpAssets =
+                    sortedAssets =
                         collection.Assets.OrderByDescending(
                             asset => asset.AssetDocument.Size.SizeInByte).ToList();
                 }
-                collection.Assets = tmpAssets;
-                tmp.Add(collection);
+                collection.Assets = sortedAssets;
+                sortedCollections.Add(collection);
             }
-            ReadingSortResult(tmp);
+            ReadingSortResult(sortedCollections);
         }
 
         private void SortByPublishingDate(bool IsAscending)
         {
             if (Result == null) return;
             StartSearchingAnimation();
-            var tmp = new List<Collection>();
+            var sortedCollections = new List<Collection>();
             foreach (var collection in Result)
             {
-                var tmpAssets = new List<Asset>();
+                var sortedAssets = new List<Asset>();
                 if (IsAscending)
                 {
-                    tmpAssets = collection.Assets.OrderBy(asset => asset.LastPublishingDate).ToList();
+                    sortedAssets = collection.Assets.OrderBy(asset => asset.LastPublishingDate).ToList();
                 }
                 else
                 {
-                    tmpAssets = collection.Assets.OrderByDescending(asset => asset.LastPublishingDate).ToList();
+                    sortedAssets = collection.Assets.OrderByDescending(asset => asset.LastPublishingDate).ToList();
                 }
-                collection.Assets = tmpAssets;
-                tmp.Add(collection);
+                collection.Assets = sortedAssets;
+                sortedCollections.Add(collection);
             }
-            ReadingSortResult(tmp);
+            ReadingSortResult(sortedCollections);
         }
 
         private void SortByTitle(bool IsAscending)
         {
             if (Result == null) return;
             this.StartSearchingAnimation();
-            var tmp = new List<Collection>();
+            var sortedCollections = new List<Collection>();
             foreach (var collection in Result)
             {
-                var tmpAssets = new List<Asset>();
+                var sortedAssets = new List<Asset>();
                 if (IsAscending)
                 {
-                    tmpAssets = collection.Assets.OrderBy(asset => asset.Title).ToList();
+                    sortedAssets = collection.Assets.OrderBy(asset => asset.Title).ToList();
                 }
                 else
                 {
-                    tmpAssets = collection.Assets.OrderByDescending(asset => asset.Title).ToList();
+                    sortedAssets = collection.Assets.OrderByDescending(asset => asset.Title).ToList();
                 }
-                collection.Assets = tmpAssets;
-                tmp.Add(collection);
+                collection.Assets = sortedAssets;
+                sortedCollections.Add(collection);
             }
-            ReadingSortResult(tmp);
+            ReadingSortResult(sortedCollections);
         }
 
         private void SortByInternalNumber(bool IsAcending)
         {
             if (Result == null) return;
             this.StartSearchingAnimation();
-            var tmp = new List<Collection>();
+            var sortedCollections = new List<Collection>();
 
             foreach (var collection in Result)
             {
-                var tmpAssets = new List<Asset>();
+                var sortedAssets = new List<Asset>();
                 if (IsAcending)
                 {
-                    tmpAssets =
+                    sortedAssets =
                         collection.Assets.OrderBy(asset => asset.OrderNumber)
                         .ToList();
                 }
                 else
                 {
-                    tmpAssets = collection.Assets.OrderByDescending(asset => asset.OrderNumber).ToList();
+                    sortedAssets = collection.Assets.OrderByDescending(asset => asset.OrderNumber).ToList();
                 }
-                collection.Assets = tmpAssets;
-                tmp.Add(collection);
+                collection.Assets = sortedAssets;
+                sortedCollections.Add(collection);
             }
-            ReadingSortResult(tmp);
+            ReadingSortResult(sortedCollections);
         }
 
         public void ResetScrollBarToTop()
