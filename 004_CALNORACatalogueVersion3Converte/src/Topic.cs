@@ -24,7 +24,7 @@ namespace CALNORA.CatalogueVersion3.Converter {
         private bool _isNameModified;
         private int _order;
         
-        private Unit _changedUnitar;
+        private Unit _changedUnit;
         #endregion Fields
 
         #region Events
@@ -181,8 +181,8 @@ namespace CALNORA.CatalogueVersion3.Converter {
 
         public Unit ChangedUnit
         {
-            get { return _changedUnitar; }
-            set{ _changedUnitar = value; }
+            get { return _changedUnit; }
+            set{ _changedUnit = value; }
         }
 
         #region Unit Handling

@@ -334,10 +334,10 @@ namespace CALNORA.CatalogueVersion3.Converter {
             {
                 // Editable only when both formulas are empty strings; a null formula makes its
                 // test false. The constructor sets both to empty, so new units are editable.
-                var conditionOne = (UnitToMasterFormula?.Length == 0) && MastertoUnitformula?.Length == 0 ? true : false;
+                var bothFormulasEmpty = (UnitToMasterFormula?.Length == 0) && MastertoUnitformula?.Length == 0 ? true : false;
 
 
-                if(conditionOne)
+                if(bothFormulasEmpty)
                     return true;
                
 

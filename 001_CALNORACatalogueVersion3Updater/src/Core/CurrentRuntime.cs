@@ -229,8 +229,8 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
                 // The new window is shown before the caller is closed, so at least one window
                 // stays open; if the application shuts down when its last window closes, reversing
                 // the order could end it before the failure window appears.
-                UpdateFailedWindow submitWindow = new UpdateFailedWindow();
-                submitWindow.Show();
+                UpdateFailedWindow updateFailedWindow = new UpdateFailedWindow();
+                updateFailedWindow.Show();
 
                 callerWindow.Close();
             });

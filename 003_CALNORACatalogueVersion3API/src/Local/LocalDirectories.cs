@@ -908,10 +908,10 @@ namespace CALNORA.CatalogueVersion3.API.Local
         }
 
         // File Previews - PDF preview - Readonly relative path --------------------
-        private static readonly string _folder_Previews_PDFPreview_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPDFPreviewFile;
+        private static readonly string _file_Previews_PDFPreview_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPDFPreviewFile;
         public static string File_Previews_PDFPreview_RelativePath
         {
-            get { return _folder_Previews_PDFPreview_RelativePath; }
+            get { return _file_Previews_PDFPreview_RelativePath; }
         }
 
         // File Previews - PDF preview - Readonly absolut path -------------------------
@@ -922,10 +922,10 @@ namespace CALNORA.CatalogueVersion3.API.Local
         }
 
         // File Previews - small PDF preview - Readonly relative path --------------------
-        private static readonly string _folder_Previews_PDFPreviewSmall_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPDFPreviewSmallFile;
+        private static readonly string _file_Previews_PDFPreviewSmall_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPDFPreviewSmallFile;
         public static string File_Previews_PDFPreviewSmall_RelativePath
         {
-            get { return _folder_Previews_PDFPreviewSmall_RelativePath; }
+            get { return _file_Previews_PDFPreviewSmall_RelativePath; }
         }
 
         // File Previews - small PDF preview - Readonly absolut path -------------------------
@@ -936,10 +936,10 @@ namespace CALNORA.CatalogueVersion3.API.Local
         }
 
         // File Previews - picture preview - Readonly relative path --------------------
-        private static readonly string _folder_Previews_PicturePreview_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPicturePreviewFile;
+        private static readonly string _file_Previews_PicturePreview_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPicturePreviewFile;
         public static string File_Previews_PicturePreview_RelativePath
         {
-            get { return _folder_Previews_PicturePreview_RelativePath; }
+            get { return _file_Previews_PicturePreview_RelativePath; }
         }
 
         // File Previews - picture preview - Readonly absolut path -------------------------
@@ -953,10 +953,10 @@ namespace CALNORA.CatalogueVersion3.API.Local
         /// File Previews - small picture preview - Readonly relative path. With the defaults this
         /// is "data\assets\previews\PicturePreviewSmall.png".
         /// </summary>
-        private static readonly string _folder_Previews_PicturePreviewSmall_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPicturePreviewSmallFile;
+        private static readonly string _file_Previews_PicturePreviewSmall_RelativePath = Folder_Previews_RelativePath + DirectorySeparator + FileNameForPicturePreviewSmallFile;
         public static string File_Previews_PicturePreviewSmall_RelativePath
         {
-            get { return _folder_Previews_PicturePreviewSmall_RelativePath; }
+            get { return _file_Previews_PicturePreviewSmall_RelativePath; }
         }
 
         // File Previews - small picture preview - Readonly absolut path -------------------------
@@ -1130,17 +1130,13 @@ namespace CALNORA.CatalogueVersion3.API.Local
         }
 
         // File "%temp%/CatalogueV3Temp/backup/catalogue.bac" -------------------------
-        private static readonly string _folder_LocalTemp_ApplicationBackup_AbsolutPath = Folder_LocalTemp_Backup_AbsolutPath
+        private static readonly string _file_LocalTemp_ApplicationBackup_AbsolutPath = Folder_LocalTemp_Backup_AbsolutPath
             + DirectorySeparator
             + FileNameForApplicationBackup;
 
-        /// <summary>
-        /// Despite the Folder prefix, this yields the full file path
-        /// "...\CatalogueV3Temp\backup\catalogue.bac", not a folder.
-        /// </summary>
-        public static string Folder_LocalTemp_ApplicationBackup_AbsolutPath
+        public static string File_LocalTemp_ApplicationBackup_AbsolutPath
         {
-            get { return _folder_LocalTemp_ApplicationBackup_AbsolutPath; }
+            get { return _file_LocalTemp_ApplicationBackup_AbsolutPath; }
         }
 
         // Folder "%temp%/CatalogueV3Temp/download" -------------------------
@@ -1155,19 +1151,19 @@ namespace CALNORA.CatalogueVersion3.API.Local
 
         // File "%temp%/CatalogueV3Temp/download/index.zip" -------------------------
 
-        private static readonly string _folder_LocalTemp_SolIndex_AbsolutPath = Folder_LocalTemp_Download_AbsolutPath
+        private static readonly string _file_LocalTemp_SolIndex_AbsolutPath = Folder_LocalTemp_Download_AbsolutPath
             + DirectorySeparator
             + FileNameForSolrIndexZipFile;
 
 
         /// <summary>
-        /// This is a file path, "...\CatalogueV3Temp\download\index.zip". It uses the same file
+        /// The downloaded index, "...\CatalogueV3Temp\download\index.zip". It uses the same file
         /// name as the index.zip in the solr folder, so the two are told apart only by their
         /// folder.
         /// </summary>
-        public static string Folder_LocalTemp_SolIndex_AbsolutPath
+        public static string File_LocalTemp_SolIndex_AbsolutPath
         {
-            get { return _folder_LocalTemp_SolIndex_AbsolutPath; }
+            get { return _file_LocalTemp_SolIndex_AbsolutPath; }
         }
 
         // Folder "%temp%/CatalogueV3Temp/export" -------------------------

@@ -1197,11 +1197,11 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         /// </summary>
         private void UpdateCollectionLastUpdateDateToNow(string collectionID)
         {
-            var collectionAssetUpdateQuery = new SQLiteQueries.AssetDB.CollectionTable.UpdateQuery();
-            collectionAssetUpdateQuery.AddUpdateEntry(new ColumnEntry("LastUpdateDate", DateTime.Now.Ticks.ToString()));
-            collectionAssetUpdateQuery.AddWhereCondition(new WhereCondition("CollectionID", collectionID));
-            InMemoryAssetDatabase.Update(collectionAssetUpdateQuery);
-            LocalAssetDatabase.Update(collectionAssetUpdateQuery);
+            var collectionUpdateQuery = new SQLiteQueries.AssetDB.CollectionTable.UpdateQuery();
+            collectionUpdateQuery.AddUpdateEntry(new ColumnEntry("LastUpdateDate", DateTime.Now.Ticks.ToString()));
+            collectionUpdateQuery.AddWhereCondition(new WhereCondition("CollectionID", collectionID));
+            InMemoryAssetDatabase.Update(collectionUpdateQuery);
+            LocalAssetDatabase.Update(collectionUpdateQuery);
         }
 
         /// <summary>
@@ -1456,10 +1456,10 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         {
             if (collectionAsset == null || collectionAsset.CollectionID.IsEmptyAssetField()) return;
 
-            CollectionDocumentEntry publicationDocument = InMemoryAssetDatabase.GetCollectionDocument(collectionAsset.CollectionID, collectionAsset.ID);
+            CollectionDocumentEntry collectionDocumentEntry = InMemoryAssetDatabase.GetCollectionDocument(collectionAsset.CollectionID, collectionAsset.ID);
 
-            DeleteCollectionDocument(publicationDocument.ID);
-            DeleteCollectionAssetWithoutDocument(publicationDocument.CollectionAssetID);
+            DeleteCollectionDocument(collectionDocumentEntry.ID);
+            DeleteCollectionAssetWithoutDocument(collectionDocumentEntry.CollectionAssetID);
         }
 
         /// <summary>
@@ -1470,9 +1470,9 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         {
             if (collectionAsset == null || collectionAsset.CollectionID.IsEmptyAssetField()) return;
 
-            CollectionDocumentEntry publicationDocument = InMemoryAssetDatabase.GetCollectionDocument(collectionAsset.CollectionID, collectionAsset.ID);
+            CollectionDocumentEntry collectionDocumentEntry = InMemoryAssetDatabase.GetCollectionDocument(collectionAsset.CollectionID, collectionAsset.ID);
 
-            DeleteCollectionAssetWithoutDocument(publicationDocument.CollectionAssetID);
+            DeleteCollectionAssetWithoutDocument(collectionDocumentEntry.CollectionAssetID);
         }
 
         private void DeleteCollectionAssetWithoutDocument(string collectionAssetID)
@@ -1588,7 +1588,7 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
             TryToDisposeInMemoryConverterDatabase();
             TryToDisposeInMemoryUpdaterDatabase();
             TryToDisposeInMemoryCatalogueV2Database();
-            TryToDisposeInMemoryTransferDatabase();
+            TryToDisposeInMemoryUsageDatabase();
         }
 
         /// <summary>
@@ -1657,7 +1657,7 @@ namespace CALNORA.CatalogueVersion3.API.SQLite {
         /// <summary>
         /// Disposes the in-memory usage copy; the log text calls it the transfer database.
         /// </summary>
-        private void TryToDisposeInMemoryTransferDatabase()
+        private void TryToDisposeInMemoryUsageDatabase()
         {
             try
             {

@@ -115,25 +115,25 @@ namespace CALNORA.CatalogueVersion3.API.Web
         /// <returns></returns>
         private bool AssetDownloadPreparation()
         {
-            bool skipDownload = false;
+            bool shouldStartDownload = false;
 
             //No internet connection
             CheckOnlineStatusAndSetPackageSize();
             // When offline, this returns false, which the summary describes as "no download".
-            if (!IsOnline) return skipDownload;
+            if (!IsOnline) return shouldStartDownload;
 
             //Online again, we can start working
-            skipDownload = true;
+            shouldStartDownload = true;
 
             string documentPath = AssetsExtensions.GetLocalDocumentFilePath(InternalAsset);
-            if (!File.Exists(documentPath)) return skipDownload;
+            if (!File.Exists(documentPath)) return shouldStartDownload;
 
             // Corrupted Document
             FileInfo fi = new FileInfo(documentPath);
             // If the sizes match, the download is skipped. Any other size, including 0 for a
             // truncated file, returns true and downloads the document again.
-            if (fi.Length == Size.SizeInByte) skipDownload = false; // No download necessary
-            else return skipDownload;
+            if (fi.Length == Size.SizeInByte) shouldStartDownload = false; // No download necessary
+            else return shouldStartDownload;
 
             bool previewsExists = true;
             previewsExists = File.Exists(AssetsExtensions.GetPreviewFilePath(InternalAsset)) &&
@@ -151,7 +151,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
             }
 
             SkipDownloadProcess = true;
-            return skipDownload;
+            return shouldStartDownload;
         }
 
         private void CreatePreviews()

@@ -195,8 +195,8 @@ namespace CALNORA.CatalogueVersion3.API.Web
             lock (Packages)
             {
                 // Only the first match is changed, because this uses Find and not FindAll.
-                DownloadPackageListEntry items = Packages.Find(x => x.PackageTag.Equals(packageTag) && x.DownloadPackage.PackageName.Equals(packageName));
-                if (items != null) items.Priority = newPriority;
+                DownloadPackageListEntry item = Packages.Find(x => x.PackageTag.Equals(packageTag) && x.DownloadPackage.PackageName.Equals(packageName));
+                if (item != null) item.Priority = newPriority;
             }
             SortPackageList();
         }

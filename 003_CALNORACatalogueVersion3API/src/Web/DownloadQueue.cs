@@ -256,7 +256,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
             // A call while a run is active returns at once without doing anything.
             if (!IsWorking)
             {
-                int tryCount = 0;
+                int packageInWorkTimeTracker = 0;
                 int lastPackageCount = 0;
                 IsWaitingForStart = false;
                 IsWorking = true;
@@ -298,7 +298,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
                     while (QueueCount == 0 && PackagesInWork.Count > 0)
                     {
                         Thread.Sleep(100);
-                        BreakHangPackagesInWork(ref tryCount, ref lastPackageCount);
+                        BreakHangPackagesInWork(ref packageInWorkTimeTracker, ref lastPackageCount);
                     }
                 }
                 // The flag holds AddPackageToQueue back until the totals are zeroed. QueueSize and
@@ -468,7 +468,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
                 // currentPackage is captured in a local so the task and its continuation keep
                 // working on this package after CurrentDownloadPackage is replaced by the next
                 // one.
-                Task task1 = Task.Run(() =>
+                Task downloadTask = Task.Run(() =>
                   {
                       currentPackage.StartDownloadProcess(CancelTokenSource.Token);
                   }, CancelTokenSource.Token);
@@ -476,7 +476,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
                 // With default continuation options this runs however the task ends, even when it
                 // was cancelled before starting, so DownloadedFiles counts every started package,
                 // failed or aborted ones included.
-                task1.ContinueWith(action =>
+                downloadTask.ContinueWith(finishedTask =>
                 {
                     UnscribePackageEvents(currentPackage);
                     DownloadedFiles = DownloadedFiles + 1;

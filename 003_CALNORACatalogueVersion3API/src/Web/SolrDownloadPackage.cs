@@ -20,7 +20,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
         /// </summary>
         /// <param name="packagename">The packagename.</param>
         /// <param name="downloadPath">The download path.</param>
-        public SolrDownloadPackage(string packagename, string downloadPath) : base(packagename, downloadPath, LocalDirectories.Folder_LocalTemp_SolIndex_AbsolutPath)
+        public SolrDownloadPackage(string packagename, string downloadPath) : base(packagename, downloadPath, LocalDirectories.File_LocalTemp_SolIndex_AbsolutPath)
         {
             // The base constructor already ran, including any header request; this only makes sure
             // the shared temp download folder exists.
@@ -154,13 +154,13 @@ namespace CALNORA.CatalogueVersion3.API.Web
         {
             // This checks the same path the base class downloaded to, since the constructor passes
             // it as the destination.
-            bool fileFound = File.Exists(LocalDirectories.Folder_LocalTemp_SolIndex_AbsolutPath);
+            bool fileFound = File.Exists(LocalDirectories.File_LocalTemp_SolIndex_AbsolutPath);
 
             if (fileFound)
             {
                 try
                 {
-                    File.Delete(LocalDirectories.Folder_LocalTemp_SolIndex_AbsolutPath);
+                    File.Delete(LocalDirectories.File_LocalTemp_SolIndex_AbsolutPath);
                     return true;
                 }
                 catch (Exception ex)

@@ -7,7 +7,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
 {
     public abstract class UpdateQuery : Query
     {
-        private const string InsertQueryPrefix = "UPDATE";
+        private const string UpdateQueryPrefix = "UPDATE";
         private string _tableName;
         private List<ColumnEntry> columns;
         private List<WhereCondition> _whereConditions;
@@ -46,7 +46,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
         /// </summary>
         public UpdateQuery(string tableName)
             :
-            base(InsertQueryPrefix)
+            base(UpdateQueryPrefix)
         {
             // Both lists are created empty so that AddUpdateEntry and AddWhereCondition can be
             // used later.
@@ -57,7 +57,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
         /// </summary>
         public UpdateQuery(string tableName, List<ColumnEntry> columns)
             :
-            base(InsertQueryPrefix)
+            base(UpdateQueryPrefix)
         {
             Initialize(tableName, columns, new List<WhereCondition>());
         }
@@ -67,7 +67,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
         /// </summary>
         public UpdateQuery(string tableName, List<ColumnEntry> columns, List<WhereCondition> conditions)
             :
-            base(InsertQueryPrefix)
+            base(UpdateQueryPrefix)
         {
             // The given lists are stored without copying. A null conditions list makes
             // AddWhereCondition throw.

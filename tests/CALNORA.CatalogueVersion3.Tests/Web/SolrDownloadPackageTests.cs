@@ -34,7 +34,7 @@ namespace CALNORA.CatalogueVersion3.Tests.Web
                 Assert.True(LoopbackServer.WaitUntil(() => (succeeded || failed) && !controller.IsQueueWorking));
                 controller.Stop();
                 Assert.NotEqual(succeeded, failed);
-                Assert.False(File.Exists(LocalDirectories.Folder_LocalTemp_SolIndex_AbsolutPath));
+                Assert.False(File.Exists(LocalDirectories.File_LocalTemp_SolIndex_AbsolutPath));
                 return succeeded;
             }
         }

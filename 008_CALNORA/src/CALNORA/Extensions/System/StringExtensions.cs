@@ -22,13 +22,13 @@ namespace CALNORA.Extensions.System
         /// </summary>
         public static int FastToIntConvert(this string text)
         {
-            int NoReturn = 0;
+            int result = 0;
             for (int i = 0; i < text.Length; i++)
             {
-                NoReturn = NoReturn * 10 + text[i] - 48;
+                result = result * 10 + text[i] - 48;
             }
 
-            return NoReturn;
+            return result;
         }
 
         public static long FastToLongConvert(this string text)

@@ -87,14 +87,14 @@ namespace CALNORA.Extensions.System.Drawing
 
         private static EncoderParameters GetJPGEncoderParameters()
         {
-            const int quality = 1;
+            const int parameterCount = 1;
             Encoder qualityEncoder = Encoder.Quality;
             // JPEG quality on the 0 to 100 scale.
-            long ratio = 90;
-            EncoderParameter ratioParameter = new EncoderParameter(qualityEncoder, ratio);
+            long quality = 90;
+            EncoderParameter qualityParameter = new EncoderParameter(qualityEncoder, quality);
             // The constructor argument is the parameter count, one slot for quality.
-            EncoderParameters encoderParams = new EncoderParameters(quality);
-            encoderParams.Param[0] = ratioParameter;
+            EncoderParameters encoderParams = new EncoderParameters(parameterCount);
+            encoderParams.Param[0] = qualityParameter;
             return encoderParams;
         }
 
