@@ -303,8 +303,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
         /// <returns>How many rows have been inserted</returns>
         public async Task<int> InsertAsync(InsertQuery insertQuery)
         {
-            int rowInserted = await ExecuteNonQueryAsync(insertQuery);
-            return rowInserted;
+            return await ExecuteNonQueryAsync(insertQuery);
         }
 
         /// <summary>
@@ -1533,8 +1532,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
                             {
                                 // This is an exact, case-sensitive comparison against the asset's
                                 // ID.
-                                bool hightlight = assetsToHighlighting.FirstOrDefault(highlightedAssetID => highlightedAssetID.Equals(setUpAsset.ID)) != null;
-                                setUpAsset.IsHighlighted = hightlight;
+                                setUpAsset.IsHighlighted = assetsToHighlighting.FirstOrDefault(highlightedAssetID => highlightedAssetID.Equals(setUpAsset.ID)) != null;
                             }
                             returnAssets.Add(setUpAsset);
                         }
@@ -1682,8 +1680,6 @@ namespace CALNORA.CatalogueVersion3.SQLite
                 (returnAsset as PublicationAsset).PublicationID = rowEntry["PublicationID"].ToString();
                 (returnAsset as PublicationAsset).IdentificationNumber = rowEntry["IdentificationID"].ToString();
                 (returnAsset as PublicationAsset).Language = rowEntry["Language"].ToString();
-
-                returnAsset = returnAsset as PublicationAsset;
             }
 
             return returnAsset;

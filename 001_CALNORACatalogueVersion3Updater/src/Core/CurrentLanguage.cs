@@ -19,9 +19,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
                 // yields null, a non-string value throws InvalidCastException, and without a
                 // running WPF application Application.Current is null and the access throws. The
                 // same holds for every property below.
-                string word = (string)Application.Current.Resources["WordForFiles"];
-
-                return word;
+                return (string)Application.Current.Resources["WordForFiles"];
             }
         }
 
@@ -32,8 +30,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForInitializeUpdate"];
-                return message;
+                return (string)Application.Current.Resources["MessageForInitializeUpdate"];
             }
         }
 
@@ -44,8 +41,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForDownloadingUpdateFiles"];
-                return message;
+                return (string)Application.Current.Resources["MessageForDownloadingUpdateFiles"];
             }
         }
 
@@ -56,8 +52,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForBackupApplicationFiles"];
-                return message;
+                return (string)Application.Current.Resources["MessageForBackupApplicationFiles"];
             }
         }
 
@@ -68,8 +63,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForPrepareInstallation"];
-                return message;
+                return (string)Application.Current.Resources["MessageForPrepareInstallation"];
             }
         }
 
@@ -80,8 +74,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForInstallingUpdateFiles"];
-                return message;
+                return (string)Application.Current.Resources["MessageForInstallingUpdateFiles"];
             }
         }
 
@@ -92,8 +85,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForCheckInstalledFiles"];
-                return message;
+                return (string)Application.Current.Resources["MessageForCheckInstalledFiles"];
             }
         }
 
@@ -104,8 +96,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
         {
             get
             {
-                string message = (string)Application.Current.Resources["MessageForInstallationComplete"];
-                return message;
+                return (string)Application.Current.Resources["MessageForInstallationComplete"];
             }
         }
 
@@ -118,8 +109,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
             {
                 // The key must match the resource dictionary entry exactly as spelled here,
                 // including 'Backlup'; renaming only one side makes this property return null.
-                string message = (string)Application.Current.Resources["MessageForRestoreApplicationBacklup"];
-                return message;
+                return (string)Application.Current.Resources["MessageForRestoreApplicationBacklup"];
             }
         }
 
@@ -132,8 +122,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
             {
                 // Read when an update is already running; like the other texts it is null if the
                 // active dictionary lacks the key.
-                string message = (string)Application.Current.Resources["MessageUpdateIsRunning"];
-                return message;
+                return (string)Application.Current.Resources["MessageUpdateIsRunning"];
             }
         }
 
@@ -147,8 +136,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
             {
                 // Shown when the catalogue cannot be started; the key must exist in every language
                 // dictionary or the message is null.
-                string message = (string)Application.Current.Resources["MessageApplicationStartFailed"];
-                return message;
+                return (string)Application.Current.Resources["MessageApplicationStartFailed"];
             }
         }
     }

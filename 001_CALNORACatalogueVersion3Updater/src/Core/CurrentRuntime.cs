@@ -96,9 +96,7 @@ namespace CALNORA.CatalogueVersion3.Updater.Core
 #endif
                 }
 
-                bool isDebug = _isDebugMode ?? false;
-
-                return isDebug;
+                return _isDebugMode ?? false;
             }
         }
 

@@ -470,9 +470,7 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
 
             // When the identification number is null or empty, or no other language remains, this
             // is the empty string.
-            string result = sb.ToString();
-
-            return result;
+            return sb.ToString();
         }
 
         /// <summary>

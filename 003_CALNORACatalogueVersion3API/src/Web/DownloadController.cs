@@ -105,8 +105,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
         {
             // Total = still waiting + finished by the queue + in the queue. With 3, 2 and 1 the
             // display shows 6. It is recomputed only when the waiting list's count changes.
-            double value = newCount + Queue.DownloadedFiles + Queue.QueueCount;
-            TotalDownloadFiles = value;
+            TotalDownloadFiles = newCount + Queue.DownloadedFiles + Queue.QueueCount;
         }
 
         #region Start and Stop Management

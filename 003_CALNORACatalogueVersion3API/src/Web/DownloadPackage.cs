@@ -666,11 +666,9 @@ namespace CALNORA.CatalogueVersion3.API.Web
         {
             if (other == null)
                 return false;
-            bool isEqual = false;
             // Two packages are equal when their name and byte size match; the URL and destination
             // are ignored. Throws if PackageName or either Size is null.
-            isEqual = PackageName.Equals(other.PackageName) && Size.SizeInByte.Equals(other.Size.SizeInByte);
-            return isEqual;
+            return PackageName.Equals(other.PackageName) && Size.SizeInByte.Equals(other.Size.SizeInByte);
         }
         #endregion
     }

@@ -63,10 +63,8 @@ namespace CALNORA.CatalogueVersion3.API.Web
         public bool Equals(DownloadPackageListEntry other)
         {
             if (other == null) return false;
-            bool result = false;
             // A null PackageTag or DownloadPackage throws here.
-            result = Priority.Equals(other.Priority) && PackageTag.Equals(other.PackageTag) && DownloadPackage.Equals(other.DownloadPackage);
-            return result;
+            return Priority.Equals(other.Priority) && PackageTag.Equals(other.PackageTag) && DownloadPackage.Equals(other.DownloadPackage);
         }
     }
 

@@ -105,8 +105,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.SQLiteQueries
                 StringBuilder builder = GetBaseQuery();
                 // The SET part must come before the WHERE part, because the order of the
                 // parameters follows the order in which they are built.
-                string setString = string.Format(" {0} {1}", "SET", GetColumnUpdateQueryAndAddBaseParameters());                
-                builder.Append(setString);
+                builder.Append(string.Format(" {0} {1}", "SET", GetColumnUpdateQueryAndAddBaseParameters()));
                 builder.Append(GetWhereQueryAndAddBaseParameters());
 
                 returnQueryString = builder.ToString();

@@ -88,9 +88,7 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
 
         private static DirectoryInfo GetDirectoryInfo(String path)
         {
-            DirectoryInfo drive = new DirectoryInfo(path);
-
-            return drive;
+            return new DirectoryInfo(path);
         }
 
         
