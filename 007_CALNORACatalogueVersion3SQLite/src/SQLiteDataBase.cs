@@ -1771,7 +1771,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
                 // returned.
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM Update_Collections
                                               WHERE ID = {0}
-                                              ORDER BY ID", "1");
+                                              ORDER BY ID", SQLiteQueries.UpdaterDB.UpdateCollectionsTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -1819,7 +1819,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             {
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM Update_Content
                                               WHERE ID = {0}
-                                              ORDER BY ID", "1");
+                                              ORDER BY ID", SQLiteQueries.UpdaterDB.UpdateContentTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -1863,7 +1863,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             {
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM Update_Solr
                                               WHERE ID = {0}
-                                              ORDER BY ID", "1");
+                                              ORDER BY ID", SQLiteQueries.UpdaterDB.UpdateSolrTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -1908,7 +1908,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
                 // Only row 1 is read. A missing row returns a General object with its defaults and
                 // no interval.
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM General_Configuration
-                                            WHERE ID = {0}", 1);
+                                            WHERE ID = {0}", SQLiteQueries.UpdaterDB.GeneralConfigurationTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -2691,7 +2691,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
             {
                 // Only languages of configuration 1 are returned.
-                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2}", "ConfigPublicationLanguage", "fkConfigID", 1);
+                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2}", "ConfigPublicationLanguage", "fkConfigID", SQLiteQueries.PersonalDB.ConfigTable.TableInfo.DefaultConfigurationEntryID);
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
                     while (reader.Read())
@@ -2717,7 +2717,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
 
             using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
             {
-                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2} AND {3} = @cultureName", "ConfigPublicationLanguage", "fkConfigID", 1, "CultureName");
+                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2} AND {3} = @cultureName", "ConfigPublicationLanguage", "fkConfigID", SQLiteQueries.PersonalDB.ConfigTable.TableInfo.DefaultConfigurationEntryID, "CultureName");
                 sqlSelect.Parameters.Add(new SQLiteParameter("@cultureName", culturName));
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -2738,7 +2738,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
             {
                 // Only configuration 1 is read. If it is missing, the entry keeps its defaults.
-                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2}", "Config", "PKConfigID", 1);
+                sqlSelect.CommandText = String.Format(@"SELECT * FROM {0} WHERE {1} = {2}", "Config", "PKConfigID", SQLiteQueries.PersonalDB.ConfigTable.TableInfo.DefaultConfigurationEntryID);
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
                     while (reader.Read())
@@ -2773,7 +2773,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
             {
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM General_Configuration
-                                            WHERE ID = {0}", 1);
+                                            WHERE ID = {0}", SQLiteQueries.UpdaterDB.GeneralConfigurationTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {
@@ -2799,7 +2799,7 @@ namespace CALNORA.CatalogueVersion3.SQLite
             using (SQLiteCommand sqlSelect = new SQLiteCommand(Connection))
             {
                 sqlSelect.CommandText = String.Format(@"SELECT * FROM General_Configuration
-                                            WHERE ID = {0}", 1);
+                                            WHERE ID = {0}", SQLiteQueries.UpdaterDB.GeneralConfigurationTable.TableInfo.DefaultConfigurationEntryID);
 
                 using (SQLiteDataReader reader = sqlSelect.ExecuteReader())
                 {

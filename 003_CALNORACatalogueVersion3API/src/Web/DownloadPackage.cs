@@ -512,7 +512,7 @@ namespace CALNORA.CatalogueVersion3.API.Web
             {
                 // 3000 ms limit on the header request. A server that omits Content-Length reports
                 // -1 in HttpWebResponse, which makes IsOnline false.
-                HttpWebResponse webResponse = WebAPI.GetHeaderInformation(PackageUrl, 3000);
+                HttpWebResponse webResponse = WebAPI.GetHeaderInformation(PackageUrl);
                 Size = new FileSize(webResponse.ContentLength);
                 IsOnline = Size.SizeInByte >= 0;
             }

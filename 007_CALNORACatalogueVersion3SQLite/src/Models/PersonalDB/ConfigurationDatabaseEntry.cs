@@ -193,7 +193,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB
         /// </summary>
         public ConfigurationDatabaseEntry()
         {
-            ConfigurationID = 1;
+            ConfigurationID = SQLiteQueries.PersonalDB.ConfigTable.TableInfo.DefaultConfigurationEntryID;
         }
 
 

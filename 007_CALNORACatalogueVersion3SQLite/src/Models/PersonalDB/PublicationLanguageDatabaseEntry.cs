@@ -44,7 +44,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.Models.PersonalDB
         /// </summary>
         public PublicationLanguageDatabaseEntry(string cultureName)
         {
-            ConfigurationID = 1;
+            ConfigurationID = SQLiteQueries.PersonalDB.ConfigTable.TableInfo.DefaultConfigurationEntryID;
             CultureName = cultureName;
         }
 

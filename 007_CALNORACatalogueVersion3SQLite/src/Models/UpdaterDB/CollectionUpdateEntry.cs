@@ -13,7 +13,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.Models.UpdaterDB
         /// <summary>
         /// Defaults to the ID "1".
         /// </summary>
-        public CollectionUpdateEntry() : base("1")
+        public CollectionUpdateEntry() : base(SQLiteQueries.UpdaterDB.UpdateCollectionsTable.TableInfo.DefaultConfigurationEntryID)
         {
         }
     }

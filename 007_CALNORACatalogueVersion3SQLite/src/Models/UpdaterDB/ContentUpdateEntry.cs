@@ -12,7 +12,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.Models.UpdaterDB
         /// <summary>
         /// Defaults to the ID "1".
         /// </summary>
-        public ContentUpdateEntry() : base("1")
+        public ContentUpdateEntry() : base(SQLiteQueries.UpdaterDB.UpdateContentTable.TableInfo.DefaultConfigurationEntryID)
         {
         }
     }

@@ -12,7 +12,7 @@ namespace CALNORA.CatalogueVersion3.SQLite.Models.UpdaterDB
         /// <summary>
         /// Defaults to the ID "1".
         /// </summary>
-        public SolrUpdateEntry() : base("1")
+        public SolrUpdateEntry() : base(SQLiteQueries.UpdaterDB.UpdateSolrTable.TableInfo.DefaultConfigurationEntryID)
         {
         }
     }
