@@ -15,7 +15,7 @@ namespace CALNORA.CatalogueVersion3.Logging
         private const string FinishedSolrProcessMessage = "Finished Solr process";
         private const string AvailableMemoryByStartMessage = "Available memory by Application start:";
         private const string AvailableSpaceByStartMessage = "Available space by Application start:";
-        private const string ApplicationStartUNCMessage = "Attempted application of UNC tLogApplicatioStartupTwiceo start";
+        private const string ApplicationStartUNCMessage = "Attempted application of UNC to start";
         private const string AvailableMemoryByCrash = "Available memory by Application Crash:";
         private const string AvailableSpacByCrash = "Available space by Application Crash:";
         private const string ApplicationSpentMemoryByCrash = "Spent memory by Application Crash:";
