@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Practices.EnterpriseLibrary.Logging (not served by any registry):
-// only the members 006 Logging uses.
+// only the members CALNORA.CatalogueVersion3.Logging uses.
 namespace Microsoft.Practices.EnterpriseLibrary.Logging
 {
     /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for MoonPdfLib, the PDF renderer control (not served by any registry): only the
-// members 002 calls. It has no renderer: it draws no PDF page and reads no page of the document;
+// members the catalogue calls. It has no renderer: it draws no PDF page and reads no page of the document;
 // it keeps the opened source, the view type and the zoom, and shows a plain notice in place of
 // the pages (scaled by the zoom). With no pages read, TotalPages stays 0.
 using System;

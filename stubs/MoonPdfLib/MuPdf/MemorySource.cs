@@ -1,4 +1,4 @@
-// Stand-in for MoonPdfLib (not served by any registry): only the members 002 calls.
+// Stand-in for MoonPdfLib (not served by any registry): only the members the catalogue calls.
 namespace MoonPdfLib.MuPdf
 {
     /// <summary>

@@ -1,7 +1,7 @@
 -- UsageDB.sqlite: usage statistics.
 --
--- PersistentUsage is created exactly as 003 Usage/UsageApi.Database.cs
--- (CreatePersistentUsageTable) creates it. The other tables are the ones 007 models
+-- PersistentUsage is created exactly as API Usage/UsageApi.Database.cs
+-- (CreatePersistentUsageTable) creates it. The other tables are the ones SQLite models
 -- (SQLiteQueries/UsageDB/*/TableInfo.cs, readers in SQLiteDataBase.cs "UsageClientTracking").
 --
 -- Flags are INTEGER 0/1, dates are DateTime.Ticks (INTEGER). Row IDs the inserts leave out
@@ -11,19 +11,19 @@
 -- Same DDL as UsageApi.Database.cs line 36 (no key; the row is addressed by its text ID).
 CREATE TABLE PersistentUsage ( TransferDate	INTEGER NOT NULL,ID   TEXT NOT NULL,MajorVersion	INTEGER NOT NULL,MinorVersion	INTEGER NOT NULL,PatchVersion	INTEGER NOT NULL,IsUsb INTEGER NOT NULL,ApplicationLanguage	TEXT NOT NULL,PublicationLanguages	TEXT NOT NULL,LastTransferTry	INTEGER NOT NULL,LastFailedTransferTry INTEGER NOT NULL);
 
--- Lookup: UsageDB/FeatureTypeTable; rows mirror 007 Models/UsageDB/FeatureType.cs.
+-- Lookup: UsageDB/FeatureTypeTable; rows mirror SQLite Models/UsageDB/FeatureType.cs.
 CREATE TABLE FeatureType (
     Feature_ID  INTEGER PRIMARY KEY AUTOINCREMENT,
     FeatureType TEXT NOT NULL                    -- enum name (FeatureType.ToString())
 );
 
--- Lookup: UsageDB/InteractionTable; rows mirror 007 Models/UsageDB/Action.cs.
+-- Lookup: UsageDB/InteractionTable; rows mirror SQLite Models/UsageDB/Action.cs.
 CREATE TABLE Interaction (
     Interaction_ID  INTEGER PRIMARY KEY AUTOINCREMENT,
     InteractionName TEXT NOT NULL                -- enum name (Action.ToString())
 );
 
--- Lookup: UsageDB/LanguageTable; rows mirror 007 Models/UsageDB/Language.cs.
+-- Lookup: UsageDB/LanguageTable; rows mirror SQLite Models/UsageDB/Language.cs.
 CREATE TABLE Language (
     Language_ID INTEGER PRIMARY KEY AUTOINCREMENT,
     lang_short  TEXT NOT NULL,                   -- ISO 639-1 code, lower case (enum name upper-cased)

@@ -1,10 +1,10 @@
 -- ConverterDB.sqlite: unit converter topics and their units.
 --
 -- Topic and unit display names come from the language dictionary, keyed by the topic/unit ID
--- (004 Topic.Name / Unit.Name getters: TryFindResource(ID), falling back to the stored Name
+-- (Converter Topic.Name / Unit.Name getters: TryFindResource(ID), falling back to the stored Name
 -- while IsNameModified is 0). The stored Name is the plain English name.
 --
--- Conversion (004 Unit.ChangeValue): value in a unit = value in the master unit x
+-- Conversion (Converter Unit.ChangeValue): value in a unit = value in the master unit x
 -- ConversionValue, so the master has 1. A ConversionValue of 0 switches to the fixed
 -- temperature formulas, which Unit.cs picks by the four fixed unit IDs used below; the
 -- temperature master (Celsius) has 0 as well.
@@ -62,7 +62,7 @@ INSERT INTO Unit (UnitID, fkTopicID, Name, Gauge, ConversionValue, IsMaster, IsM
 VALUES ('76fd224a-b382-4687-8a3e-173c06bbe0ad', 'dad9eef7-aee8-4de5-a802-d240e3638bd8', 'Foot',       'ft', '3.2808399',  0, 0, 0, 1, '', '', 6);
 
 -- Temperature: every unit has ConversionValue 0 (fixed formulas). Celsius (new ID) is the
--- master; the other four IDs are the ones 004 Unit.cs ChangeValue special-cases.
+-- master; the other four IDs are the ones Converter Unit.cs ChangeValue special-cases.
 INSERT INTO Unit (UnitID, fkTopicID, Name, Gauge, ConversionValue, IsMaster, IsModified, IsNameModified, IsVisible, MasterToUnitFormula, UnitToMasterFormula, Arrange)
 VALUES ('49e402ce-fa88-41fd-923c-eb2c027bf9b7', '72ee9fc2-3f94-4100-9a57-a2d1f918444e', 'Celsius',    '°C',  '0', 1, 0, 0, 1, '°C', '°C', 1);
 INSERT INTO Unit (UnitID, fkTopicID, Name, Gauge, ConversionValue, IsMaster, IsModified, IsNameModified, IsVisible, MasterToUnitFormula, UnitToMasterFormula, Arrange)

@@ -15,7 +15,7 @@ CREATE TABLE Config (
     FeatureConverter           INTEGER NOT NULL DEFAULT 1,  -- not written by ConfigTable.InsertQuery
     GUILanguage                TEXT,                        -- culture code of the user interface
     fkDownloadRefreshRateID    INTEGER,                     -- ID of the chosen update interval
-    ImageStandardViewer        TEXT,                        -- 'internal' or 'external' (002 InternalExternalViewer.ToString())
+    ImageStandardViewer        TEXT,                        -- 'internal' or 'external' (catalogue InternalExternalViewer.ToString())
     PublicationStandardViewer  TEXT,                        -- 'internal' or 'external'
     AcceptLicenseAgreement     INTEGER NOT NULL DEFAULT 0,
     ShowSplashScreenUSBWarning INTEGER NOT NULL DEFAULT 1
@@ -71,5 +71,5 @@ INSERT INTO Config (PKConfigID, SplashScreen, FeatureImage, FeaturePublication,
 VALUES (1, 1, 1, 1, 1, 1, 'en', 2, 'internal', 'internal', 0, 1);
 
 -- read by GetActivatedPublicationLanguages: English publications are on (the settings view
--- falls back to "en" as well, 002 PublicationLanguages.xaml.cs ActivatePublicationLanguage).
+-- falls back to "en" as well, catalogue PublicationLanguages.xaml.cs ActivatePublicationLanguage).
 INSERT INTO ConfigPublicationLanguage (fkConfigID, CultureName) VALUES (1, 'en');

@@ -4,7 +4,7 @@
 -- Tables only: assets arrive with content updates (SQLiteAPI.InsertAssetIncludeLatestDocument,
 -- UpdateAsset, ChangeAssetPublishedState ...), collections are made by the user.
 --
--- Conventions used by the code (007 SQLiteQueries, SQLiteDataBase.cs):
+-- Conventions used by the code (SQLite: SQLiteQueries, SQLiteDataBase.cs):
 --  * every value is bound as text; INTEGER columns turn "1", "0", "637..." into numbers;
 --  * flags are 0/1 and read with .ToString().Equals("1"), so they are INTEGER, never BOOLEAN
 --    (System.Data.SQLite would hand back a bool whose text is "True");

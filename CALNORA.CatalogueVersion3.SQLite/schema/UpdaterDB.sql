@@ -6,7 +6,7 @@
 -- the rows with ID 1.
 
 -- Update intervals: UpdaterDB/IntervalsTable. Read by GetAllUpdateIntervals (ORDER BY ID) and
--- GetInterval. The settings view (002 GeneralSettingsFilterViewModel) lists them in ID order,
+-- GetInterval. The settings view (catalogue GeneralSettingsFilterViewModel) lists them in ID order,
 -- labels each with Application.Current.TryFindResource(TranslationID) and selects the entry at
 -- index Intervals_ID - 1, so the IDs must be 1, 2, 3 ... without gaps.
 CREATE TABLE Intervals (
@@ -64,7 +64,7 @@ CREATE TABLE Update_Solr (
 );
 
 -- read by GetAllUpdateIntervals / GetInterval. The keys are the ones the language dictionary
--- already carries for these words (002 Core/CurrentLanguage.cs WordForDaily -> "WordDaily",
+-- already carries for these words (catalogue Core/CurrentLanguage.cs WordForDaily -> "WordDaily",
 -- WordForWeekly -> "WordWeekly", WordForMonthly -> "WordMonthly", WordForManually ->
 -- "WordManually").
 INSERT INTO Intervals (ID, TranslationID, Interval) VALUES (1, 'WordDaily',    1);
