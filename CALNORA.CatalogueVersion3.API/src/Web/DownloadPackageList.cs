@@ -45,9 +45,12 @@ namespace CALNORA.CatalogueVersion3.API.Web
             get
             {
                 long packagesSize = 0;
-                // The sum is taken without the lock, so it can race with concurrent Add or Next
-                // calls.
-                Packages.ForEach(x => packagesSize += x.DownloadPackage.Size.SizeInByte);
+                // The sum is taken in the lock, so concurrent Add or Next calls cannot change the
+                // list while it is read.
+                lock (Packages)
+                {
+                    Packages.ForEach(x => packagesSize += x.DownloadPackage.Size.SizeInByte);
+                }
                 return packagesSize;
             }
         }
@@ -141,11 +144,11 @@ namespace CALNORA.CatalogueVersion3.API.Web
         public IDownloadPackage Next()
         {
             IDownloadPackage downloadPackage = null;
-            // Count is read outside the lock. Another thread could take the last entry between
-            // this check and First(), which would then throw.
-            if (Count > 0)
+            // Count is read in the lock, so no other thread can take the last entry between this
+            // check and First().
+            lock (Packages)
             {
-                lock (Packages)
+                if (Count > 0)
                 {
                     downloadPackage = Packages.First().DownloadPackage;
                     Packages.RemoveAt(0);
