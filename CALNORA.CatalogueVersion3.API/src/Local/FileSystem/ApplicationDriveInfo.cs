@@ -71,6 +71,10 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
         {
             get
             {
+                // DriveInfo refuses a UNC path, so a start from a share is told by the path itself.
+                if (new Uri(AppDomain.CurrentDomain.BaseDirectory).IsUnc)
+                    return true;
+
                 DriveInfo applocationDrive = FindApplicationDriveInfo();
                 
                 if (applocationDrive.DriveType == DriveType.Network)
@@ -301,8 +305,8 @@ namespace CALNORA.CatalogueVersion3.API.Local.FileSystem
         }
 
         /// <summary>
-        /// The drive is taken from the application's base directory, so a run from a UNC share
-        /// yields a network drive instead of a drive letter.
+        /// The drive is taken from the application's base directory. A run from a UNC share has no
+        /// drive, and DriveInfo throws for it; IsRunApplicationOnUNCDrive tells that case apart.
         /// </summary>
         public static DriveInfo FindApplicationDriveInfo()
         {
