@@ -181,16 +181,22 @@ namespace CALNORA.CatalogueVersion3.Updater.ViewModels
         public void StartUpdateAsync(bool isUpgrade)
         {
             Log.Info("Start update async.");
-            try
+            // StartUpdate and every handler it attaches run on a thread-pool thread, which
+            // leaves the window free to redraw while the update runs. An exception there is
+            // caught on that thread, recorded as a failed update and shown to the user.
+            Task.Run(() =>
             {
-                // StartUpdate and every handler it attaches run on a thread-pool thread, which
-                // leaves the window free to redraw while the update runs.
-                Task.Run(() => StartUpdate(isUpgrade));
-            }
-            catch (Exception exception)
-            {
-                Log.Error($"Error on start update async due to: {exception.Message}.", exception);
-            }
+                try
+                {
+                    StartUpdate(isUpgrade);
+                }
+                catch (Exception exception)
+                {
+                    Log.Error($"Error on start update async due to: {exception.Message}.", exception);
+                    CurrentRuntime.DataBases.UpdaterDatabase.TryToUpdateApplicationIsDone(false);
+                    StartUpdateFailed();
+                }
+            });
         }
         #endregion
 
