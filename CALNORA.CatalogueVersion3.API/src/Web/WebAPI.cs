@@ -20,11 +20,11 @@ namespace CALNORA.CatalogueVersion3.API.Web
         /// </summary>
         public const string DownloadServerAddressSetting = "DownloadServerAddress";
 
-        private static string _downloadServerAddress = ConfigurationManager.AppSettings[DownloadServerAddressSetting] ?? "http://downloads.example";
+        private static string _downloadServerAddress = ConfigurationManager.AppSettings[DownloadServerAddressSetting] ?? "https://downloads.example";
 
         /// <summary>
         /// The address of the download server (CDN) without a trailing slash, e.g.
-        /// "http://downloads.example"; the update list and the search index are fetched from it.
+        /// "https://downloads.example"; the update list and the search index are fetched from it.
         /// </summary>
         public static string DownloadServerAddress
         {
