@@ -95,14 +95,11 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
         }
 
         /// <summary>
-        /// Inserts a publication language into database. Removes the existing languages before
-        /// inserting.
+        /// Inserts a publication language into database, beside the languages already stored.
         /// </summary>
         /// <param name="newPublicationLanguageEntry">New Publication language.</param>
         public void  InsertPublicationLanguageConfiguration(PublicationLanguageDatabaseEntry newPublicationLanguageEntry)
         {
-            // According to the controller's documentation, existing language settings are removed
-            // before the insert. Do not use this to add a language alongside others.
             DatabaseController.InsertPublicationLanguageConfiguration(newPublicationLanguageEntry);
         }
 

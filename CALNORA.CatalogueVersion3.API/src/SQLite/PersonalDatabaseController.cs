@@ -88,14 +88,12 @@ namespace CALNORA.CatalogueVersion3.API.SQLite
         }
 
         /// <summary>
-        /// Inserts a new publication language into database. Removes the existling publication language settings
-        /// first.
+        /// Inserts a new publication language into database, beside the publication language
+        /// settings already stored.
         /// </summary>
         /// <param name="newPublicationLanguageEntry">New publication language in database.</param>
         internal void InsertPublicationLanguageConfiguration(PublicationLanguageDatabaseEntry newPublicationLanguageEntry)
         {
-            // The existing publication language settings are removed first, so only the new entry
-            // stays active.
             DatabaseAPI.InsertPublicationLanguageConfiguration(newPublicationLanguageEntry);
         }
 
